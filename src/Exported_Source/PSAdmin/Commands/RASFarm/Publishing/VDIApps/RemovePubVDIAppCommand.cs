@@ -1,0 +1,21 @@
+using System.Management.Automation;
+
+using PSAdmin.Helpers;
+
+using RASAdminEngine.Processes.PublishingProc;
+using RASAdminEngine.Processes.PubAppProc;
+
+namespace PSAdmin.Commands
+{
+    [Cmdlet(
+        VerbsCommon.Remove,
+        "PubVDIApp",
+        DefaultParameterSetName = ID_SET,
+        HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#Remove-PubVDIApp")]
+    public class RemovePubVDIAppCommand : RASCmdlet<PubItemRemoveProcModel, RemovePubVDIAppProc>
+    {
+        protected override void ReturnObj(object model)
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System.Management.Automation; //PowerShell API
+
+namespace PSAdmin.Commands
+{
+    [Cmdlet(VerbsCommon.Get, "VDISettings")]
+    [OutputType(typeof(VDISettings))]
+    public class GetVDSettingsCommand : VDICmdletHelper
+    {
+        [Parameter(Mandatory = false)]
+        [ValidateRange(1, 4294967295)]
+        public uint SiteId { get; set; }
+
+        protected override void ProcessRecord()
+        {
+            VDISettings vdiSett = (VDISettings)GetGenObjSettings(typeof(VDISettings), SiteId);
+            if (vdiSett != null)
+            {
+                WriteObject(vdiSett);
+            }
+        }
+    }
+}

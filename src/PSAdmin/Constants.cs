@@ -1,0 +1,14 @@
+namespace PSAdmin
+{
+    public static class Constants
+    {
+        public const int MaxLengthString = 255;
+        public const int MaxPortRange = 65535;
+        public const uint MaxRangeUInt32 = 4294967295u;
+        public const uint MaxVDIGuests = 500u;
+        public const uint MaxPreCreatedVDIGuests = 20u;
+        public const uint MaxDurationMins = 525600u;
+        public const uint MaxLicKeyLimit = 999999u;
+        public const uint DefaultVDIPoolID = 1u;
+    }
+}

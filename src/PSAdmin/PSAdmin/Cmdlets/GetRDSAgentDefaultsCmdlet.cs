@@ -1,0 +1,23 @@
+using System.Management.Automation;
+
+namespace PSAdmin.Commands
+{
+    #region CLASS GetRDSAgentDefaultsCommand (Cmdlet Get-RDSDefaultSettings)
+    [Cmdlet(VerbsCommon.Get, "RDSDefaultSettings"), OutputType(typeof(RDSDefaultAgentSettings))]
+    public class GetRDSAgentDefaultsCommand : BaseCmdletHelper
+    {
+        #region Parameters
+
+        [Parameter(Mandatory = false)]
+        public uint SiteId { get; set; }        
+        #endregion
+
+        #region Override ProcessRecord
+        protected override void ProcessRecord()
+        {
+            WriteObject(GetDefaultListObject(SiteId, false));
+        }
+        #endregion
+    }
+    #endregion
+}

@@ -1,0 +1,259 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Management.Automation;
+using System.Xml;
+using System;
+
+namespace PSAdmin
+{
+    public abstract class PubItem : RASBaseObj
+    {
+        public string Name { get { return m_Name; } internal set { m_Name = value; } }
+        public RASPubObjects Type { get; internal set; }
+        public uint ParentId { get; internal set; }
+        public uint PreviousId { get; internal set; }
+        public string Description { get; internal set; }
+        public bool Enabled { get; internal set; }
+        public List<uint> PublishToSite { get; internal set; }
+        internal uint IconId { get; set; }
+        internal uint HDIconId { get; set; }
+
+        public bool UserFilterEnabled { get; internal set; }
+        public bool UserFilterReplicate { get; internal set; }
+        public List<UserFilter> AllowedUsers { get; internal set; }
+
+        public bool ClientFilterEnabled { get; internal set; }
+        public bool ClientFilterReplicate { get; internal set; }
+        public List<string> AllowedClients { get; internal set; }
+
+        public bool IPFilterEnabled { get; internal set; }
+        public bool IPFilterReplicate { get; internal set; }
+        public List<IP4Range> AllowedIP4s { get; internal set; }
+        public List<IP6Range> AllowedIP6s { get; internal set; }
+
+        public bool MACFilterEnabled { get; internal set; }
+        public bool MACFilterReplicate { get; internal set; }
+        public List<string> AllowedMACs { get; internal set; }
+
+        public bool GWFilterEnabled { get; internal set; }
+        public List<string> AllowedGWs { get; internal set; }
+
+        public PubItem()
+        {
+            PublishToSite = new List<uint>();
+            AllowedMACs = new List<string>();
+            AllowedClients = new List<string>();
+            AllowedIP4s = new List<IP4Range>();
+            AllowedIP6s = new List<IP6Range>();
+            AllowedUsers = new List<UserFilter>();
+            AllowedGWs = new List<string>();
+        }
+
+        internal override uint GetDBTableID()
+        {
+            return 17; //EXCLAYER_RAS_TABLEID_PUBLISHMENTS
+        }
+
+        protected override void Serialize(bool bLoad, ref XmlNode parentNode)
+        {
+            if (PreviousId == 0) //Set previous flag for main objects
+            {
+                PreviousId = UInt32.MaxValue;
+            }
+            RASSerialize.Property(this, bLoad, ref parentNode, "PreviousId", "Previous");
+            if (PreviousId == UInt32.MaxValue)
+            {
+                PreviousId = 0;
+            }
+
+            RASSerialize.Property(this, bLoad, ref parentNode, "ParentId", "ParentID");
+            RASSerialize.Property(this, bLoad, ref parentNode, "Name", null);
+            RASSerialize.Property(this, bLoad, ref parentNode, "Description", null);
+            RASSerialize.Property(this, bLoad, ref parentNode, "IconId", "IconID");
+            RASSerialize.Property(this, bLoad, ref parentNode, "HDIconId", "HDIconID");
+            RASSerialize.List(this, bLoad, ref parentNode, "PublishToSite", "Site/Site0000/Site", 1);
+            RASSerialize.Property(this, bLoad, ref parentNode, "UserFilterReplicate", "RepUserFilter");
+            RASSerialize.Property(this, bLoad, ref parentNode, "ClientFilterReplicate", "RepClientFilter");
+            RASSerialize.Property(this, bLoad, ref parentNode, "IPFilterReplicate", "RepIPFilter");
+            RASSerialize.Property(this, bLoad, ref parentNode, "MACFilterReplicate", "RepMACFilter");
+        }
+
+        internal override void SerializePerSiteSett(bool bLoad, ref XmlNode zeroSiteNode, ref XmlNode currSiteNode)
+        {
+            RASSerialize.Property(this, bLoad, ref currSiteNode, "Enabled");
+            RASSerialize.Property(this, bLoad, UserFilterReplicate, ref zeroSiteNode, ref currSiteNode, "UserFilterEnabled", "Flt_User");
+            RASSerialize.Property(this, bLoad, ClientFilterReplicate, ref zeroSiteNode, ref currSiteNode, "ClientFilterEnabled", "Flt_Client");
+            RASSerialize.Property(this, bLoad, IPFilterReplicate, ref zeroSiteNode, ref currSiteNode, "IPFilterEnabled", "Flt_IP");
+            RASSerialize.Property(this, bLoad, MACFilterReplicate, ref zeroSiteNode, ref currSiteNode, "MACFilterEnabled", "Flt_MAC");
+            RASSerialize.Property(this, bLoad, ref currSiteNode, "GWFilterEnabled", "Flt_GW");
+            RASSerialize.List(this, bLoad, MACFilterReplicate, ref zeroSiteNode, ref currSiteNode, "AllowedMACs", "MAC/item_0000/Flt_MAC", 1);
+            RASSerialize.List(this, bLoad, ClientFilterReplicate, ref zeroSiteNode, ref currSiteNode, "AllowedClients", "Client/item_0000/Name", 1);
+            RASSerialize.List(this, bLoad, IPFilterReplicate, ref zeroSiteNode, ref currSiteNode, "AllowedIP4s", "IP/item_0000", 1);
+            RASSerialize.List(this, bLoad, IPFilterReplicate, ref zeroSiteNode, ref currSiteNode, "AllowedIP6s", "IPv6/item_0000", 1);
+            RASSerialize.List(this, bLoad, UserFilterReplicate, ref zeroSiteNode, ref currSiteNode, "AllowedUsers", "User/item_0000", 1);
+            RASSerialize.List(this, bLoad, ref currSiteNode, "AllowedGWs", "GW/item_0000/Flt_GW", 1);
+        }
+
+        protected override int CompareToValues(RASBaseObj other)
+        {
+            int i = base.CompareToValues(other);
+
+            if (i != 0)
+            {
+                return i;
+            }
+
+            if (!(other is PubItem))
+            {
+                return -1;
+            }
+
+            PubItem otherTest = (PubItem)other;
+
+            i = ParentId.CompareTo(otherTest.ParentId);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            i = PreviousId.CompareTo(otherTest.PreviousId);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            i = Name.CompareTo(otherTest.Name);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            i = Description.CompareTo(otherTest.Description);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            i = IconId.CompareTo(otherTest.IconId);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            i = HDIconId.CompareTo(otherTest.HDIconId);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            i = UserFilterEnabled.CompareTo(otherTest.UserFilterEnabled);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            i = UserFilterReplicate.CompareTo(otherTest.UserFilterReplicate);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            IEnumerable<UserFilter> diff = AllowedUsers.Except(otherTest.AllowedUsers);
+
+            if (diff != null && diff.Count() > 0)
+            {
+                return -1;
+            }
+
+            i = ClientFilterEnabled.CompareTo(otherTest.ClientFilterEnabled);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            i = ClientFilterReplicate.CompareTo(otherTest.ClientFilterReplicate);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            IEnumerable<string> diffc = AllowedClients.Except(otherTest.AllowedClients);
+
+            if (diffc != null && diffc.Count() > 0)
+            {
+                return -1;
+            }
+
+            i = IPFilterEnabled.CompareTo(otherTest.IPFilterEnabled);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            i = IPFilterReplicate.CompareTo(otherTest.IPFilterReplicate);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            IEnumerable<IP4Range> diff4 = AllowedIP4s.Except(otherTest.AllowedIP4s);
+
+            if (diff4 != null && diff4.Count() > 0)
+            {
+                return -1;
+            }
+
+            IEnumerable<IP6Range> diff6 = AllowedIP6s.Except(otherTest.AllowedIP6s);
+
+            if (diff6 != null && diff6.Count() > 0)
+            {
+                return -1;
+            }
+
+            i = MACFilterEnabled.CompareTo(otherTest.MACFilterEnabled);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            i = MACFilterReplicate.CompareTo(otherTest.MACFilterReplicate);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            IEnumerable<string> diffm = AllowedMACs.Except(otherTest.AllowedMACs);
+
+            if (diffm != null && diffm.Count() > 0)
+            {
+                return -1;
+            }
+
+            i = GWFilterEnabled.CompareTo(otherTest.GWFilterEnabled);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            IEnumerable<string> diffw = AllowedGWs.Except(otherTest.AllowedGWs);
+
+            if (diffw != null && diffw.Count() > 0)
+            {
+                return -1;
+            }
+
+            return i;
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode() ^ ParentId.GetHashCode() ^ PreviousId.GetHashCode() ^ Name.GetHashCode() ^
+                   Description.GetHashCode() ^ IconId.GetHashCode() ^ HDIconId.GetHashCode() ^ 
+                   UserFilterEnabled.GetHashCode() ^ UserFilterReplicate.GetHashCode() ^ AllowedUsers.GetHashCode() ^
+                   ClientFilterEnabled.GetHashCode() ^ ClientFilterReplicate.GetHashCode() ^ AllowedClients.GetHashCode() ^
+                   IPFilterEnabled.GetHashCode() ^ IPFilterReplicate.GetHashCode() ^ AllowedIP4s.GetHashCode() ^ AllowedIP6s.GetHashCode() ^
+                   MACFilterEnabled.GetHashCode() ^ AllowedMACs.GetHashCode() ^ MACFilterReplicate.GetHashCode() ^
+                   GWFilterEnabled.GetHashCode() ^ AllowedGWs.GetHashCode();
+        }
+    }
+}
