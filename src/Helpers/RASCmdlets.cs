@@ -14,6 +14,9 @@ namespace PSAdmin.Helpers
 {
     public class RASCmdlet : PSCmdlet, IProcessHandler, ILoggingHandler
     {
+        public const string ID_SET = "Id";
+        public const string NAME_SET = "Name";
+
         static RASCmdlet()
         {
             CurrentPSSession.EventBus.Subscribe<SessionLoggedOffNotif>(OnSessionLogoff);
@@ -128,7 +131,7 @@ namespace PSAdmin.Helpers
             }
             finally
             {
-                context.ClearLogger();
+                context?.ClearLogger();
             }
         }
 

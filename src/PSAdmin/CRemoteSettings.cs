@@ -1,10 +1,11 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Xml;
+using RASAdminEngine.Core.Interface;
 
 namespace PSAdmin
 {
-    public class CRemoteSettings
+    public partial class CRemoteSettings
     {
         private ulong m_handle = 0;
 
@@ -12,13 +13,25 @@ namespace PSAdmin
 
         private UInt32 m_CurrSiteId = 0;
 
+        public ILoggingHandler Logger { get; set; }
+
+        internal bool DebugLogs { get; set; }
+
+        private void LogCall(string call)
+        {
+            if (DebugLogs && Logger != null)
+                Logger.Log("RemoteSettings: " + call, LogLevel.Debug);
+        }
+
         public void Init()
         {
+            LogCall("Init");
             m_Started = CRemoteSettingsDLL.Sett_Init("PowerShell");
         }
 
         public void Shutdown()
         {
+            LogCall("Shutdown");
             if (m_Started)
             {
                 CRemoteSettingsDLL.Sett_Shutdown();
@@ -28,6 +41,7 @@ namespace PSAdmin
 
         public bool Connect(string username, string password, string server, ref string error)
         {
+            LogCall("Connect");
             if (!m_Started)
             {
                 Init();
@@ -59,6 +73,7 @@ namespace PSAdmin
 
         public bool Disconnect()
         {
+            LogCall("Disconnect");
             if (m_handle == 0)
                 return false;
 
@@ -71,11 +86,13 @@ namespace PSAdmin
 
         public UInt32 GetCurrentSiteId()
         {
+            LogCall("GetCurrentSiteId");
             return m_CurrSiteId;
         }
 
         public bool ApplySettings(ref string error)
         {
+            LogCall("ApplySettings");
             if (0 == m_handle)
                 return false;
 
@@ -93,6 +110,7 @@ namespace PSAdmin
 
         public bool GetNewListObject(UInt32 dwTableID, string szName, ref UInt32 dwSiteID, ref XmlDocument xmlDoc)
         {
+            LogCall("GetNewListObject");
             if (dwSiteID == 0 && dwTableID != 9)
             {
                 dwSiteID = this.m_CurrSiteId;
@@ -112,6 +130,7 @@ namespace PSAdmin
 
         public bool SaveNewListObject(UInt32 dwTableID, string szName, XmlDocument xmlDoc, bool Install, bool Restart, string UserName, string Password, uint agentOSType, ref UInt32 siteID, ref UInt32 objID, ref string error)
         {
+            LogCall("SaveNewListObject");
             if (0 == this.m_handle)
                 return false;
             if (siteID == 0 && dwTableID != 9)
@@ -136,6 +155,7 @@ namespace PSAdmin
 
         public bool RemoveListObj(UInt32 dwTableID, string szName, UInt32 dwID, Boolean Uninstall, String UserName, String Password, uint agentOSType, ref string error)
         {
+            LogCall("RemoveListObj");
             if (0 == m_handle)
                 return false;
 
@@ -156,6 +176,7 @@ namespace PSAdmin
 
         public bool GetListObjByName(UInt32 dwTableID, string szName, Boolean bLock, ref UInt32 siteID, ref XmlDocument xmlDoc, ref UInt32 objID, ref string error)
         {
+            LogCall("GetListObjByName");
             if (0 == m_handle)
                 return false;
 
@@ -188,6 +209,7 @@ namespace PSAdmin
 
         public bool GetListObjByID(UInt32 dwTableID, UInt32 ObjID, Boolean bLock, ref XmlDocument xmlDoc, ref UInt32 siteID, ref string error)
         {
+            LogCall("GetListObjByID");
             if (0 == m_handle)
                 return false;
 
@@ -215,6 +237,7 @@ namespace PSAdmin
 
         public bool GetListOfListObj(UInt32 dwTableID, ref XmlDocument xmlDoc, ref UInt32 siteID, ref string error)
         {
+            LogCall("GetListOfListObj");
             if (0 == m_handle)
                 return false;
 
@@ -242,6 +265,7 @@ namespace PSAdmin
 
         public bool SetListObj(UInt32 dwTableID, UInt32 ObjID, UInt32 siteID, string szName, UInt32 flags, XmlDocument xmlDoc, ref string error)
         {
+            LogCall("SetListObj");
             if (0 == m_handle)
                 return false;
 
@@ -259,6 +283,7 @@ namespace PSAdmin
 
         public bool UnlockObjByID(UInt32 dwTableID, UInt32 ObjID, ref string error)
         {
+            LogCall("UnlockObjByID");
             if (0 == m_handle)
                 return false;
 
@@ -276,6 +301,7 @@ namespace PSAdmin
 
         public bool GetNewPubObj(UInt32 dwType, string szName, UInt32 siteId, ref XmlDocument xmlDocOut)
         {
+            LogCall("GetNewPubObj");
             if (siteId == 0)
             {
                 siteId = this.m_CurrSiteId;
@@ -295,6 +321,7 @@ namespace PSAdmin
 
         public bool CreatePubObj(UInt32 dwType, string szName, UInt32 dwParentID, UInt32 dwIconID, UInt32 dwHDIconID, UInt32 dwSiteID, XmlDocument xmlDocIn, ref UInt32 dwPrevious, ref UInt32 dwID, ref XmlDocument xmlDocOut, ref string error)
         {
+            LogCall("CreatePubObj");
             if (0 == m_handle)
                 return false;
 
@@ -318,6 +345,7 @@ namespace PSAdmin
 
         public bool RemovePubObj(UInt32 dwID, ref string error)
         {
+            LogCall("RemovePubObj");
             if (0 == m_handle)
                 return false;
 
@@ -335,6 +363,7 @@ namespace PSAdmin
 
         public bool GetPubObjByID(UInt32 dwID, RASPubObjects objType, UInt32 dwSiteID, Boolean bLock, ref XmlDocument xmlDoc, ref string error)
         {
+            LogCall("GetPubObjByID");
             if (0 == m_handle)
                 return false;
 
@@ -358,6 +387,7 @@ namespace PSAdmin
 
         public bool GetListOfPubObj(UInt32 parentID, string pubName, RASPubObjects pubType, UInt32 SiteId, Boolean bLock, ref XmlDocument xmlDoc, ref string error)
         {
+            LogCall("GetListOfPubObj");
             if (0 == m_handle)
                 return false;
 
@@ -380,6 +410,7 @@ namespace PSAdmin
 
         public bool SetPubObj(UInt32 dwObjID, UInt32 dwPubType, string szPubName, UInt32 dwIconID, UInt32 dwHDIconID, XmlDocument xmlDoc, ref string error)
         {
+            LogCall("SetPubObj");
             if (0 == m_handle)
                 return false;
 
@@ -396,6 +427,7 @@ namespace PSAdmin
 
         public bool CreateIcon(string szFilePath, UInt32 dwIconIndex, ref UInt32 dwIconID, ref UInt32 dwHDIconID, ref string error)
         {
+            LogCall("CreateIcon");
             if (0 == m_handle)
                 return false;
 
@@ -413,6 +445,7 @@ namespace PSAdmin
 
         public bool LockTable(UInt32 dwTableID, ref string error)
         {
+            LogCall("LockTable");
             if (0 == m_handle)
                 return false;
 
@@ -430,6 +463,7 @@ namespace PSAdmin
 
         public bool UnlockTable(UInt32 dwTableID, ref string error)
         {
+            LogCall("UnlockTable");
             if (0 == m_handle)
                 return false;
 
@@ -447,6 +481,7 @@ namespace PSAdmin
 
         public bool GetGenTable(Boolean bLock, UInt32 dwTableID, ref XmlDocument xmlDoc, ref UInt32 dwSiteID, ref IntPtr rawData, ref string error)
         {
+            LogCall("GetGenTable");
             if (0 == m_handle)
                 return false;
 
@@ -474,6 +509,7 @@ namespace PSAdmin
 
         public bool SetGenTable(UInt32 dwTableID, UInt32 dwSiteID, XmlDocument xmlDoc, ref IntPtr rawdata, ref string error)
         {
+            LogCall("SetGenTable");
             if (0 == m_handle)
                 return false;
 
@@ -496,6 +532,7 @@ namespace PSAdmin
 
         public bool GetDefaultListObj(UInt32 dwTableId, Boolean bLock, ref XmlDocument xmlDoc, ref UInt32 dwSiteID, ref string error)
         {
+            LogCall("GetDefaultListObj");
             if (0 == m_handle)
                 return false;
 
@@ -522,6 +559,7 @@ namespace PSAdmin
 
         public bool SetDefaultListObj(UInt32 dwTableId, UInt32 dwSiteID, XmlDocument xmlDoc, ref string error)
         {
+            LogCall("SetDefaultListObj");
             if (0 == m_handle)
                 return false;
 
@@ -539,6 +577,7 @@ namespace PSAdmin
 
         public bool GetHALBSettings(UInt32 dwTableID, UInt32 dwSiteID, ref XmlDocument xmlDoc, ref string error)
         {
+            LogCall("GetHALBSettings");
             if (0 == m_handle)
                 return false;
 
@@ -562,6 +601,7 @@ namespace PSAdmin
 
         public bool SetHALBSettings(UInt32 dwTableID, UInt32 dwSiteID, XmlDocument xmlDoc, ref string error)
         {
+            LogCall("SetHALBSettings");
             if (0 == m_handle)
                 return false;
 
@@ -579,6 +619,7 @@ namespace PSAdmin
 
         public bool Init_HALB(UInt32 dwSiteID, string server, string password)
         {
+            LogCall("Init_HALB");
             if (0 == m_handle)
                 return false;
 
@@ -587,6 +628,7 @@ namespace PSAdmin
 
         public bool UploadFiles(string FileNames, string LocalPaths, string RemotePaths, ref string error)
         {
+            LogCall("UploadFiles");
             if (0 == m_handle)
                 return false;
 
@@ -604,6 +646,7 @@ namespace PSAdmin
 
         public bool ValidSSLFiles(string szCertificateFile, string szPrivateKeyFiles, ref string error)
         {
+            LogCall("ValidSSLFiles");
             IntPtr pErr = new IntPtr();
 
             if (!(CRemoteSettingsDLL.Sett_ValidSSLFiles(szCertificateFile, szPrivateKeyFiles, ref(pErr))))
@@ -618,6 +661,7 @@ namespace PSAdmin
 
         public bool EncryptString(string stringtoenc, ref string encstring, ref UInt32 enclength)
         {
+            LogCall("EncryptString");
             IntPtr retVal = new IntPtr();
 
             bool ret = CRemoteSettingsDLL.Sett_Enc(stringtoenc, ref(retVal), ref(enclength));
@@ -632,6 +676,7 @@ namespace PSAdmin
 
         public bool DecriptString(string stringtodec, ref string decstring)
         {
+            LogCall("DecriptString");
             IntPtr retVal = new IntPtr();
 
             bool ret = CRemoteSettingsDLL.Sett_Dec(stringtodec, ref(retVal));
@@ -646,6 +691,7 @@ namespace PSAdmin
 
         public bool ActivateLicense(string email, string password, string licenseKey, Boolean bActivate, ref string result)
         {
+            LogCall("ActivateLicense");
             if (0 == m_handle)
                 return false;
 
@@ -660,6 +706,7 @@ namespace PSAdmin
 
         public bool Export(string smPath, int flag, ref string error)
         {
+            LogCall("Export");
             if (0 == m_handle)
                 return false;
 
@@ -676,6 +723,7 @@ namespace PSAdmin
 
         public bool Import(string smPath, int flag, ref string error)
         {
+            LogCall("Import");
             if (0 == m_handle)
                 return false;
 
@@ -692,6 +740,7 @@ namespace PSAdmin
 
         public bool GetListOfAdminObj(ref XmlDocument xmlDoc, ref string error)
         {
+            LogCall("GetListOfAdminObj");
             if (0 == m_handle)
                 return false;
 
@@ -714,6 +763,7 @@ namespace PSAdmin
 
         public bool GetAdminObj(string SID, Boolean bLock, ref UInt32 ObjID, ref XmlDocument xmlDoc, ref string error)
         {
+            LogCall("GetAdminObj");
             if (0 == m_handle)
                 return false;
 
@@ -738,6 +788,7 @@ namespace PSAdmin
 
         public bool GetNewAdminObj(string szName, ref XmlDocument xmlDoc)
         {
+            LogCall("GetNewAdminObj");
             IntPtr xml = new IntPtr();
 
             if (!(CRemoteSettingsDLL.Sett_GetNewAdminObj(szName, ref(xml))))
@@ -752,6 +803,7 @@ namespace PSAdmin
 
         public bool SaveNewAdminObj(string szName, XmlDocument xmlDoc, string szSID, uint dwAdmintype, ref UInt32 objID, ref string error)
         {
+            LogCall("SaveNewAdminObj");
             if (0 == m_handle)
                 return false;
 
@@ -772,6 +824,7 @@ namespace PSAdmin
 
         public bool RemoveAdminObj(UInt32 dwID, Boolean forceDelete, ref string error)
         {
+            LogCall("RemoveAdminObj");
             if (0 == m_handle)
                 return false;
 
@@ -789,6 +842,7 @@ namespace PSAdmin
 
         public bool SetAdminObj(uint ObjID, string szName, string szSID, uint dwAdminType, bool bEnabled, XmlDocument xmlDoc, ref string error)
         {
+            LogCall("SetAdminObj");
             if (0 == m_handle)
                 return false;
 
@@ -806,6 +860,7 @@ namespace PSAdmin
 
         public bool SendTestMail(string szRecipients, ref string error)
         {
+            LogCall("SendTestMail");
             if (0 == m_handle)
                 return false;
 
@@ -823,6 +878,7 @@ namespace PSAdmin
 
         public bool GetListOfPersGuests(uint SiteID, ref XmlDocument xmlDoc, ref string error)
         {
+            LogCall("GetListOfPersGuests");
             if (0 == m_handle)
                 return false;
 
@@ -848,6 +904,7 @@ namespace PSAdmin
 
         public bool RemovePersGuestByID(UInt32 hostID, string guestID, UInt32 SiteID, ref string error)
         {
+            LogCall("RemovePersGuestByID");
             if (0 == m_handle)
                 return false;
 
@@ -870,6 +927,7 @@ namespace PSAdmin
 
         public bool GetVMList(string Id, uint VDIHostID, uint siteID, ref XmlDocument xmlDoc, ref string error)
         {
+            LogCall("GetVMList");
             if (0 == m_handle)
                 return false;
 
@@ -897,6 +955,7 @@ namespace PSAdmin
 
         public bool VDIControlGuest(string Id, UInt32 VDIHostID, UInt32 siteID, UInt32 VMAction, ref string error)
         {
+            LogCall("VDIControlGuest");
             if (0 == this.m_handle)
                 return false;
 
@@ -919,6 +978,7 @@ namespace PSAdmin
 
         public bool GetNewDefVDIGuestSettingsObject(ref XmlDocument xmlDoc)
         {
+            LogCall("GetNewDefVDIGuestSettingsObject");
             IntPtr xml = new IntPtr();
 
             if (!(CRemoteSettingsDLL.Sett_GetNewDefGuestSettObj(ref(xml))))
@@ -944,6 +1004,7 @@ namespace PSAdmin
             XmlDocument xmlDoc,
             ref string error)
         {
+            LogCall("NewVDIGuestObj");
             if (0 == m_handle)
                 return false;
 
@@ -973,6 +1034,7 @@ namespace PSAdmin
             XmlDocument xmlDoc,
             ref string error)
         {
+            LogCall("RemoveVDIGuestObj");
             if (0 == m_handle)
                 return false;
 
@@ -990,6 +1052,7 @@ namespace PSAdmin
 
         public bool SaveNewVDITemplateObject(string szName, XmlDocument xmlDoc, UInt32 hostID, string szGuestID, ref uint siteID, ref UInt32 objID, ref string error)
         {
+            LogCall("SaveNewVDITemplateObject");
             if (0 == m_handle)
                 return false;
 
@@ -1015,6 +1078,7 @@ namespace PSAdmin
 
         public bool RemoveVDITemplateObj(string szName, UInt32 dwID, Boolean bDeleteAllCreatedGuests, ref string error)
         {
+            LogCall("RemoveVDITemplateObj");
             if (0 == m_handle)
                 return false;
 
@@ -1035,6 +1099,7 @@ namespace PSAdmin
 
         public bool SetVDITemplateObj(UInt32 ObjID, UInt32 siteID, string szName, uint flags, XmlDocument xmlDoc, ref string error)
         {
+            LogCall("SetVDITemplateObj");
             if (0 == m_handle)
                 return false;
 
@@ -1052,6 +1117,7 @@ namespace PSAdmin
 
         public bool EncryptTemplatePassStr(string stringtoenc, ref string encstring, ref UInt32 enclength)
         {
+            LogCall("EncryptTemplatePassStr");
             IntPtr retVal = new IntPtr();
 
             bool ret = CRemoteSettingsDLL.Sett_EncTemplatePass(stringtoenc, ref(retVal), ref(enclength));
@@ -1066,6 +1132,7 @@ namespace PSAdmin
 
         public bool DecriptTemplatePassStr(string stringtodec, Boolean unicode, ref string decstring)
         {
+            LogCall("DecriptTemplatePassStr");
             IntPtr retVal = new IntPtr();
 
             bool ret = CRemoteSettingsDLL.Sett_DecTemplatePass(stringtodec, unicode, ref(retVal));

@@ -1,6 +1,6 @@
 namespace PSAdmin
 {
-    public static class Constants
+    public static partial class Constants
     {
         public const int MaxLengthString = 255;
         public const int MaxPortRange = 65535;

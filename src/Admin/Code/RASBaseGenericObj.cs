@@ -18,7 +18,8 @@ namespace PSAdmin
         ~RASBaseGenericObj()
         {
             IntPtr tmpPtr = m_RawData;
-            CRemoteSettingsDLL.Sett_FreeMem(tmpPtr);
+            if (tmpPtr != IntPtr.Zero)
+                CRemoteSettingsDLL.Sett_FreeMem(tmpPtr);
         }
        
         internal bool SerializeObject(bool bLoad, ref XmlDocument xmlDoc, ref uint objSiteId, ref bool bLock, ref string error)

@@ -54,7 +54,7 @@ namespace PSAdmin
             
             if (keyNode == null)
             {
-                if ((bool)Thread.GetData(Thread.GetNamedDataSlot("CreateXmlNode")))
+                if ((Thread.GetData(Thread.GetNamedDataSlot("CreateXmlNode")) as bool?) == true)
                 {
                     keyNode = parentNode.OwnerDocument.CreateNode(XmlNodeType.Element, XMLName, "");
                     parentNode.AppendChild(keyNode);

@@ -4,7 +4,7 @@ using System.Security;
 
 namespace PSAdmin
 {
-    public class CRemoteSettingsDLL
+    public partial class CRemoteSettingsDLL
     {
         [DllImport("RemoteSettings.dll", EntryPoint = "Sett_Init")]
         public static extern bool Sett_Init([MarshalAs(UnmanagedType.LPWStr)] string lpName);

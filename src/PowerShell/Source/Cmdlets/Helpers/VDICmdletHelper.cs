@@ -13,7 +13,7 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
             {
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "",
-                    ErrorCategory.NotConnected, null));
+                    ErrorCategory.ConnectionError, null));
             }
 
             XmlDocument outXml = new XmlDocument();
@@ -55,7 +55,7 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
             {
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "",
-                    ErrorCategory.NotConnected, null));
+                    ErrorCategory.ConnectionError, null));
             }
 
             string strErrorOut = "";
@@ -73,7 +73,7 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
             {
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "",
-                    ErrorCategory.NotConnected, null));
+                    ErrorCategory.ConnectionError, null));
             }
             
             string strErrorOut = "";
@@ -98,7 +98,7 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
             {
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "",
-                    ErrorCategory.NotConnected, null));
+                    ErrorCategory.ConnectionError, null));
             }
 
             string strErrorOut = "";
@@ -166,7 +166,7 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
             {
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "",
-                    ErrorCategory.NotConnected, null));
+                    ErrorCategory.ConnectionError, null));
             }
 
             VDIGuestDefaulSettings gsettingsObj = new VDIGuestDefaulSettings();
@@ -225,7 +225,7 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
             {
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "",
-                    ErrorCategory.NotConnected, null));
+                    ErrorCategory.ConnectionError, null));
             }
 
             // Convert to xml so it can be sent to the DB
@@ -303,7 +303,7 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
             {
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "",
-                    ErrorCategory.NotConnected, null));
+                    ErrorCategory.ConnectionError, null));
             }
 
             VDIGuest guestObj = null;
@@ -482,7 +482,7 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
             {
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "",
-                    ErrorCategory.NotConnected, null));
+                    ErrorCategory.ConnectionError, null));
             }
 
             // Create new object
@@ -546,7 +546,7 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
             {
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "",
-                    ErrorCategory.NotConnected, null));
+                    ErrorCategory.ConnectionError, null));
             }
 
             string tableDesc = RASObjFactory.GetNewObject(RASObjects.VDITemplate).GetObjectTableDesc();
@@ -604,7 +604,7 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
             {
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "",
-                    ErrorCategory.NotConnected, null));
+                    ErrorCategory.ConnectionError, null));
             }
 
             string strErrorOut = "";

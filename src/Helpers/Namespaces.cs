@@ -1,0 +1,5 @@
+// Namespaces that files of other versions import and that hold nothing used here.
+namespace RASRemotingLib.PSAdminCmdEngine { }
+namespace PSAdmin.Common { }
+namespace PSAdmin.Helper { }
+namespace PSAdmin.Core.Interfaces { }
