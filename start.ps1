@@ -3,4 +3,5 @@
 dotnet build "$PSScriptRoot/src/PSAdmin.csproj" -v q -nologo | Out-Null
 if ($LASTEXITCODE -ne 0) { throw "Build failed: run 'dotnet build src' to see why" }
 Import-Module "$PSScriptRoot/src/bin/Debug/net10.0/PSAdmin.dll"
+. "$PSScriptRoot/stubs/AccountDirectory/Register.ps1"
 Write-Host "PSAdmin imported. Log on: New-RASSession -Username admin -Password (ConvertTo-SecureString 'Passw0rd' -AsPlainText -Force) -Server localhost"

@@ -4,13 +4,37 @@ using System.Linq;
 using System.Management.Automation;
 using System.Net;
 using System.Xml;
+using RASAdminEngine.Core.Interface;
 using System.Security.Principal;
 using System.DirectoryServices.AccountManagement; // adding reference to System.DirectoryServices.AccountManagement
 
 namespace PSAdmin
 {
-    public class BaseCmdletHelper : PSCmdlet
+    public class BaseCmdletHelper : PSCmdlet, IInputModel
     {
+        private List<string> m_BoundParameters = new List<string>();
+
+        /// <summary>
+        /// The parameter set of the RASCmdlet whose model (or worker) this helper is.
+        /// </summary>
+        public new string ParameterSetName { get; private set; }
+
+        public void SetParameterSetName(string parameterSetName) { ParameterSetName = parameterSetName; }
+
+        public void SetBoundParameters(List<string> boundParameters) { m_BoundParameters = boundParameters; }
+
+        public List<string> GetBoundParameters() { return m_BoundParameters; }
+
+        /// <summary>
+        /// Runs this helper's cmdlet logic for a process (see BaseProcess.Use).
+        /// </summary>
+        internal void RunAsWorker()
+        {
+            BeginProcessing();
+            ProcessRecord();
+            EndProcessing();
+        }
+
         protected virtual bool UpdateNewListObject(ref RASBaseObj baseObj)
         {
             return true;

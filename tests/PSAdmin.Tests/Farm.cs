@@ -20,11 +20,12 @@ namespace PSAdmin.Tests
         private static Runspace Open()
         {
             var config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
-            var module = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../src/bin", config, "net10.0/PSAdmin.dll"));
+            var root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
+            var module = Path.Combine(root, "src/bin", config, "net10.0/PSAdmin.dll");
             var state = InitialSessionState.CreateDefault2();
             var runspace = RunspaceFactory.CreateRunspace(state);
             runspace.Open();
-            Run("Import-Module '" + module + "'", runspace);
+            Run("Import-Module '" + module + "'; . '" + Path.Combine(root, "stubs/AccountDirectory/Register.ps1") + "'", runspace);
             return runspace;
         }
 

@@ -54,6 +54,15 @@ namespace RASAdminEngine.Core
         {
             get { return m_Runtime == null ? new List<object>() : m_Runtime.Output; }
         }
+
+        /// <summary>
+        /// Runs an old cmdlet helper's logic and returns what it wrote: one object, or the list of them.
+        /// </summary>
+        protected object Work(PSAdmin.BaseCmdletHelper worker)
+        {
+            Use(worker).RunAsWorker();
+            return Output.Count == 1 ? Output[0] : Output;
+        }
     }
 
     public abstract class BaseProcess<TModel> : BaseProcess where TModel : IInputModel

@@ -5,7 +5,6 @@ using PSAdmin.Helper;
 
 namespace PSAdmin.Commands
 {
-    [Cmdlet("Get", "GW", DefaultParameterSetName = "Server")]
     [OutputType(typeof(GW))]
     public class GetGatewayCommand : BaseCmdletHelper
     {
