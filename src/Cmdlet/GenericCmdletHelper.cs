@@ -36,7 +36,7 @@ namespace PSAdmin
 
         }
 
-        protected void SetGenObjSettings(RASBaseGenericObj rasObj,uint siteID = 0)
+        internal void SetGenObjSettings(RASBaseGenericObj rasObj,uint siteID = 0)
         {
             if (RASSession.m_RemoteSettings == null)
             {

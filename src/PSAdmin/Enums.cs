@@ -220,6 +220,11 @@ namespace PSAdmin
         VDI = 28,
         Admin = 33,
         HALB = 40,
+        Notification = 170,
+        NotificationScript = 171,
+        Certificate = 172,
+        InvitationEmail = 173,
+        NotificationDefaults = 174,
     }
 
     public enum RASPubObjects : int

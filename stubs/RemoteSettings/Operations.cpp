@@ -4,7 +4,7 @@
 #include <sys/stat.h>
 
 // The outbox folder: $RAS_STANDIN_OUTBOX, or "outbox" in the data folder.
-inline std::string outboxDir() {
+std::string outboxDir() {
     const char* env = getenv("RAS_STANDIN_OUTBOX");
     std::string dir = env && *env ? env : dataDir() + "/outbox";
     mkdir(dir.c_str(), 0755);

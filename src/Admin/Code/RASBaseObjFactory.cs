@@ -1,3 +1,5 @@
+using RASAdminEngine.Core.OutputModels;
+
 namespace PSAdmin
 {
     public class RASObjFactory
@@ -29,6 +31,15 @@ namespace PSAdmin
 
                 case RASObjects.VDITemplate:
                     return new VDITemplate();
+
+                case RASObjects.Notification:
+                    return new RASNotification();
+
+                case RASObjects.NotificationScript:
+                    return new RASNotificationScript();
+
+                case RASObjects.Certificate:
+                    return new Certificate();
 
                 default:
                     break;
