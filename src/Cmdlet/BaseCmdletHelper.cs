@@ -349,7 +349,7 @@ namespace PSAdmin
             }
         }
 
-        protected void ImportSettings(string filePath)
+        internal void ImportSettings(string filePath)
         {
             if (RASSession.m_RemoteSettings == null)
             {
@@ -370,7 +370,7 @@ namespace PSAdmin
             WriteVerbose("Settings Imported Successfully from: " + filePath);
         }
 
-        protected void ExportSettings(string filePath)
+        internal void ExportSettings(string filePath)
         {
             if (RASSession.m_RemoteSettings == null)
             {

@@ -36,7 +36,7 @@ namespace PSAdmin
 
         }
 
-        protected void SetGenObjSettings(RASBaseGenericObj rasObj,uint siteID = 0)
+        internal void SetGenObjSettings(RASBaseGenericObj rasObj,uint siteID = 0)
         {
             if (RASSession.m_RemoteSettings == null)
             {
@@ -60,7 +60,7 @@ namespace PSAdmin
 /// Sends a test email through the email settings
 /// </summary>
 /// <param name="emails">Email address to send the mail to</param>
-        protected void SendTestMail(string emails)
+        internal void SendTestMail(string emails)
         {
             if (RASSession.m_RemoteSettings == null)
             {

@@ -1,5 +1,5 @@
 using System.Management.Automation;
-using RASAdminEngine.Processes;
+using RASConnectionProc = RASAdminEngine.Processes.RASConnectionProc;
 using PSAdmin.Helpers;
 using PSAdmin.Attributes;
 

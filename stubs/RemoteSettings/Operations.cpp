@@ -1,15 +1,6 @@
 // Stand-in for the farm's Publishing Agent and its RemoteSettings.dll, which cannot be had.
 // This file holds the farm operations that reach outside the farm: what would be sent is kept in the outbox.
 #include "farm.h"
-#include <sys/stat.h>
-
-// The outbox folder: $RAS_STANDIN_OUTBOX, or "outbox" in the data folder.
-inline std::string outboxDir() {
-    const char* env = getenv("RAS_STANDIN_OUTBOX");
-    std::string dir = env && *env ? env : dataDir() + "/outbox";
-    mkdir(dir.c_str(), 0755);
-    return dir;
-}
 
 EXPORT int Sett_SendSupportRequest(uint64_t h, const char16_t* email, const char16_t* description, char16_t** result, char16_t** err) {
     Farm& F = farm();

@@ -12,6 +12,7 @@
 #include <set>
 #include <sstream>
 #include <string>
+#include <sys/stat.h>
 
 #define EXPORT extern "C" __attribute__((visibility("default")))
 
@@ -139,6 +140,14 @@ inline bool readFile(const std::string& path, std::string& text) {
     ss << f.rdbuf();
     text = ss.str();
     return true;
+}
+
+// The outbox folder: $RAS_STANDIN_OUTBOX, or "outbox" in the data folder.
+inline std::string outboxDir() {
+    const char* env = getenv("RAS_STANDIN_OUTBOX");
+    std::string dir = env && *env ? env : dataDir() + "/outbox";
+    mkdir(dir.c_str(), 0755);
+    return dir;
 }
 
 // templates/<kind>_<table>.xml: what a new object (list), a fresh generic table (gen) or

@@ -291,6 +291,7 @@ namespace PSAdmin
                 list.Clear();
 
                 XmlNode keyNode = parentNode.SelectSingleNode(XMLName);
+                if (keyNode == null) return;  // saved empty: the key was removed
                 Type ItemType = list.GetType().GetGenericArguments()[0];
                 string csvstr = (string)GetXMLItem(keyNode.ParentNode, ItemType, keyNode.Name);
                 if ((csvstr.Length > 0) && (csvstr.LastIndexOf('*') == (csvstr.Length - 1)))

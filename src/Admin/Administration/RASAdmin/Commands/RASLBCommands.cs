@@ -5,7 +5,6 @@ using System.Management.Automation;
 
 namespace PSAdmin.Commands
 {
-    [Cmdlet(VerbsCommon.Get, "RASLBSettings")]
     [OutputType(typeof(RASLBSetting))]
     public class GetLBCommand : GenericCmdletHelper
     {
@@ -22,7 +21,6 @@ namespace PSAdmin.Commands
 
     }
 
-    [Cmdlet(VerbsCommon.Set, "RASLBSettings")]
     public class SetLBCommand : GenericCmdletHelper
     {
         [Parameter(Mandatory = false)]
