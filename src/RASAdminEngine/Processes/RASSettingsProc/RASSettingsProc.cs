@@ -256,7 +256,7 @@ namespace RASAdminEngine.Processes.RASSettingsProc
     }
 
     /// <summary>
-    /// Maps the parameters of the example onto RASMailboxSettings: the server and port make SMTPServer ("server:port").
+    /// Maps the parameters of the example onto RASMailboxSettings: the server and port make SMTPServer ("server:port", "" with no server).
     /// </summary>
     public class SetRASMailboxSettingsProc : SetSettingsProc<SetRASMailboxSettingsProcModel, RASMailboxSettings>
     {
@@ -274,7 +274,7 @@ namespace RASAdminEngine.Processes.RASSettingsProc
             }
             if (bound.Contains("Server")) host = model.Server;
             if (bound.Contains("Port")) port = ":" + model.Port;
-            sett.SMTPServer = host + port;
+            sett.SMTPServer = host.Length > 0 ? host + port : "";
             if (bound.Contains("ReplyAddress")) sett.SenderAddress = model.ReplyAddress;
             if (bound.Contains("AuthUser"))
             {
