@@ -60,7 +60,7 @@ namespace PSAdmin
 /// Sends a test email through the email settings
 /// </summary>
 /// <param name="emails">Email address to send the mail to</param>
-        protected void SendTestMail(string emails)
+        internal void SendTestMail(string emails)
         {
             if (RASSession.m_RemoteSettings == null)
             {

@@ -3,7 +3,6 @@
 // with the invitation settings (generic table 173), and what would be sent is kept in the outbox.
 #include "farm.h"
 
-std::string outboxDir();  // Operations.cpp
 
 namespace {
 
