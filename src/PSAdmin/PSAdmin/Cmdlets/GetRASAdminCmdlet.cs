@@ -4,7 +4,7 @@ using System.Management.Automation;
 namespace PSAdmin.Commands
 {
     #region CLASS GetRASAdminCommand (Cmdlet Get-RASAdminAccount)
-    [Cmdlet(VerbsCommon.Get, "RASAdminAccount", DefaultParameterSetName = "Name"), OutputType(typeof(RASAdmin))]
+    [OutputType(typeof(RASAdmin))]
     public class GetRASAdminCommand : AdminCmdletHelper
     {
         #region Parameters

@@ -4,7 +4,6 @@ using System.Management.Automation;
 namespace PSAdmin.Commands
 {
     #region CLASS RemoveRASAdminCommand (Cmdlet Remove-RASAdminAccount)
-    [Cmdlet(VerbsCommon.Remove, "RASAdminAccount", DefaultParameterSetName = "Id")]
     public class RemoveRASAdminCommand : AdminCmdletHelper
     {
         #region Parameters

@@ -17,7 +17,7 @@ namespace PSAdmin
         /// </summary>
         /// <param name="objTableID">Specifies whether you are retrieving users or roles.</param>
         /// <returns></returns>
-        protected List<RASBaseObj> GetListOfAdminObj(RASObjects objTableID)
+        internal List<RASBaseObj> GetListOfAdminObj(RASObjects objTableID)
         {
             if (RASSession.m_RemoteSettings == null)
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "", ErrorCategory.ConnectionError, null));
@@ -41,7 +41,7 @@ namespace PSAdmin
         /// <param name="objId">The unique identifier of the administrative role or user.</param>
         /// <param name="bLock">Indicates whether the method locks the administrative role or user.</param>
         /// <returns></returns>
-        protected RASBaseObj GetAdminObjByID(RASObjects objTableID, uint objId, bool bLock)
+        internal RASBaseObj GetAdminObjByID(RASObjects objTableID, uint objId, bool bLock)
         {
             if (RASSession.m_RemoteSettings == null)
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "", ErrorCategory.ConnectionError, null));
@@ -79,10 +79,10 @@ namespace PSAdmin
             try
             {
                 // get the user account for supplied user name
-                NTAccount account = new NTAccount(name);
+                string nameOnly = "", domain = "";
+                bool isUser = true;
                 // retrieve a SID for the user
-                SecurityIdentifier sid = account.Translate(typeof(SecurityIdentifier)) as SecurityIdentifier;
-                sGUID = sid.ToString();
+                RASAdminEngine.Core.ProcessEngine.GetService<RASAdminEngine.Core.Interface.IAccountManagement>().TranslateAccount(name, ref sGUID, ref nameOnly, ref domain, ref isUser);
             }
             catch (Exception e)
             {
@@ -128,7 +128,7 @@ namespace PSAdmin
             name = domain = sid = "";
             bool isUser = true;
 
-            if (!TranslateAccount(Name, ref sid, ref domain, ref name, ref isUser))
+            if (!RASAdminEngine.Core.ProcessEngine.GetService<RASAdminEngine.Core.Interface.IAccountManagement>().TranslateAccount(Name, ref sid, ref domain, ref name, ref isUser))
                 ThrowTerminatingError(new ErrorRecord(new System.Exception("Failed to translate account for " + Name), "", ErrorCategory.InvalidResult, null));
 
             AdminType newType = isUser ? AdminType.User : AdminType.Group;
@@ -196,7 +196,7 @@ namespace PSAdmin
             }
             catch (Exception e)
             {
-                if (bLock) UnlockObj(adminObj);
+                if (bLock && adminObj != null) UnlockObj(adminObj);
                 ThrowTerminatingError(new ErrorRecord(e, "", ErrorCategory.InvalidResult, null));
             }
             return (RASAdmin) adminObj;
@@ -236,7 +236,7 @@ namespace PSAdmin
         /// Sets the configuration of an administrative role or user to the values defined in the administrative role or user object.
         /// </summary>
         /// <param name="adminObj">The administrative role or user object to update.</param>
-        protected void SetAdminObj(RASAdmin adminObj)
+        internal void SetAdminObj(RASAdmin adminObj)
         {
             if (RASSession.m_RemoteSettings == null)
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "", ErrorCategory.ConnectionError, null));

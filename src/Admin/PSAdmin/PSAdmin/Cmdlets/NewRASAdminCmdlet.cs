@@ -4,7 +4,7 @@ using System.Management.Automation;
 namespace PSAdmin.Commands
 {
     #region CLASS NewRASAdminCommand (Cmdlet New-RASAdminAccount)
-    [Cmdlet(VerbsCommon.New, "RASAdminAccount"), OutputType(typeof(RASAdmin))]
+    [OutputType(typeof(RASAdmin))]
     public class NewRASAdminCommand : AdminCmdletHelper
     {
         #region Parameters

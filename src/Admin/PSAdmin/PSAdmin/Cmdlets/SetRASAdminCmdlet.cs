@@ -4,7 +4,6 @@ using System.Management.Automation;
 namespace PSAdmin.Commands
 {
     #region CLASS SetRASAdminCommand (Cmdlet Set-RASAdminAccount)
-    [Cmdlet(VerbsCommon.Set, "RASAdminAccount", DefaultParameterSetName = "Name")]
     public class SetRASAdminCommand : AdminCmdletHelper
     {
         #region Parameters

@@ -1,0 +1,16 @@
+namespace RASAdminEngine.Core.OutputModels
+{
+    /// <summary>
+    /// An administrator account: the existing RASAdmin under the name the new cmdlets use.
+    /// </summary>
+    public class RASAdminAccount : PSAdmin.RASAdmin
+    {
+    }
+
+    /// <summary>
+    /// Power permissions are RASAdmin's permissions node (allow flags, all sites or the site list): RASAdmin carries them.
+    /// </summary>
+    public class RASPowerPermission : PSAdmin.RASAdmin
+    {
+    }
+}
