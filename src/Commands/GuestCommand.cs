@@ -7,7 +7,7 @@ namespace PSAdmin.Commands
 {
     #region VDIGuest
     [Cmdlet(VerbsCommon.New, "VDIGuest", DefaultParameterSetName = "Id", HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#New-VDIGuest")]
-    [OutputType(typeof(RASAdminEngine.Core.OutputModels.VDIGuest))]
+    [OutputType(typeof(VDIGuest))]
     public class NewVDIGuestCommand : RASCmdlet<VDIGuestProc.NewVDIGuestProcModel, VDIGuestProc.NewVDIGuestProc>
     {
     }
@@ -21,7 +21,7 @@ namespace PSAdmin.Commands
     }
 
     [Cmdlet(VerbsCommon.Get, "VDIGuest", HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#Get-VDIGuest")]
-    [OutputType(typeof(RASAdminEngine.Core.OutputModels.VDIGuest))]
+    [OutputType(typeof(VDIGuest))]
     public class GetVDIGuestCommand : RASCmdlet<VDIGuestProc.GetVDIGuestProcModel, VDIGuestProc.GetVDIGuestProc>
     {
     }
@@ -37,7 +37,7 @@ namespace PSAdmin.Commands
 
     #region VDISettings
     [Cmdlet(VerbsCommon.Get, "VDISettings", HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#Get-VDISettings")]
-    [OutputType(typeof(RASAdminEngine.Core.OutputModels.VDISettings))]
+    [OutputType(typeof(VDISettings))]
     public class GetVDISettingsCommand : RASCmdlet<VDIGuestProc.GetVDIProcModel, VDIGuestProc.GetVDISettingsProc>
     {
     }
@@ -54,7 +54,7 @@ namespace PSAdmin.Commands
 
     #region VDIPersistentGuest
     [Cmdlet(VerbsCommon.Get, "VDIPersistentGuest", HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#Get-VDIPersistentGuest")]
-    [OutputType(typeof(RASAdminEngine.Core.OutputModels.VDIPersistentGuest))]
+    [OutputType(typeof(VDIPersistentGuest))]
     public class GetVDIPersistentGuestCommand : RASCmdlet<VDIGuestProc.GetVDIProcModel, VDIGuestProc.GetVDIPersistentGuestProc>
     {
     }

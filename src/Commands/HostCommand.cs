@@ -7,7 +7,7 @@ namespace PSAdmin.Commands
 {
     #region VDIHost
     [Cmdlet(VerbsCommon.New, "VDIHost", DefaultParameterSetName = "Server", HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#New-VDIHost")]
-    [OutputType(typeof(RASAdminEngine.Core.OutputModels.VDIHost))]
+    [OutputType(typeof(VDIHost))]
     public class NewVDIHostCommand : RASCmdlet<VDIHostProc.NewVDIHostProcModel, VDIHostProc.NewVDIHostProc>
     {
     }
@@ -23,7 +23,7 @@ namespace PSAdmin.Commands
 
 
     [Cmdlet(VerbsCommon.Get, "VDIHost", DefaultParameterSetName = "Server", HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#Get-VDIHost")]
-    [OutputType(typeof(RASAdminEngine.Core.OutputModels.VDIHost))]
+    [OutputType(typeof(VDIHost))]
     public class GetVDIHostCommand : RASCmdlet<VDIHostProc.GetVDIHostProcModel, VDIHostProc.GetVDIHostProc>
     {
     }

@@ -7,14 +7,14 @@ namespace PSAdmin.Commands
 {
     #region VDITemplate
     [Cmdlet(VerbsCommon.New, "VDITemplate", DefaultParameterSetName = "Id", HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#New-VDITemplate")]
-    [OutputType(typeof(RASAdminEngine.Core.OutputModels.VDITemplate))]
+    [OutputType(typeof(VDITemplate))]
     public class NewVDITemplateCommand : RASCmdlet<VDITemplateProc.NewVDITemplateProcModel, VDITemplateProc.NewVDITemplateProc>
     {
     }
 
 
     [Cmdlet(VerbsCommon.Get, "VDITemplate", DefaultParameterSetName = "Name", HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#Get-VDITemplate")]
-    [OutputType(typeof(RASAdminEngine.Core.OutputModels.VDITemplate))]
+    [OutputType(typeof(VDITemplate))]
     public class GetVDITemplateCommand : RASCmdlet<VDITemplateProc.GetVDITemplateProcModel, VDITemplateProc.GetVDITemplateProc>
     {
     }
@@ -73,7 +73,7 @@ namespace PSAdmin.Commands
 
     #region VDITemplateSettings
     [Cmdlet(VerbsCommon.Get, "VDITemplateSettings", HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#Get-VDITemplateSettings")]
-    [OutputType(typeof(RASAdminEngine.Core.OutputModels.VDITemplateSettings))]
+    [OutputType(typeof(VDITemplateSettings))]
     public class GetVDITemplateSettingsCommand : RASCmdlet<VDIGuestProc.GetVDIProcModel, VDITemplateProc.GetVDITemplateSettingsProc>
     {
     }

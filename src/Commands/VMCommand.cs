@@ -6,7 +6,7 @@ using PSAdmin.Attributes;
 namespace PSAdmin.Commands
 {
     [Cmdlet(VerbsCommon.Get, "VM", DefaultParameterSetName = "SiteId", HelpUri = "https://docs.example/ras/v17/PowerShell-Guide/PSAdmin/index.html#Get-VM")]
-    [OutputType(typeof(RASAdminEngine.Core.OutputModels.VM))]
+    [OutputType(typeof(VM))]
     public class GetVMCommand : RASCmdlet<VMProc.GetVMProcModel, VMProc.GetVMProc>
     {
     }

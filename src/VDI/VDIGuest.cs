@@ -63,14 +63,14 @@ namespace PSAdmin
 
         public VDIGuest()
         {
-            DefGuestSett = RASSession.VDIGuestDefSett;
+            DefGuestSett = new VDICmdletHelper().GetNewDefGusetSettings();
         }
 
         public VDIGuest(
             VM  otherVM
             )
         {
-            DefGuestSett = RASSession.VDIGuestDefSett;
+            DefGuestSett = new VDICmdletHelper().GetNewDefGusetSettings();
             SiteId          = otherVM.SiteId; 
             Id              = otherVM.Id;
             VDIHostId       = otherVM.VDIHostId; 

@@ -30,6 +30,9 @@ namespace PSAdmin
                 case RASObjects.VDITemplate:
                     return new VDITemplate();
 
+                case RASObjects.VDIPool:
+                    return new RASAdminEngine.Core.OutputModels.VDIPool();
+
                 default:
                     break;
             }

@@ -49,4 +49,46 @@ namespace PSAdmin
         /// </summary>
         Paused = 3
     }
+
+    /// <summary>
+    /// Commands on the user session of a VDI guest
+    /// </summary>
+    public enum VDISessionCmd : uint
+    {
+        LogOff = 0,
+        Disconnect = 1
+    }
+
+    /// <summary>
+    /// Commands on a process running in a VDI guest
+    /// </summary>
+    public enum VDIProcessCmd : uint
+    {
+        Kill = 0
+    }
+
+    /// <summary>
+    /// Commands on a VDI template
+    /// </summary>
+    public enum VDITemplateCmd : uint
+    {
+        /// <summary>
+        /// Start the template's VM so that it can be changed
+        /// </summary>
+        EnterMaintenance = 0,
+        /// <summary>
+        /// Stop the template's VM
+        /// </summary>
+        ExitMaintenance = 1
+    }
+
+    /// <summary>
+    /// State of the user session of a VDI guest
+    /// </summary>
+    public enum VDISessionState : uint
+    {
+        None = 0,
+        Active = 1,
+        Disconnected = 2
+    }
 }

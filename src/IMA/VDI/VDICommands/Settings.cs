@@ -2,7 +2,6 @@ using System.Management.Automation; //PowerShell API
 
 namespace PSAdmin.Commands
 {
-    [Cmdlet(VerbsCommon.Get, "VDISettings")]
     [OutputType(typeof(VDISettings))]
     public class GetVDSettingsCommand : VDICmdletHelper
     {

@@ -8,7 +8,7 @@ namespace PSAdmin
 {
     public class VDICmdletHelper : GenericCmdletHelper
     {
-        protected List<VDIPersistentGuest> GetListOfVDIPersGuestObj(uint siteId)
+        internal List<VDIPersistentGuest> GetListOfVDIPersGuestObj(uint siteId)
         {
             if (RASSession.m_RemoteSettings == null)
             {
@@ -50,7 +50,7 @@ namespace PSAdmin
             return objsList;
         }
 
-        protected void RemovePersGuestObjByID(uint hostId, string guestId, uint siteId)
+        internal void RemovePersGuestObjByID(uint hostId, string guestId, uint siteId)
         {
             if (RASSession.m_RemoteSettings == null)
             {
