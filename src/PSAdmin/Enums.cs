@@ -220,6 +220,7 @@ namespace PSAdmin
         VDI = 28,
         Admin = 33,
         HALB = 40,
+        VDIPool = 150,
         Notification = 170,
         NotificationScript = 171,
         Certificate = 172,

@@ -41,6 +41,9 @@ namespace PSAdmin
                 case RASObjects.Certificate:
                     return new Certificate();
 
+                case RASObjects.VDIPool:
+                    return new RASAdminEngine.Core.OutputModels.VDIPool();
+
                 default:
                     break;
             }
