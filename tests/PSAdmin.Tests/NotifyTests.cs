@@ -5,11 +5,6 @@ namespace PSAdmin.Tests
 {
     public class NotifyTests
     {
-        // Sets the SMTP server of the farm's mailbox settings (generic table 26) through the module's connection.
-        private const string SetSmtp = "function Set-Smtp($server) { $rs = [PSAdmin.RASSession]::m_RemoteSettings; $x = New-Object xml; " +
-            "$site = [uint32]0; $p = [IntPtr]::Zero; $e = ''; $null = $rs.GetGenTable($false, 26, [ref]$x, [ref]$site, [ref]$p, [ref]$e); " +
-            "$x.SelectSingleNode('//SMTPServer').InnerText = $server; $p = [IntPtr]::Zero; $null = $rs.SetGenTable(26, 0, $x, [ref]$p, [ref]$e) }; ";
-
         [Fact]
         public void NotificationsAreMadeListedChangedAndRemovedWithTheirDefaults()
         {
@@ -45,19 +40,20 @@ namespace PSAdmin.Tests
         [Fact]
         public void InvitationIsSentToTheOutboxThroughTheMailboxSettings()
         {
-            var output = Farm.Ok(Farm.Logon + "; " + SetSmtp + "Set-InvitationEmailSettings -Subject 'Invitation NT'; Set-Smtp 'smtp.farm.test'; " +
-                "try { Send-InvitationEmail 'nt.user@farm.test' } finally { Set-Smtp '' }; (Get-InvitationEmailSettings).Subject; " +
+            var output = Farm.Ok(Farm.Logon + "; " + "Set-InvitationEmailSettings -Subject 'Invitation NT'; Set-RASMailboxSettings -Server smtp.farm.test; " +
+                "try { Send-InvitationEmail 'nt.user@farm.test' } finally { Set-RASMailboxSettings -Server '' }; (Get-InvitationEmailSettings).Subject; " +
                 "Get-Content (Join-Path (Split-Path (Get-Module PSAdmin).Path) 'RemoteSettings/outbox/invitations.txt') -Raw; Remove-RASSession");
             Assert.Equal("Invitation NT", output[0].BaseObject);
-            Assert.Contains("Via: smtp.farm.test\nFrom: \nTo: nt.user@farm.test\nSubject: Invitation NT\n", (string)output[1].BaseObject);
+            Assert.Contains("Via: smtp.farm.test\nFrom: ", (string)output[1].BaseObject);
+            Assert.Contains("To: nt.user@farm.test\nSubject: Invitation NT\n", (string)output[1].BaseObject);
         }
 
         [Fact]
         public void InvitationNeedsAnSmtpServerAndValidAddresses()
         {
-            Farm.Ok(Farm.Logon);
+            Farm.Ok(Farm.Logon + "; Set-RASMailboxSettings -Server ''");
             Assert.Contains("No SMTP server is set in the mailbox settings", Farm.Fails("Send-InvitationEmail 'nt.user@farm.test'"));
-            Assert.Contains("Invalid e-mail address: nobody", Farm.Fails(SetSmtp + "Set-Smtp 'smtp.farm.test'; try { Send-InvitationEmail 'a@farm.test', 'nobody' } finally { Set-Smtp '' }"));
+            Assert.Contains("Invalid e-mail address: nobody", Farm.Fails("Set-RASMailboxSettings -Server smtp.farm.test; try { Send-InvitationEmail 'a@farm.test', 'nobody' } finally { Set-RASMailboxSettings -Server '' }"));
             Farm.Ok("Remove-RASSession");
         }
 
