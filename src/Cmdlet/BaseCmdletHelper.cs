@@ -64,7 +64,7 @@ namespace PSAdmin
             return listOfRASObjs;
         }
 
-        protected RASBaseObj AddListObj(RASObjects objTableID, uint objSiteId, string ObjName,
+        internal RASBaseObj AddListObj(RASObjects objTableID, uint objSiteId, string ObjName,
                                        RASAgentOSType agentOSType = RASAgentOSType.Win32, bool Install = false, string UserName = "", string Password = "", bool Restart = true)
         {
             if (RASSession.m_RemoteSettings == null)
@@ -100,7 +100,7 @@ namespace PSAdmin
             return GetListObjByID(objTableID, objId, false);
         }
 
-        protected void DelListObj(RASObjects objTableID, string ObjName, uint objId,
+        internal void DelListObj(RASObjects objTableID, string ObjName, uint objId,
                                      RASAgentOSType agentOSType = RASAgentOSType.Win32, bool Uninstall = false, string UserName = "", string Password = "")
         {
             if (RASSession.m_RemoteSettings == null)
@@ -124,7 +124,7 @@ namespace PSAdmin
 
         }
 
-        protected RASBaseObj GetListObjByName(RASObjects objTableID, uint siteId, string ObjName, bool bLock)
+        internal RASBaseObj GetListObjByName(RASObjects objTableID, uint siteId, string ObjName, bool bLock)
         {
             if (RASSession.m_RemoteSettings == null)
             {
@@ -182,7 +182,7 @@ namespace PSAdmin
             return baseObj;
         }
 
-        protected List<RASBaseObj> GetListOfListObj( RASObjects objTableID, uint siteId)
+        internal List<RASBaseObj> GetListOfListObj( RASObjects objTableID, uint siteId)
         {
             if (RASSession.m_RemoteSettings == null)
             {
@@ -202,7 +202,7 @@ namespace PSAdmin
             return baseObjList;
         }
 
-        protected void SetListObj( RASBaseObj baseObj, uint flags = 0  )
+        internal void SetListObj( RASBaseObj baseObj, uint flags = 0  )
         {
             if (RASSession.m_RemoteSettings == null)
             {
@@ -226,7 +226,7 @@ namespace PSAdmin
                 ThrowTerminatingError(new ErrorRecord(new Exception("Failed to update " + baseObj.GetObjectTableDesc() + " - " + error), "", ErrorCategory.InvalidResult, null));
         }
 
-        protected bool UnlockObj(RASBaseObj baseObj)
+        internal bool UnlockObj(RASBaseObj baseObj)
         {
             if (RASSession.m_RemoteSettings == null)
             {
@@ -254,7 +254,7 @@ namespace PSAdmin
             return true;
         }
 
-        internal RASBaseGenericObj GetDefaultListObject( uint siteId, bool bLock = false)
+        internal RASBaseGenericObj GetDefaultListObject( uint siteId, bool bLock = false, RASBaseGenericObj defObj = null)
         {
             if (RASSession.m_RemoteSettings == null)
             {
@@ -263,7 +263,7 @@ namespace PSAdmin
 
             XmlDocument xmlDocObj = new XmlDocument();
             string error = "";
-            RASBaseGenericObj baseObj = new RDSDefaultAgentSettings();
+            RASBaseGenericObj baseObj = defObj ?? new RDSDefaultAgentSettings();
             if (!RASSession.m_RemoteSettings.GetDefaultListObj(baseObj.GetDBTableID(), bLock, ref xmlDocObj, ref siteId, ref error))
             {
                 ThrowTerminatingError(new ErrorRecord(new Exception("Failed to retrieve defaults for " + baseObj.GetObjectTableDesc() + " - " + error), "", ErrorCategory.InvalidOperation, null));
@@ -275,7 +275,7 @@ namespace PSAdmin
             return baseObj;
         }
 
-        protected void SetDefaultListObject(RASBaseGenericObj baseDefObj, uint siteId)
+        internal void SetDefaultListObject(RASBaseGenericObj baseDefObj, uint siteId)
         {
             if (RASSession.m_RemoteSettings == null)
             {

@@ -220,6 +220,7 @@ namespace PSAdmin
         VDI = 28,
         Admin = 33,
         HALB = 40,
+        GWDefaultSettings = 110,
     }
 
     public enum RASPubObjects : int

@@ -142,8 +142,8 @@ EXPORT int Sett_GetNewListObj(uint32_t table, const char16_t* name, uint32_t sit
     return 1;
 }
 
-// install/restart/username/password/OS type: no agent is installed by the stand-in.
-EXPORT int Sett_SaveNewListObj(uint64_t h, uint32_t table, const char16_t* name, const char16_t* xml, int /*install*/, int /*restart*/,
+// install: the agent is recorded as installed on the server; restart/username/password/OS type: unused.
+EXPORT int Sett_SaveNewListObj(uint64_t h, uint32_t table, const char16_t* name, const char16_t* xml, int install, int /*restart*/,
                                const char16_t* /*username*/, const char16_t* /*password*/, uint32_t /*osType*/, uint32_t site,
                                uint32_t* id, char16_t** err) {
     Farm& F = farm();
@@ -157,6 +157,7 @@ EXPORT int Sett_SaveNewListObj(uint64_t h, uint32_t table, const char16_t* name,
     o.id = t->next++;
     o.site = (table == kSiteTable) ? o.id : site;  // a site belongs to itself
     o.xml = toUtf8(xml);
+    o.agent = install != 0;
     t->objs[o.id] = o;
     if (id) *id = o.id;
     return 1;

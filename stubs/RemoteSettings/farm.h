@@ -159,6 +159,7 @@ struct ListObj {
     uint32_t id = 0, site = 0;
     std::string name, xml;  // xml: the whole <RootXML> document, exactly as saved
     uint64_t lock = 0;      // handle holding the lock, 0 = none
+    bool agent = false;     // an agent was installed on the server (saved with install)
 };
 
 struct ListTable {

@@ -5,7 +5,6 @@ using System.IO;
 
 namespace PSAdmin.Commands
 {
-    [Cmdlet(VerbsCommon.Set, "GW", DefaultParameterSetName = "Server")]
     public class SetGatewayCommand : BaseCmdletHelper
     {
         #region Parameters

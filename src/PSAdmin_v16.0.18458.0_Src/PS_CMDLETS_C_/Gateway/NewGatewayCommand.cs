@@ -6,7 +6,6 @@ using System.Security;
 
 namespace PSAdmin.Commands
 {
-    [Cmdlet("New", "GW", DefaultParameterSetName = "Server")]
     [OutputType(typeof(GW))]
     public class NewGatewayCommand : BaseCmdletHelper
     {

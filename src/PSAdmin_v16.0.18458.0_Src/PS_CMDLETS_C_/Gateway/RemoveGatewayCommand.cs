@@ -6,7 +6,6 @@ using PSAdmin.Helper;
 
 namespace PSAdmin.Commands
 {
-    [Cmdlet("Remove", "GW", DefaultParameterSetName = "Id")]
     public class RemoveGatewayCommand : BaseCmdletHelper
     {
         #region Position 0
