@@ -226,7 +226,7 @@ namespace PSAdmin
                 ThrowTerminatingError(new ErrorRecord(new Exception("Failed to update " + baseObj.GetObjectTableDesc() + " - " + error), "", ErrorCategory.InvalidResult, null));
         }
 
-        protected bool UnlockObj(RASBaseObj baseObj)
+        internal bool UnlockObj(RASBaseObj baseObj)
         {
             if (RASSession.m_RemoteSettings == null)
             {
@@ -254,7 +254,7 @@ namespace PSAdmin
             return true;
         }
 
-        internal RASBaseGenericObj GetDefaultListObject( uint siteId, bool bLock = false)
+        internal RASBaseGenericObj GetDefaultListObject( uint siteId, bool bLock = false, RASBaseGenericObj defObj = null)
         {
             if (RASSession.m_RemoteSettings == null)
             {
@@ -263,7 +263,7 @@ namespace PSAdmin
 
             XmlDocument xmlDocObj = new XmlDocument();
             string error = "";
-            RASBaseGenericObj baseObj = new RDSDefaultAgentSettings();
+            RASBaseGenericObj baseObj = defObj ?? new RDSDefaultAgentSettings();
             if (!RASSession.m_RemoteSettings.GetDefaultListObj(baseObj.GetDBTableID(), bLock, ref xmlDocObj, ref siteId, ref error))
             {
                 ThrowTerminatingError(new ErrorRecord(new Exception("Failed to retrieve defaults for " + baseObj.GetObjectTableDesc() + " - " + error), "", ErrorCategory.InvalidOperation, null));
@@ -275,7 +275,7 @@ namespace PSAdmin
             return baseObj;
         }
 
-        protected void SetDefaultListObject(RASBaseGenericObj baseDefObj, uint siteId)
+        internal void SetDefaultListObject(RASBaseGenericObj baseDefObj, uint siteId)
         {
             if (RASSession.m_RemoteSettings == null)
             {
