@@ -222,6 +222,7 @@ namespace PSAdmin
         HALB = 40,
         GWDefaultSettings = 110,
         VDIPool = 150,
+        RDSSchedule = 160,
         Notification = 170,
         NotificationScript = 171,
         Certificate = 172,

@@ -9,7 +9,6 @@ namespace PSAdmin.Commands
 
     //Set-RDSDefaults
 
-    [Cmdlet("Set", "RDSDefaultSettings")]
     public class SetRDSAgentDefaultsCommand : BaseCmdletHelper
     {
         [Parameter(Mandatory = false)]

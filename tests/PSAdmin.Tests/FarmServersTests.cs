@@ -28,9 +28,7 @@ namespace PSAdmin.Tests
             Assert.Equal(new object[] { 8443u, 1200u }, defaults.Where(o => o != null).Select(o => o.BaseObject));
         }
 
-        private const string NeedsRDSCmdlets = "Needs src/Files/PSAdmin/Commands/RDSCmdlets.cs compiled (issue 8's schedule and session types)";
-
-        [Fact(Skip = NeedsRDSCmdlets)]
+        [Fact]
         public void RDSHostsAndGroupsAreAddedChangedAndRemoved()
         {
             var output = Farm.Ok(Farm.Logon + "; $a = New-RDS rds1.farm.test; $b = New-RDS rds.groups.test -NoInstall; New-RDSGroup GroupsTest | Out-Null; " +
@@ -55,7 +53,7 @@ namespace PSAdmin.Tests
             Assert.Contains("is the licensing site and cannot be removed", Farm.Fails(Farm.Logon + "; try { Remove-Site -Id 1 } finally { Remove-RASSession }"));
         }
 
-        [Fact(Skip = NeedsRDSCmdlets)]
+        [Fact]
         public void PublishingAgentsKeepTheirSitesOrderAndMaster()
         {
             var output = Farm.Ok(Farm.Logon + "; $s = New-Site PATest pa.patest.test; $p = New-PA pa2.patest.test -SiteId $s.Id -NoInstall; " +

@@ -44,6 +44,9 @@ namespace PSAdmin
                 case RASObjects.VDIPool:
                     return new RASAdminEngine.Core.OutputModels.VDIPool();
 
+                case RASObjects.RDSSchedule:
+                    return new RASAdminEngine.Core.OutputModels.RDSSchedItem();
+
                 default:
                     break;
             }

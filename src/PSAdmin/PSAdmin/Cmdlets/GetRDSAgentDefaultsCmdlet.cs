@@ -3,7 +3,7 @@ using System.Management.Automation;
 namespace PSAdmin.Commands
 {
     #region CLASS GetRDSAgentDefaultsCommand (Cmdlet Get-RDSDefaultSettings)
-    [Cmdlet(VerbsCommon.Get, "RDSDefaultSettings"), OutputType(typeof(RDSDefaultAgentSettings))]
+    [OutputType(typeof(RDSDefaultAgentSettings))]
     public class GetRDSAgentDefaultsCommand : BaseCmdletHelper
     {
         #region Parameters
