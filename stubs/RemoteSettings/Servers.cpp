@@ -30,29 +30,50 @@ std::string agentState(const ListObj& o) {
     return o.agent ? "OK" : "Agent not installed";
 }
 
-// data/inventory.ini, section [rds-sessions]: "<server> = <user>: <app>, <app>", one line a session.
-std::string rdsSessions(const std::string& server) {
-    std::string text, line, s;
-    readFile(dataDir() + "/inventory.ini", text);
-    std::istringstream in(text);
-    bool mine = false;
-    uint32_t n = 0;
-    while (std::getline(in, line)) {
-        line = trim(line);
-        if (line.empty() || line[0] == '#') continue;
-        if (line[0] == '[') { mine = line == "[rds-sessions]"; continue; }
-        size_t eq = line.find('='), colon = line.find(':', eq);
-        if (!mine || eq == std::string::npos || !ieq(trim(line.substr(0, eq)), server)) continue;
-        std::string user = trim(line.substr(eq + 1, colon == std::string::npos ? std::string::npos : colon - eq - 1));
-        s += "<Session><SessionID>" + std::to_string(++n) + "</SessionID><User>" + xmlEscape(user) + "</User><Apps>";
-        if (colon != std::string::npos)
-            for (auto& app : split(line.substr(colon + 1), ',')) s += "<App>" + xmlEscape(app) + "</App>";
+// The <Sessions> of the status of the RDS of that server name.
+std::string rdsSessionsXml(const std::string& server) {
+    std::string s;
+    for (auto& r : rdsSessions()) {
+        if (!ieq(r.server, server)) continue;
+        s += "<Session><SessionID>" + std::to_string(r.id) + "</SessionID><User>" + xmlEscape(r.user) + "</User><State>" +
+             (r.disconnected ? "Disconnected" : "Active") + "</State><Apps>";
+        for (auto& app : r.apps) s += "<App><PID>" + std::to_string(app.first) + "</PID><Name>" + xmlEscape(app.second) + "</Name></App>";
         s += "</Apps></Session>";
     }
     return "<Sessions>" + s + "</Sessions>";
 }
 
 }  // namespace
+
+// data/inventory.ini, section [rds-sessions]: "<server> = <user>: <app>, <app>", one line a session.
+// Sessions are numbered per server from 1, processes from 1004 in steps of 4.
+std::vector<RDSession>& rdsSessions() {
+    static std::vector<RDSession> sessions;
+    static bool loaded = false;
+    if (loaded) return sessions;
+    loaded = true;
+    std::string text, line;
+    readFile(dataDir() + "/inventory.ini", text);
+    std::istringstream in(text);
+    bool mine = false;
+    uint32_t pid = 1000;
+    while (std::getline(in, line)) {
+        line = trim(line);
+        if (line.empty() || line[0] == '#') continue;
+        if (line[0] == '[') { mine = line == "[rds-sessions]"; continue; }
+        size_t eq = line.find('='), colon = line.find(':', eq);
+        if (!mine || eq == std::string::npos) continue;
+        RDSession r;
+        r.server = trim(line.substr(0, eq));
+        r.user = trim(line.substr(eq + 1, colon == std::string::npos ? std::string::npos : colon - eq - 1));
+        for (auto& other : sessions) r.id += ieq(other.server, r.server);
+        ++r.id;
+        if (colon != std::string::npos)
+            for (auto& app : split(line.substr(colon + 1), ',')) r.apps.push_back({pid += 4, app});
+        sessions.push_back(r);
+    }
+    return sessions;
+}
 
 // The status of a server the farm holds (tables 1 RDS, 3 gateway, 7 publishing agent) or of a site (table 9):
 // <RootXML><Server/><SiteID/><AgentState/>[<Sessions>..]</RootXML>, or <RootXML><Name/><SiteID/><PAs/><RDSs/><GWs/></RootXML>.
@@ -78,7 +99,7 @@ EXPORT int Sett_GetServerStatus(uint64_t h, uint32_t table, uint32_t id, char16_
         }
     } else {
         s += "<Server>" + xmlEscape(o.name) + "</Server><SiteID>" + std::to_string(o.site) + "</SiteID><AgentState>" + agentState(o) + "</AgentState>";
-        if (table == 1) s += rdsSessions(o.name);
+        if (table == 1) s += rdsSessionsXml(o.name);
     }
     out(xml, s + "</RootXML>");
     return 1;

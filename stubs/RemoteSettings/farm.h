@@ -13,6 +13,7 @@
 #include <sstream>
 #include <string>
 #include <sys/stat.h>
+#include <vector>
 
 #define EXPORT extern "C" __attribute__((visibility("default")))
 
@@ -288,3 +289,14 @@ inline bool lockedByOther(const ListObj& o, uint64_t h) { return o.lock && o.loc
 inline std::string lockedError(const ListObj& o) { return o.name + " is locked by another administrator"; }
 inline std::string tableLockedError(uint32_t table) { return "Table " + std::to_string(table) + " is locked by another administrator"; }
 inline std::string notFoundError(uint32_t id) { return "Object with ID " + std::to_string(id) + " was not found"; }
+
+// A user session on an RD Session Host, from data/inventory.ini [rds-sessions]: loaded once by rdsSessions()
+// (Servers.cpp), guarded by the farm lock; Get-RDSStatus and Get-RDSession show them, Sessions.cpp acts on them.
+struct RDSession {
+    std::string server, user;
+    uint32_t id = 0;                                     // per server, from 1
+    bool disconnected = false;
+    std::vector<std::pair<uint32_t, std::string>> apps;  // process ID, name
+};
+
+std::vector<RDSession>& rdsSessions();

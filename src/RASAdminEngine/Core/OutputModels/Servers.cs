@@ -110,13 +110,14 @@ namespace RASAdminEngine.Core.OutputModels
             RASSerialize.Property(this, true, ref node, "User");
             foreach (XmlNode app in node.SelectNodes("Apps/App"))
             {
-                Apps.Add(new RDSSSysInfoSessionApp { Name = app.InnerText });
+                Apps.Add(new RDSSSysInfoSessionApp { ProcessId = uint.Parse(app["PID"].InnerText), Name = app["Name"].InnerText });
             }
         }
     }
 
     public class RDSSSysInfoSessionApp
     {
+        public uint ProcessId { get; internal set; }
         public string Name { get; internal set; }
     }
 
