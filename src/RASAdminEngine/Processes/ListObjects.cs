@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Management.Automation;
 using PSAdmin;
+using RASAdminEngine.Core;
 
 namespace RASAdminEngine.Processes
 {
@@ -49,5 +51,61 @@ namespace RASAdminEngine.Processes
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// A server chosen by name (and site) or by ID.
+    /// </summary>
+    public class ServerProcModel : BaseProcModel
+    {
+        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
+        [ValidateLength(1, 255)]
+        public string Server { get; set; }
+
+        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
+        [ValidateRange(1, UInt32.MaxValue)]
+        public uint SiteId { get; set; }
+
+        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
+        [ValidateRange(1, UInt32.MaxValue)]
+        public uint Id { get; set; }
+    }
+
+    /// <summary>
+    /// A server by name (and site) or by ID; with neither, all the servers of the site.
+    /// </summary>
+    public class GetServerProcModel : BaseProcModel
+    {
+        [Parameter(Mandatory = false, Position = 0, ParameterSetName = "Server")]
+        [ValidateLength(1, 255)]
+        public string Server { get; set; }
+
+        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
+        [ValidateRange(1, UInt32.MaxValue)]
+        public uint SiteId { get; set; }
+
+        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
+        [ValidateRange(1, UInt32.MaxValue)]
+        public uint Id { get; set; }
+    }
+
+    /// <summary>
+    /// A server to add to a site.
+    /// </summary>
+    public class NewServerProcModel : BaseProcModel
+    {
+        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
+        [ValidateLength(1, 255)]
+        public string Server { get; set; }
+
+        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
+        [ValidateRange(1, UInt32.MaxValue)]
+        public uint SiteId { get; set; }
+
+        /// <summary>
+        /// <para type="description">Adds the server without installing the RAS agent on it.</para>
+        /// </summary>
+        [Parameter(Mandatory = false, ParameterSetName = "Server")]
+        public SwitchParameter NoInstall { get; set; }
     }
 }

@@ -44,19 +44,8 @@ namespace RASAdminEngine.Processes.PAProc
         }
     }
 
-    public class GetPAProcModel : BaseProcModel
+    public class GetPAProcModel : GetServerProcModel
     {
-        [Parameter(Mandatory = false, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
-        public string Server { get; set; }
-
-        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint SiteId { get; set; }
-
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint Id { get; set; }
     }
 
     public class GetPAProc : BaseProcess<GetPAProcModel>
@@ -76,21 +65,8 @@ namespace RASAdminEngine.Processes.PAProc
         }
     }
 
-    public class NewPAProcModel : BaseProcModel
+    public class NewPAProcModel : NewServerProcModel
     {
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
-        public string Server { get; set; }
-
-        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint SiteId { get; set; }
-
-        /// <summary>
-        /// <para type="description">Adds the agent without installing it on the server.</para>
-        /// </summary>
-        [Parameter(Mandatory = false, ParameterSetName = "Server")]
-        public SwitchParameter NoInstall { get; set; }
     }
 
     public class NewPAProc : BaseProcess<NewPAProcModel>
@@ -108,19 +84,8 @@ namespace RASAdminEngine.Processes.PAProc
     /// <summary>
     /// An agent chosen by server name (and site) or by ID.
     /// </summary>
-    public class PAProcModel : BaseProcModel
+    public class PAProcModel : ServerProcModel
     {
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
-        public string Server { get; set; }
-
-        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint SiteId { get; set; }
-
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint Id { get; set; }
     }
 
     public class SetPAProcModel : PAProcModel

@@ -13,41 +13,16 @@ namespace RASAdminEngine.Processes.RDSProc
     /// <summary>
     /// An RDS chosen by server name (and site) or by ID.
     /// </summary>
-    public class RDSProcModel : BaseProcModel
+    public class RDSProcModel : ServerProcModel
     {
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
-        public string Server { get; set; }
-
-        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint SiteId { get; set; }
-
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint Id { get; set; }
-
         internal RDS Find(BaseCmdletHelper helper, bool bLock = false)
         {
             return (RDS)ListObjects.Find(helper, RASObjects.RDS, GetParameterSetName(), Id, Server, SiteId, bLock);
         }
     }
 
-    public class NewRDSProcModel : BaseProcModel
+    public class NewRDSProcModel : NewServerProcModel
     {
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
-        public string Server { get; set; }
-
-        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint SiteId { get; set; }
-
-        /// <summary>
-        /// <para type="description">Adds the RDS without installing the RAS agent on it.</para>
-        /// </summary>
-        [Parameter(Mandatory = false, ParameterSetName = "Server")]
-        public SwitchParameter NoInstall { get; set; }
     }
 
     public class NewRDSProc : BaseProcess<NewRDSProcModel>
@@ -62,19 +37,8 @@ namespace RASAdminEngine.Processes.RDSProc
         }
     }
 
-    public class GetRDSProcModel : BaseProcModel
+    public class GetRDSProcModel : GetServerProcModel
     {
-        [Parameter(Mandatory = false, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
-        public string Server { get; set; }
-
-        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint SiteId { get; set; }
-
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint Id { get; set; }
     }
 
     public class GetRDSProc : BaseProcess<GetRDSProcModel>
