@@ -2,15 +2,8 @@
 // This is not the real thing: it keeps a small farm in memory so that the module's code can run.
 // Here: start-up, connections, encoding, list objects, generic tables and default objects.
 #include "farm.h"
-#include <unistd.h>
 
 namespace {
-
-bool isThisMachine(const std::string& server) {
-    char host[256] = {0};
-    gethostname(host, sizeof host - 1);
-    return ieq(server, "localhost") || server == "127.0.0.1" || server == "::1" || (host[0] && ieq(server, host));
-}
 
 // Get of a generic table or default object: the site's XML, locking the table to h if asked.
 int getSiteData(SiteData& m, const char* kind, uint64_t h, uint32_t table, uint32_t site, int lock, char16_t** data, char16_t** err) {
@@ -78,6 +71,7 @@ EXPORT uint64_t Sett_Connect(const char16_t* username, const char16_t* password,
     if (c) return 0;
     uint64_t h = F.nextHandle++;
     F.conns.insert(h);
+    F.logons[h] = {toUtf8(username), time(nullptr)};
     if (siteId) *siteId = F.firstSite();
     return h;
 }

@@ -13,6 +13,8 @@
 #include <sstream>
 #include <string>
 #include <sys/stat.h>
+#include <ctime>
+#include <unistd.h>
 
 #define EXPORT extern "C" __attribute__((visibility("default")))
 
@@ -86,6 +88,12 @@ inline std::string lower(std::string s) {  // ASCII letters only
 }
 
 inline bool ieq(const std::string& a, const std::string& b) { return lower(a) == lower(b); }
+
+inline bool isThisMachine(const std::string& server) {
+    char host[256] = {0};
+    gethostname(host, sizeof host - 1);
+    return ieq(server, "localhost") || server == "127.0.0.1" || server == "::1" || (host[0] && ieq(server, host));
+}
 
 inline std::string trim(const std::string& s) {
     size_t b = s.find_first_not_of(" \t\r\n"), e = s.find_last_not_of(" \t\r\n");
@@ -184,6 +192,7 @@ struct Farm {
     std::map<std::string, std::string> settings;  // settings.ini
     uint64_t nextHandle = 1;
     std::set<uint64_t> conns;
+    std::map<uint64_t, std::pair<std::string, time_t>> logons;  // handle => administrator, logon time
     std::map<uint32_t, ListTable> lists;
     SiteData gens, defs;                     // generic tables, default objects
     std::map<uint32_t, uint64_t> tableLocks; // table => handle (generic tables, default objects, LockTable)
