@@ -23,6 +23,12 @@ namespace RASAdminEngine.Processes.FarmProc
         [Parameter(Mandatory = true, Position = 2, ParameterSetName = "Server")]
         public SecureString Password { get; set; }
 
+        /// <summary>
+        /// <para type="description">Acts on the server with no account given (parameter set "NoCreds").</para>
+        /// </summary>
+        [Parameter(Mandatory = false, ParameterSetName = "NoCreds")]
+        public SwitchParameter NoCreds { get; set; }
+
         internal object Run(bool create)
         {
             string error = "";
