@@ -26,6 +26,12 @@ namespace PSAdmin.Commands
         [Parameter(Mandatory = false)]
         [ValidateRange(1, uint.MaxValue)]
         public uint SiteId { get; set; }
+        internal RASPubObjects PubType { get; set; }
+
+        protected override void ProcessRecord()
+        {
+            WriteObject(ProcessNewRecord(PubType));
+        }
 
         protected RASBaseObj ProcessNewRecord(RASPubObjects objType, string otherParms = "")
         {
@@ -186,6 +192,10 @@ namespace PSAdmin.Commands
             get { return m_Id; }
             set { m_Id = value; }
         }
+        protected override void ProcessPubRecord(PubItem pubObj)
+        {
+            WriteObject(pubObj);
+        }
     }
 
     public class PubItemUpdateCmdlet : PubItemGetUpdateBaseCmdlet
@@ -229,6 +239,19 @@ namespace PSAdmin.Commands
             
             base.ProcessRecord();
         }
+        protected override void ProcessPubRecord(PubItem pubObj)
+        {
+            try
+            {
+                UpdatePubItemEntries(pubObj);
+                SetPubObj(pubObj);
+            }
+            catch (Exception e)
+            {
+                UnlockObj(pubObj);
+                ThrowTerminatingError(new ErrorRecord(e, "", ErrorCategory.InvalidOperation, null));
+            }
+        }
         protected virtual bool UpdatePubItemEntries(PubItem pubObj)
         {
             //Update
@@ -270,7 +293,7 @@ namespace PSAdmin.Commands
         protected override void ProcessPubRecord(PubItem pubObj)
         {
             //Apply to app if expected type is what we expected..
-            if (pubObj.Type == PubType)
+            if (PubType == RASPubObjects.Any || pubObj.Type == PubType)
             {
                 DelPubObj(pubObj);
             }

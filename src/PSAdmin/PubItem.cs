@@ -38,6 +38,9 @@ namespace PSAdmin
         public bool GWFilterEnabled { get; internal set; }
         public List<string> AllowedGWs { get; internal set; }
 
+        public bool ClientOSFilterEnabled { get; internal set; }
+        public List<string> AllowedClientOS { get; internal set; }
+
         public PubItem()
         {
             PublishToSite = new List<uint>();
@@ -47,6 +50,7 @@ namespace PSAdmin
             AllowedIP6s = new List<IP6Range>();
             AllowedUsers = new List<UserFilter>();
             AllowedGWs = new List<string>();
+            AllowedClientOS = new List<string>();
         }
 
         internal override uint GetDBTableID()
@@ -92,6 +96,8 @@ namespace PSAdmin
             RASSerialize.List(this, bLoad, IPFilterReplicate, ref zeroSiteNode, ref currSiteNode, "AllowedIP6s", "IPv6/item_0000", 1);
             RASSerialize.List(this, bLoad, UserFilterReplicate, ref zeroSiteNode, ref currSiteNode, "AllowedUsers", "User/item_0000", 1);
             RASSerialize.List(this, bLoad, ref currSiteNode, "AllowedGWs", "GW/item_0000/Flt_GW", 1);
+            RASSerialize.Property(this, bLoad, ref currSiteNode, "ClientOSFilterEnabled", "Flt_ClientOS");
+            RASSerialize.List(this, bLoad, ref currSiteNode, "AllowedClientOS", "ClientOS/item_0000/Name", 1);
         }
 
         protected override int CompareToValues(RASBaseObj other)

@@ -6,7 +6,7 @@ using PSAdmin.Commands;
 namespace PSAdmin.Commands
 {
     //Pub Commands
-    [Cmdlet("Get", "PubDefaultSettings"), OutputType(typeof(PubDefaultSettings))]
+    [OutputType(typeof(PubDefaultSettings))]
     public class GetPubDefaultsCommand : PubCmdletHelper
     {
         [Parameter(Mandatory = false)]
@@ -19,7 +19,6 @@ namespace PSAdmin.Commands
             WriteObject(item);
         }
     }
-    [Cmdlet("Set", "PubDefaultSettings")]
     public class SetPubDefaultsCommand : PubCmdletHelper
     {
         [Parameter(Mandatory = false)]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml;
 
 namespace PSAdmin
@@ -9,14 +10,16 @@ namespace PSAdmin
         public string Parameters { get; internal set; }
         public string StartIn { get; internal set; }
         public string Target { get; internal set; }
+        public List<RASAdminEngine.Core.OutputModels.PubAppFileExt> FileExtensions { get; internal set; }
 
-        public PubApp() { }
+        public PubApp() { FileExtensions = new List<RASAdminEngine.Core.OutputModels.PubAppFileExt>(); }
 
         internal override string GetObjectTableDesc() { return "Published App"; }
         internal override void LoadDefaultSetings() { base.LoadDefaultSetings(); }
         protected override void Serialize(bool bLoad, ref XmlNode parentNode)
         {
             base.Serialize(bLoad, ref parentNode);
+            RASSerialize.List(this, bLoad, ref parentNode, "FileExtensions", "FileExt/item_0000", 1);
         }
 
         internal override void SerializePerSiteSett(bool bLoad, ref XmlNode zeroSiteNode, ref XmlNode currSiteNode)

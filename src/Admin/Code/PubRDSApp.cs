@@ -12,6 +12,7 @@ namespace PSAdmin
         public List<uint> PublishFromGroup { get; internal set; }
         public PublishFrom PublishFrom { get; internal set; }
         public uint ServerId { get; internal set; }
+        internal List<RASAdminEngine.Core.OutputModels.PubAppAttr> ServerAttrs { get; set; }
 
         public bool InheritDisplayDefaultSettings { get; internal set; }
         internal PubDisplayDefaultSettings DefPubDisplaySettings;
@@ -62,6 +63,7 @@ namespace PSAdmin
             Type = RASPubObjects.RDSApp;
             PublishFromServer = new List<uint>();
             PublishFromGroup = new List<uint>();
+            ServerAttrs = new List<RASAdminEngine.Core.OutputModels.PubAppAttr>();
             DefPubDisplaySettings = new PubDisplayDefaultSettings();
             DefPubLicenseSettings = new PubLicenseDefaultSettings();
         }
@@ -101,6 +103,7 @@ namespace PSAdmin
             RASSerialize.List(this, bLoad, ref currSiteNode, "PublishFromGroup", "Group/item_0", 0);
 
             RASSerialize.Property(this, bLoad, ref currSiteNode, "PublishFrom", "PublishType");
+            RASSerialize.List(this, bLoad, ref currSiteNode, "ServerAttrs", "SrvAtt/item_0", 0);
             XmlNode servAppAtt = currSiteNode.SelectSingleNode("SrvAtt/*[ServerID='0']");
             if (servAppAtt != null)
             {

@@ -5,9 +5,42 @@ using System.Management.Automation;
 
 namespace PSAdmin.Commands
 {
-    public abstract class SetPubItemFilter
+    /// <summary>
+    /// Changes a published item (locked, changed by UpdatePubItemFilterEntries, saved): the model of the filter jobs.
+    /// </summary>
+    public abstract class SetPubItemFilter : PubItemUpdateCmdlet
     {
+        [Parameter(ParameterSetName = "InputObject", Mandatory = true, ValueFromPipeline = true, Position = 0)]
+        public PubItem InputObject
+        {
+            get { return m_InputObject; }
+            set { m_InputObject = value; }
+        }
+
+        protected PubItem PubObj { get; private set; }
+
         protected abstract void UpdatePubItemFilterEntries();
+
+        protected override void ProcessRecord()
+        {
+            bLock = true;
+            base.ProcessRecord();
+        }
+
+        protected override void ProcessPubRecord(PubItem pubObj)
+        {
+            PubObj = pubObj;
+            try
+            {
+                UpdatePubItemFilterEntries();
+                SetPubObj(pubObj);
+            }
+            catch (System.Exception e)
+            {
+                UnlockObj(pubObj);
+                ThrowTerminatingError(new ErrorRecord(e, "", ErrorCategory.InvalidOperation, null));
+            }
+        }
     }
 
     #region User Filter

@@ -25,6 +25,11 @@ namespace PSAdmin.Commands
 
         #endregion
 
+        protected override bool UpdatePubItemEntries(PubItem pubObj)
+        {
+            return base.UpdatePubItemEntries(pubObj) && UpdatePubDesktopEntries(ref pubObj);
+        }
+
         protected virtual bool UpdatePubDesktopEntries(ref PubItem pubObj)
         {
             PubApp pubApp = (PubApp)pubObj;

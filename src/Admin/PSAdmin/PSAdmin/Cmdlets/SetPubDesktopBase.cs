@@ -28,6 +28,11 @@ namespace PSAdmin.Commands
         #endregion
 
 
+        protected override bool UpdatePubItemEntries(PubItem pubObj)
+        {
+            return base.UpdatePubItemEntries(pubObj) && UpdatePubDesktopEntries(ref pubObj);
+        }
+
         protected virtual bool UpdatePubDesktopEntries(ref PubItem pubObj)
         {
             // custom desktop size check
