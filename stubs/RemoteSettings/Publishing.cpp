@@ -186,7 +186,8 @@ EXPORT int Sett_GetPubObjByID(uint64_t h, uint32_t id, uint32_t type, uint32_t /
     if (data) *data = nullptr;
     if (!F.connected(h, err)) return 0;
     auto it = items().find(id);
-    if (it == items().end() || (type && typeOf(it->second) != type)) return fail(err, notFoundError(id));
+    if (it == items().end()) return fail(err, notFoundError(id));
+    if (type && typeOf(it->second) != type) return fail(err, "Object with ID " + std::to_string(id) + " is not of the requested type");
     ListObj& o = it->second;
     if (lock && lockedByOther(o, h)) return fail(err, lockedError(o));
     if (lock) o.lock = h;

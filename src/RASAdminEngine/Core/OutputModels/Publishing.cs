@@ -35,5 +35,7 @@ namespace RASAdminEngine.Core.OutputModels
             RASSerialize.Property(this, bLoad, ref parentNode, "Extension", "Ext");
             RASSerialize.Property(this, bLoad, ref parentNode, "Parameters");
         }
+
+        public override string ToString() { return Extension; }
     }
 }
