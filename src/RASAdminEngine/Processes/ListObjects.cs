@@ -108,4 +108,40 @@ namespace RASAdminEngine.Processes
         [Parameter(Mandatory = false, ParameterSetName = "Server")]
         public SwitchParameter NoInstall { get; set; }
     }
+
+    /// <summary>
+    /// An object chosen by name (and site) or by ID.
+    /// </summary>
+    public class NamedProcModel : BaseProcModel
+    {
+        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Name")]
+        [ValidateLength(1, 255)]
+        public string Name { get; set; }
+
+        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Name")]
+        [ValidateRange(1, UInt32.MaxValue)]
+        public uint SiteId { get; set; }
+
+        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
+        [ValidateRange(1, UInt32.MaxValue)]
+        public uint Id { get; set; }
+    }
+
+    /// <summary>
+    /// An object by name (and site) or by ID; with neither, all the objects of the site.
+    /// </summary>
+    public class GetNamedProcModel : BaseProcModel
+    {
+        [Parameter(Mandatory = false, Position = 0, ParameterSetName = "Name")]
+        [ValidateLength(1, 255)]
+        public string Name { get; set; }
+
+        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Name")]
+        [ValidateRange(1, UInt32.MaxValue)]
+        public uint SiteId { get; set; }
+
+        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
+        [ValidateRange(1, UInt32.MaxValue)]
+        public uint Id { get; set; }
+    }
 }

@@ -217,19 +217,8 @@ namespace RASAdminEngine.Processes.RDSProc
     /// <summary>
     /// An RDS group chosen by name (and site) or by ID.
     /// </summary>
-    public class RDSGroupProcModel : BaseProcModel
+    public class RDSGroupProcModel : NamedProcModel
     {
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Name")]
-        [ValidateLength(1, 255)]
-        public string Name { get; set; }
-
-        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Name")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint SiteId { get; set; }
-
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint Id { get; set; }
     }
 
     public class NewRDSGroupProcModel : BaseProcModel
@@ -255,19 +244,8 @@ namespace RASAdminEngine.Processes.RDSProc
         }
     }
 
-    public class GetRDSGroupProcModel : BaseProcModel
+    public class GetRDSGroupProcModel : GetNamedProcModel
     {
-        [Parameter(Mandatory = false, Position = 0, ParameterSetName = "Name")]
-        [ValidateLength(1, 255)]
-        public string Name { get; set; }
-
-        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Name")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint SiteId { get; set; }
-
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint Id { get; set; }
     }
 
     public class GetRDSGroupProc : BaseProcess<GetRDSGroupProcModel>

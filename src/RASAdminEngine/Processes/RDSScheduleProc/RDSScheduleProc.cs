@@ -12,20 +12,8 @@ namespace RASAdminEngine.Processes.RDSScheduleProc
     /// <summary>
     /// An RDS schedule item chosen by name (and site) or by ID.
     /// </summary>
-    public class RDSScheduleProcModel : BaseProcModel
+    public class RDSScheduleProcModel : NamedProcModel
     {
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Name")]
-        [ValidateLength(1, 255)]
-        public string Name { get; set; }
-
-        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Name")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint SiteId { get; set; }
-
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint Id { get; set; }
-
         internal RDSSchedItem Find(BaseCmdletHelper helper, RDSSchedAction? action, bool bLock = false)
         {
             return Find(helper, GetParameterSetName(), Id, Name, SiteId, action, bLock);
@@ -59,19 +47,8 @@ namespace RASAdminEngine.Processes.RDSScheduleProc
         }
     }
 
-    public class BaseGetRDSScheduleProcModel : BaseProcModel
+    public class BaseGetRDSScheduleProcModel : GetNamedProcModel
     {
-        [Parameter(Mandatory = false, Position = 0, ParameterSetName = "Name")]
-        [ValidateLength(1, 255)]
-        public string Name { get; set; }
-
-        [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Name")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint SiteId { get; set; }
-
-        [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Id")]
-        [ValidateRange(1, UInt32.MaxValue)]
-        public uint Id { get; set; }
     }
 
     /// <summary>
