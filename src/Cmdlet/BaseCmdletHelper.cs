@@ -240,7 +240,7 @@ namespace PSAdmin
             return true;
         }
 
-        protected bool UnlockTable(RASBaseGenericObj baseObj)
+        protected internal bool UnlockTable(RASBaseGenericObj baseObj)
         {
             if (RASSession.m_RemoteSettings == null)
             {

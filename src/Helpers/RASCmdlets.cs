@@ -80,7 +80,7 @@ namespace PSAdmin.Helpers
 
         protected virtual void ReturnObj(object model)
         {
-            WriteObject(model);
+            WriteObject(model, model is IList);
         }
 
         protected virtual void OnContextCreated(Context context)

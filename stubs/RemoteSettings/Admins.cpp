@@ -1,7 +1,7 @@
 // Stand-in for the farm's Publishing Agent and its RemoteSettings.dll, which cannot be had.
 // This file holds the administrator accounts: objects of list table 33 (template list_33.xml), whose name, SID,
-// type and state travel beside their XML. At first use the farm holds the administrator of settings.ini (by name
-// only: the stand-in knows no SIDs but those of admin_groups.txt). A group made administrator brings its members
+// type and state travel beside their XML. At first use the farm holds the administrator of settings.ini, as the
+// directory's account (admin_account, admin_sid). A group made administrator brings its members
 // (admin_groups.txt) as UserGroup administrators, as a farm lists the group members that log on.
 #include "farm.h"
 
@@ -10,28 +10,9 @@ namespace {
 const uint32_t kAdminTable = 33;
 const uint32_t kGroup = 1, kUserGroup = 2;  // AdminType
 
-// The start tag of <key> in xml: [begin, end of '>'), or npos.
-size_t findKey(const std::string& xml, const std::string& key, size_t& tagEnd) {
-    for (size_t p = xml.find("<" + key); p != std::string::npos; p = xml.find("<" + key, p + 1)) {
-        char c = p + key.size() + 1 < xml.size() ? xml[p + key.size() + 1] : 0;
-        if (c == '>' || c == ' ' || c == '/') {
-            tagEnd = xml.find('>', p) + 1;
-            return p;
-        }
-    }
-    return std::string::npos;
-}
-
-std::string getKey(const std::string& xml, const std::string& key) {
-    size_t end, p = findKey(xml, key, end);
-    if (p == std::string::npos || xml[end - 2] == '/') return "";
-    return xml.substr(end, xml.find("</" + key + ">", end) - end);
-}
-
 std::string setKey(std::string xml, const std::string& key, const std::string& value) {
     size_t end, p = findKey(xml, key, end);
     if (p == std::string::npos) return xml;
-    if (xml[end - 2] != '/') end = xml.find("</" + key + ">", end) + key.size() + 3;
     return xml.replace(p, end - p, "<" + key + ">" + xmlEscape(value) + "</" + key + ">");
 }
 
@@ -44,8 +25,8 @@ ListTable& admins(Farm& F) {
         seeded = true;
         ListObj o;
         o.id = t.next++;
-        o.name = F.settings["admin"];
-        o.xml = replaceAll(tpl, kNamePlaceholder, xmlEscape(o.name));
+        o.name = F.settings["admin_account"];
+        o.xml = setKey(replaceAll(tpl, kNamePlaceholder, xmlEscape(o.name)), "SID", F.settings["admin_sid"]);
         t.objs[o.id] = o;
     }
     return t;
@@ -102,7 +83,7 @@ EXPORT int Sett_SaveNewAdminObj(uint64_t h, const char16_t* name, const char16_t
     ListTable& t = admins(F);
     std::string n = toUtf8(name), s = toUtf8(sid);
     for (auto& e : t.objs)
-        if (ieq(e.second.name, n) || (!s.empty() && ieq(getKey(e.second.xml, "SID"), s))) return fail(err, n + " already exists");
+        if (ieq(e.second.name, n) || (!s.empty() && ieq(xmlValue(e.second.xml, "SID"), s))) return fail(err, n + " already exists");
     ListObj& o = addAdmin(t, n, setKey(setKey(toUtf8(data), "SID", s), "AdminType", std::to_string(type)));
     if (id) *id = o.id;
     if (type == kGroup) addMembers(t, o);
@@ -131,7 +112,7 @@ EXPORT int Sett_GetAdminObj(uint64_t h, const char16_t* sid, int lock, uint32_t*
     std::string s = toUtf8(sid);
     for (auto& e : admins(F).objs) {
         ListObj& o = e.second;
-        if (s.empty() ? (!id || o.id != *id) : !ieq(getKey(o.xml, "SID"), s)) continue;
+        if (s.empty() ? (!id || o.id != *id) : !ieq(xmlValue(o.xml, "SID"), s)) continue;
         if (lock && lockedByOther(o, h)) return fail(err, lockedError(o));
         if (lock) o.lock = h;
         if (id) *id = o.id;
@@ -148,13 +129,13 @@ EXPORT int Sett_RemoveAdminObj(uint64_t h, uint32_t id, int force, char16_t** er
     auto l = F.lock();
     ListObj* o = changeableAdmin(F, h, id, err);
     if (!o) return 0;
-    if (!force && getKey(o->xml, "full") == "0")
+    if (!force && xmlValue(o->xml, "full") == "0")
         return fail(err, o->name + " has specifically defined permissions; use ForceDelete to remove it");
     auto& objs = F.lists[kAdminTable].objs;
     std::string name = o->name;
     objs.erase(id);
     for (auto it = objs.begin(); it != objs.end();)
-        it = ieq(getKey(it->second.xml, "GroupName"), name) ? objs.erase(it) : std::next(it);
+        it = ieq(xmlValue(it->second.xml, "GroupName"), name) ? objs.erase(it) : std::next(it);
     return 1;
 }
 

@@ -3,28 +3,6 @@
 // with the invitation settings (generic table 173), and what would be sent is kept in the outbox.
 #include "farm.h"
 
-
-namespace {
-
-// The text of element <key> in a stored XML document ("" when missing or empty), its entities decoded.
-std::string xmlValue(const std::string& xml, const std::string& key) {
-    for (size_t p = xml.find("<" + key); p != std::string::npos; p = xml.find("<" + key, p + 1)) {
-        char next = p + 1 + key.size() < xml.size() ? xml[p + 1 + key.size()] : 0;
-        if (next != '>' && next != ' ' && next != '/') continue;
-        size_t gt = xml.find('>', p);
-        if (gt == std::string::npos || xml[gt - 1] == '/') return "";
-        size_t end = xml.find("</" + key + ">", gt);
-        if (end == std::string::npos) return "";
-        std::string v = xml.substr(gt + 1, end - gt - 1);
-        for (auto e : {std::make_pair("&lt;", "<"), {"&gt;", ">"}, {"&quot;", "\""}, {"&apos;", "'"}, {"&#xD;", "\r"}, {"&amp;", "&"}})
-            v = replaceAll(v, e.first, e.second);
-        return v;
-    }
-    return "";
-}
-
-}  // namespace
-
 // recipients: e-mail addresses separated by ';'.
 EXPORT int Sett_SendInvitationEmail(uint64_t h, uint32_t site, const char16_t* recipients, char16_t** err) {
     Farm& F = farm();

@@ -20,29 +20,11 @@ uint64_t nextOrder = 1;
 std::map<uint32_t, std::string> icons;    // icon ID => the icon file, base64
 uint32_t nextIcon = 1;
 
-// Where the element <tag ...>..</tag> (or <tag/>) starts and ends in xml: the first one; npos if none.
-size_t findTag(const std::string& xml, const std::string& tag, size_t& end) {
-    size_t b = xml.find("<" + tag);
-    while (b != std::string::npos && std::string(" >/").find(xml[b + tag.size() + 1]) == std::string::npos)
-        b = xml.find("<" + tag, b + 1);
-    if (b == std::string::npos) return b;
-    size_t gt = xml.find('>', b);
-    end = xml[gt - 1] == '/' ? gt + 1 : xml.find("</" + tag + ">", gt) + tag.size() + 3;
-    return b;
-}
-
-std::string tagValue(const std::string& xml, const std::string& tag) {
-    size_t end, b = findTag(xml, tag, end);
-    if (b == std::string::npos || xml[xml.find('>', b) - 1] == '/') return "";
-    size_t gt = xml.find('>', b) + 1;
-    return xml.substr(gt, end - tag.size() - 3 - gt);
-}
-
-uint32_t num(const std::string& xml, const std::string& tag) { return uint32_t(strtoul(tagValue(xml, tag).c_str(), nullptr, 10)); }
+uint32_t num(const std::string& xml, const std::string& tag) { return uint32_t(strtoul(xmlValue(xml, tag).c_str(), nullptr, 10)); }
 
 // Sets <tag> (made just inside <RootXML> when missing).
 std::string setTag(std::string xml, const std::string& tag, const std::string& value) {
-    size_t end, b = findTag(xml, tag, end);
+    size_t end, b = findKey(xml, tag, end);
     std::string elem = "<" + tag + ">" + value + "</" + tag + ">";
     if (b != std::string::npos) return xml.replace(b, end - b, elem);
     size_t root = xml.find('>', xml.find("<RootXML")) + 1;
@@ -50,8 +32,36 @@ std::string setTag(std::string xml, const std::string& tag, const std::string& v
 }
 
 std::string eraseTag(std::string xml, const std::string& tag) {
-    size_t end, b = findTag(xml, tag, end);
+    size_t end, b = findKey(xml, tag, end);
     return b == std::string::npos ? xml : xml.erase(b, end - b);
+}
+
+// The text before any child of every element <tag ...> in xml.
+std::vector<std::string> texts(const std::string& xml, const std::string& tag) {
+    std::vector<std::string> r;
+    for (size_t p = xml.find("<" + tag); p != std::string::npos; p = xml.find("<" + tag, p + 1)) {
+        if (std::string(" >").find(xml[p + tag.size() + 1]) == std::string::npos) continue;
+        size_t gt = xml.find('>', p) + 1;
+        r.push_back(xml.substr(gt, xml.find('<', gt) - gt));
+    }
+    return r;
+}
+
+// Gives each site of the item's site list (<Site><SiteNNNN><Site>id</Site>..) that has no node in <PerSiteSett>
+// one, made from the template's node of the site an item is made in, as the farm keeps a node per site.
+std::string addSiteNodes(std::string xml, uint32_t type) {
+    std::string tpl, open = std::string("<Site0001><SiteID>") + kSitePlaceholder + "</SiteID>";
+    size_t b = readTemplate("pub", type, tpl) ? tpl.find(open) : std::string::npos;
+    if (b == std::string::npos || xml.find("</PerSiteSett>") == std::string::npos) return xml;
+    std::string node = tpl.substr(b + 10, tpl.find("</Site0001>", b) - b - 10);
+    for (const std::string& site : texts(xml, "Site")) {
+        std::vector<std::string> have = texts(xml, "SiteID");
+        if (site.empty() || std::find(have.begin(), have.end(), site) != have.end()) continue;
+        char name[16];
+        snprintf(name, sizeof name, "Site%04u", unsigned(have.size()));
+        xml.insert(xml.find("</PerSiteSett>"), std::string("<") + name + ">" + replaceAll(node, kSitePlaceholder, site) + "</" + name + ">");
+    }
+    return xml;
 }
 
 std::map<uint32_t, ListObj>& items() { return farm().lists[kPubTable].objs; }
@@ -151,6 +161,7 @@ EXPORT int Sett_CreatePubObj(uint64_t h, uint32_t type, const char16_t* name, ui
     o.name = toUtf8(name);
     std::string xml = setTag(setTag(eraseTag(toUtf8(dataIn), "ID"), "Type", std::to_string(type)), "Name", xmlEscape(o.name));
     o.xml = setTag(setTag(setTag(xml, "ParentID", std::to_string(parent)), "IconID", std::to_string(icon)), "HDIconID", std::to_string(hdIcon));
+    o.xml = addSiteNodes(o.xml, type);
     place(o, previous ? *previous : 0);
     relink();
     if (previous) *previous = num(o.xml, "Previous");
@@ -239,7 +250,7 @@ EXPORT int Sett_SetPubObj(uint64_t h, uint32_t id, uint32_t type, const char16_t
     bool moved = parent != oldParent, reordered = prev != num(o.xml, "Previous");
     if (moved && !isFolder(parent)) return fail(err, "Folder with ID " + std::to_string(parent) + " was not found");
     if (moved && within(parent, id)) return fail(err, o.name + " cannot be moved into itself");
-    o.xml = setTag(setTag(setTag(xml, "Type", std::to_string(type)), "IconID", std::to_string(icon)), "HDIconID", std::to_string(hdIcon));
+    o.xml = addSiteNodes(setTag(setTag(setTag(xml, "Type", std::to_string(type)), "IconID", std::to_string(icon)), "HDIconID", std::to_string(hdIcon)), type);
     std::string newName = toUtf8(name);
     if (!newName.empty()) o.name = newName;
     o.lock = 0;

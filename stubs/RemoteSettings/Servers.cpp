@@ -5,28 +5,9 @@
 
 namespace {
 
-// The text of the first <tag ...>text</tag> in xml, or "".
-std::string tagValue(const std::string& xml, const std::string& tag) {
-    size_t b = xml.find("<" + tag);
-    while (b != std::string::npos && xml[b + tag.size() + 1] != '>' && xml[b + tag.size() + 1] != ' ') b = xml.find("<" + tag, b + 1);
-    if (b == std::string::npos) return "";
-    b = xml.find('>', b) + 1;
-    size_t e = xml.find("</" + tag + ">", b);
-    return e == std::string::npos ? "" : xml.substr(b, e - b);
-}
-
-std::vector<std::string> split(const std::string& s, char sep) {
-    std::vector<std::string> r;
-    std::istringstream in(s);
-    std::string item;
-    while (std::getline(in, item, sep))
-        if (!trim(item).empty()) r.push_back(trim(item));
-    return r;
-}
-
 // An enabled server whose agent was installed is "OK".
 std::string agentState(const ListObj& o) {
-    if (tagValue(o.xml, "Enabled") != "1") return "Disabled";
+    if (xmlValue(o.xml, "Enabled") != "1") return "Disabled";
     return o.agent ? "OK" : "Agent not installed";
 }
 
@@ -115,8 +96,8 @@ EXPORT int Sett_UploadFiles(uint64_t h, const char16_t* names, const char16_t* l
     auto n = split(toUtf8(names), ','), from = split(toUtf8(localPaths), ','), to = split(toUtf8(remotePaths), ',');
     if (n.size() != from.size() || n.size() != to.size()) return fail(err, "File names and paths do not match");
     for (size_t i = 0; i < n.size(); ++i) {
-        std::string text;
-        if (!readFile(from[i] + "/" + n[i], text)) return fail(err, "Cannot read " + from[i] + "/" + n[i]);
+        std::string text, path = from[i].empty() ? n[i] : from[i] + "/" + n[i];  // no folder: the current one
+        if (!readFile(path, text)) return fail(err, "Cannot read " + path);
         uploaded[to[i] + "\\" + n[i]] = text;
     }
     return 1;

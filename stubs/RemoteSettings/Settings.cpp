@@ -8,17 +8,6 @@ namespace {
 const uint32_t kSystemTable = 26;  // generic table holding the mailbox settings (MailSetup)
 const char* const kExportHeader = "RAS stand-in farm export 1";
 
-// The text of the first <key ...>..</key> element in xml; "" if none or empty.
-std::string keyText(const std::string& xml, const std::string& key) {
-    for (size_t b = xml.find("<" + key); b != std::string::npos; b = xml.find("<" + key, b + 1)) {
-        char next = xml[b + key.size() + 1];
-        if (next != '>' && next != ' ') continue;
-        size_t gt = xml.find('>', b), e = xml.find("</" + key + ">", gt);
-        return xml[gt - 1] == '/' || e == std::string::npos ? "" : xml.substr(gt + 1, e - gt - 1);
-    }
-    return "";
-}
-
 // A string as "<length>\n<bytes>\n", read back by get.
 void put(std::ostream& o, const std::string& s) { o << s.size() << '\n' << s << '\n'; }
 
@@ -38,10 +27,10 @@ EXPORT int Sett_SendTestMail(uint64_t h, const char16_t* recipients, char16_t** 
     auto l = F.lock();
     if (!F.connected(h, err)) return 0;
     std::string* xml = F.siteData(F.gens, "gen", kSystemTable, F.firstSite());
-    std::string server = xml ? trim(keyText(*xml, "SMTPServer")) : "";
+    std::string server = xml ? trim(xmlValue(*xml, "SMTPServer")) : "";
     if (server.empty()) return fail(err, "No SMTP server is set in the mailbox settings");
     std::ofstream box(outboxDir() + "/test-mails.txt", std::ios::app);
-    box << "To: " << toUtf8(recipients) << "\nFrom: " << keyText(*xml, "SenderAddr") << "\nServer: " << server
+    box << "To: " << toUtf8(recipients) << "\nFrom: " << xmlValue(*xml, "SenderAddr") << "\nServer: " << server
         << "\nSubject: Test mail\n\n";
     if (!box) return fail(err, "Cannot write the outbox");
     return 1;

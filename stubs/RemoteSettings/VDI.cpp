@@ -33,14 +33,6 @@ std::map<std::pair<uint32_t, std::string>, PersGuest> g_pers;  // (host ID, VM I
 uint32_t g_nextPers = 1;
 std::map<uint32_t, std::string> g_templateVM;                  // template ID => VM ID
 
-std::vector<std::string> split(const std::string& s, char sep) {
-    std::vector<std::string> r;
-    std::istringstream in(s);
-    std::string part;
-    while (std::getline(in, part, sep)) r.push_back(trim(part));
-    return r;
-}
-
 void loadVMs() {
     if (g_vmsLoaded) return;
     g_vmsLoaded = true;
@@ -164,11 +156,14 @@ EXPORT int Sett_VDIControlGuest(uint64_t h, const char16_t* vmId, uint32_t hostI
 
 // ---- VDI guests (their settings are kept in the VDI host's XML) ----
 
+// A guest's default settings: the current ones (generic table 28) of the site that administrators connect to.
 EXPORT int Sett_GetNewDefGuestSettObj(char16_t** xml) {
+    Farm& F = farm();
+    auto l = F.lock();
     if (xml) *xml = nullptr;
-    std::string tpl;
-    if (!readTemplate("gen", 28, tpl)) return 0;
-    out(xml, tpl);
+    std::string* sett = F.siteData(F.gens, "gen", 28, F.firstSite());
+    if (!sett) return 0;
+    out(xml, *sett);
     return 1;
 }
 

@@ -128,6 +128,37 @@ inline std::string stripProlog(const std::string& s) {
     }
 }
 
+// Where the element <key ...>..</key> (or <key/>) starts and ends in xml: the first one; npos if none.
+inline size_t findKey(const std::string& xml, const std::string& key, size_t& end) {
+    size_t b = xml.find("<" + key);
+    while (b != std::string::npos && std::string(" >/").find(xml[b + key.size() + 1]) == std::string::npos)
+        b = xml.find("<" + key, b + 1);
+    if (b == std::string::npos) return b;
+    size_t gt = xml.find('>', b);
+    end = xml[gt - 1] == '/' ? gt + 1 : xml.find("</" + key + ">", gt) + key.size() + 3;
+    return b;
+}
+
+// The text of element <key> in a stored XML document ("" when missing or empty), its entities decoded.
+inline std::string xmlValue(const std::string& xml, const std::string& key) {
+    size_t end, b = findKey(xml, key, end);
+    if (b == std::string::npos || xml[xml.find('>', b) - 1] == '/') return "";
+    size_t gt = xml.find('>', b) + 1;
+    std::string v = xml.substr(gt, end - key.size() - 3 - gt);
+    for (auto e : {std::make_pair("&lt;", "<"), {"&gt;", ">"}, {"&quot;", "\""}, {"&apos;", "'"}, {"&#xD;", "\r"}, {"&amp;", "&"}})
+        v = replaceAll(v, e.first, e.second);
+    return v;
+}
+
+// The items of s between each sep, trimmed; empty items are kept.
+inline std::vector<std::string> split(const std::string& s, char sep) {
+    std::vector<std::string> r;
+    std::istringstream in(s);
+    std::string part;
+    while (std::getline(in, part, sep)) r.push_back(trim(part));
+    return r;
+}
+
 // ---- Files: the folder "RemoteSettings" beside this library, or $RAS_STANDIN_DATA. ----
 
 inline std::string dataDir() {

@@ -11,11 +11,11 @@ namespace PSAdmin.Tests
                 $user = New-RASAdminAccount bob -Email bob@farm.test -FullPermissions $false -AllowPolicyChanges $false
                 $group = New-RASAdminAccount Sales
                 Set-RASAdminAccount -Name bob -Mobile 555
-                (Get-RASAdminAccount -Name bob).Mobile; (Get-RASAdminAccount -Id $group.Id).Type.ToString(); $user.AllowPolicyChanges
+                (Get-RASAdminAccount -Name bob).Mobile; (Get-RASAdminAccount -Id $group.Id).Type.ToString(); $user.AllowPolicyChanges; (Get-RASAdminAccount -Name admin).Id
                 Remove-RASAdminAccount -Name bob -ForceDelete; Remove-RASAdminAccount -Id $group.Id
                 @(Get-RASAdminAccount | Where-Object Name -in 'bob@FARM', 'Sales@FARM').Count
                 Remove-RASSession");
-            Assert.Equal(new object[] { "555", "Group", false, 0 }, output.Where(o => o != null).Select(o => o.BaseObject));
+            Assert.Equal(new object[] { "555", "Group", false, 1u, 0 }, output.Where(o => o != null).Select(o => o.BaseObject));
         }
 
         [Fact]
@@ -35,18 +35,20 @@ namespace PSAdmin.Tests
             var output = Farm.Ok(Farm.Logon + @"
                 $a = New-RASAdminAccount alice
                 Set-RASPowerPermission -Id $a.Id -FullPermissions $false -AllowSessionManagement $false
-                $p = Get-RASPowerPermission -Name alice; $p.AllowSessionManagement; $p.AllowPolicyChanges
+                $p = Get-RASPowerPermission -Name alice; $p.AllowSessionManagement; $p.AllowPolicyChanges; (Get-RASPowerPermission | Where-Object Name -eq 'alice@FARM').AllowSessionManagement
                 Remove-RASAdminAccount -Id $a.Id -ForceDelete; Remove-RASSession");
-            Assert.Equal(new object[] { false, true }, output.Where(o => o != null).Select(o => o.BaseObject));
+            Assert.Equal(new object[] { false, true, false }, output.Where(o => o != null).Select(o => o.BaseObject));
         }
 
         [Fact]
-        public void GroupsTakeNoContactAndSiteListsNoEmptyList()
+        public void AccountMistakesAreRefused()
         {
             Assert.Contains("Group Email and Mobile cannot be added!", Farm.Fails(Farm.Logon + "; New-RASAdminAccount Helpdesk -Email h@farm.test; Remove-RASSession"));
             Assert.Contains("An administrator must have permissions on one or more sites.",
                 Farm.Fails(Farm.Logon + "; New-RASAdminAccount carol -FullPermissions $false -AllowAllSites $false -AllowInSite @(); Remove-RASSession"));
             Assert.Contains("Account dave could not be found", Farm.Fails(Farm.Logon + "; New-RASAdminAccount dave; Remove-RASSession"));
+            Assert.Contains("admin@FARM already exists", Farm.Fails(Farm.Logon + "; New-RASAdminAccount admin; Remove-RASSession"));
+            Assert.Contains("Missing parameters", Farm.Fails(Farm.Logon + "; Set-RASPowerPermission -Id 1; Remove-RASSession"));
         }
 
         [Fact]

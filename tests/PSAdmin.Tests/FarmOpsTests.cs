@@ -20,9 +20,9 @@ namespace PSAdmin.Tests
         public void AdminSessionsListThisOneAndAnotherThatIsLoggedOff()
         {
             var output = Farm.Ok(Farm.Logon + "; $n = @(Get-RASAdminSession).Count; $c = [PSAdmin.CRemoteSettings]::new(); $e = ''; " +
-                "$c.Connect('admin', 'Passw0rd', 'localhost', [ref]$e) | Out-Null; $s = Get-RASAdminSession; $s.Count - $n; " +
+                "$c.Connect('admin', 'Passw0rd', 'localhost', [ref]$e) | Out-Null; $s = Get-RASAdminSession; $s.Count - $n; @(Get-RASAdminSession | Where-Object Id -eq $s[-1].Id).Count; " +
                 "Invoke-RASAdminSessionCmd ($s[-1].Id) LogOff; @(Get-RASAdminSession).Count - $n; $c.ApplySettings([ref]$e); $e; Remove-RASSession");
-            Assert.Equal(new object[] { 1, 0, false, "Not connected" }, output.Where(o => o != null).Select(o => o.BaseObject));
+            Assert.Equal(new object[] { 1, 1, 0, false, "Not connected" }, output.Where(o => o != null).Select(o => o.BaseObject));
             Assert.Contains("Session 9999 was not found", Farm.Fails(Farm.Logon + "; try { Invoke-RASAdminSessionCmd 9999 LogOff } finally { Remove-RASSession }"));
         }
 

@@ -10,8 +10,11 @@ namespace PSAdmin.Tests
             var dir = Directory.CreateTempSubdirectory().FullName;
             File.WriteAllText(Path.Combine(dir, "cert.pem"), "-----BEGIN CERTIFICATE-----\nMIIB\n-----END CERTIFICATE-----\n");
             File.WriteAllText(Path.Combine(dir, "key.pem"), "-----BEGIN PRIVATE KEY-----\nMIIE\n-----END PRIVATE KEY-----\n");
-            var gw = Farm.Ok(Farm.Logon + "; $g = New-GW 127.0.0.11; Set-GW -Id $g.Id -GWPort 8080 -EnableSSL $true -CertificateFile '" + dir + "/cert.pem' -PrivateKeyFile '" + dir + "/key.pem'; " +
+            var cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;  // files named without a folder are in the current one
+            var gw = Farm.Ok(Farm.Logon + "; $g = New-GW 127.0.0.11; Set-GW -Id $g.Id -GWPort 8080 -EnableSSL $true -CertificateFile cert.pem -PrivateKeyFile key.pem; " +
                 "Get-GW 127.0.0.11; Get-GWStatus 127.0.0.11; Remove-GW -Id $g.Id; @(Get-GW).Count; Remove-RASSession");
+            Environment.CurrentDirectory = cwd;
             Assert.Equal(8080u, gw[0].Properties["GWPort"].Value);
             Assert.Equal("cert.pem", gw[0].Properties["CertificateFile"].Value);
             Assert.Equal("OK", gw[1].Properties["AgentState"].Value);

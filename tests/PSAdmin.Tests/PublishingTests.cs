@@ -53,11 +53,13 @@ namespace PSAdmin.Tests
         [Fact]
         public void FileExtensionsAndServerAttributesOfAppsAreKept()
         {
-            Assert.Equal(new object[] { "log=/r %1", "3:D:\\np.exe:D:\\", "notepad.exe" },
+            Assert.Equal(new object[] { "log=/r %1", "3:D:\\np.exe:D:\\", "notepad.exe", "C:\\site2.exe" },
                 Values("$a = New-PubRDSApp PubTExt -Target notepad.exe; Add-PubAppFileExt -Id $a.Id -Extension txt; Add-PubAppFileExt -Id $a.Id -Extension log; Set-PubAppFileExt -Id $a.Id -Extension log -Parameters '/r %1'; " +
                 "Remove-PubAppFileExt -Id $a.Id -Extension txt; Get-PubAppFileExt -Id $a.Id | % { $_.Extension + '=' + $_.Parameters }; " +
                 "Add-PubRDSAppServerAttr -Id $a.Id -ServerId 3 -Target D:\\np.exe; Add-PubRDSAppServerAttr -Id $a.Id -ServerId 4; Set-PubRDSAppServerAttr -Id $a.Id -ServerId 3 -StartIn D:\\; Remove-PubRDSAppServerAttr -Id $a.Id -ServerId 4; " +
-                "Get-PubRDSAppServerAttr -Id $a.Id | % { '' + $_.ServerId + ':' + $_.Target + ':' + $_.StartIn }; (Get-PubRDSApp -Id $a.Id).Target; Remove-PubItem -Id $a.Id"));
+                "Get-PubRDSAppServerAttr -Id $a.Id | % { '' + $_.ServerId + ':' + $_.Target + ':' + $_.StartIn }; (Get-PubRDSApp -Id $a.Id).Target; " +
+                "$s = New-Site PubTSite pa.pubtsite.test; Set-PubItem -Id $a.Id -PublishToSite (Get-Site); Set-PubRDSApp -Id $a.Id -SiteId $s.Id -Target C:\\site2.exe; " +
+                "(Get-PubRDSApp -Id $a.Id -SiteId $s.Id).Target; Remove-PubItem -Id $a.Id; Remove-Site -Id $s.Id"));
             Assert.Contains("PubTExt2 already opens TXT", Farm.Fails(Farm.Logon + "; $a = New-PubRDSApp PubTExt2 -Target n.exe; Add-PubAppFileExt -Id $a.Id -Extension txt; try { Add-PubAppFileExt -Id $a.Id -Extension TXT } finally { Remove-PubItem -Id $a.Id; Remove-RASSession }"));
         }
 

@@ -45,6 +45,8 @@ namespace PSAdmin.Tests
                 "Add-2FAExcludeUserGroupList bob; Remove-2FAExcludeUserGroupList bob; Add-2FAExcludeUserGroupList bob; (Get-2FAExcludeUserGroupList).Account[-1]"));
             Assert.Contains("Account nobody could not be found", Farm.Fails(Farm.Logon + "; Add-2FAExcludeUserGroupList nobody"));
             Assert.Contains("Tahoma was not found in the list", Farm.Fails("Remove-RASPrintingAutoInstallFont Tahoma"));
+            Assert.Equal(true, Farm.Ok("$c = [PSAdmin.CRemoteSettings]::new(); $e = ''; $c.Connect('admin', 'Passw0rd', 'localhost', [ref]$e) | Out-Null; " +
+                "$c.LockTable(26, [ref]$e); $c.Disconnect() | Out-Null")[0].BaseObject);
             Farm.Ok("Remove-RASSession");
         }
 

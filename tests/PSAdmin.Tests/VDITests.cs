@@ -49,9 +49,9 @@ namespace PSAdmin.Tests
         {
             var output = Farm.Ok(Host + "Set-VDISettings -EnableServerGuests $true; Set-VDIGuestDefaultSettings -EndSessionTimeout 33; " +
                 "Set-VDIPersistentGuest $h.Id vm-202 -Username 'FARM\\bob' | Out-Null; " +
-                "\"$((Get-VDISettings).EnableServerGuests) $((Get-VDIGuestDefaultSettings).EndSessionTimeout) $((Get-VDIPersistentGuest | Where-Object VDIGuestId -eq vm-202).Username)\"; " +
+                "\"$((Get-VDISettings).EnableServerGuests) $((Get-VDIGuestDefaultSettings).EndSessionTimeout) $((Get-VDIGuest $h.Id vm-201).EndSessionTimeout) $((Get-VDIPersistentGuest | Where-Object VDIGuestId -eq vm-202).Username)\"; " +
                 "Remove-VDIPersistentGuest $h.Id vm-202; Remove-RASSession");
-            Assert.Equal("True 33 FARM\\bob", output[0].ToString());
+            Assert.Equal("True 33 33 FARM\\bob", output[0].ToString());
             Assert.Contains("PersistentTimeSec must be", Farm.Fails(Farm.Logon + "; Set-VDISettings -PersistentTimeSec 5"));
             Assert.Contains("was not found", Farm.Fails(Host + "Remove-VDIPersistentGuest $h.Id vm-202"));
             Farm.Ok("Remove-RASSession");

@@ -5,7 +5,7 @@ using System.Management.Automation;
 
 namespace PSAdmin.Commands
 {
-    [Cmdlet("Get", "RASPowerPermission", HelpUri = "https://docs.example/ras/v17/docs/en_US/RAS-v17-PowerShell-Guide/PSAdmin/index.html#Get-RASPowerPermission")]
+    [Cmdlet("Get", "RASPowerPermission", DefaultParameterSetName = NAME_SET, HelpUri = "https://docs.example/ras/v17/docs/en_US/RAS-v17-PowerShell-Guide/PSAdmin/index.html#Get-RASPowerPermission")]
     [OutputType(typeof(RASPowerPermission))]
     public class GetRASPowerPermissionCommand : RASCmdlet<GetRASPowerPermissionProcModel, GetRASPowerPermissionProc>
     {

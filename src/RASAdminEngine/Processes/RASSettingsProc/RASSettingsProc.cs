@@ -30,7 +30,7 @@ namespace RASAdminEngine.Processes.RASSettingsProc
     }
 
     /// <summary>
-    /// Changes a settings object kept in a generic table: reads it locked, applies Change and writes it back.
+    /// Changes a settings object kept in a generic table: reads it locked, applies Change and writes it back; on failure the lock is released.
     /// By default Change copies the parameters the user passed onto the properties of the same name.
     /// </summary>
     public abstract class SetSettingsProc<TModel, TSett> : BaseProcess<TModel> where TModel : BaseProcModel where TSett : RASBaseGenericObj
@@ -43,8 +43,16 @@ namespace RASAdminEngine.Processes.RASSettingsProc
         {
             GenericCmdletHelper helper = Use(new GenericCmdletHelper());
             TSett sett = (TSett)helper.GetGenObjSettings(typeof(TSett), 0, true);
-            Change(model, sett);
-            helper.SetGenObjSettings(sett);
+            try
+            {
+                Change(model, sett);
+                helper.SetGenObjSettings(sett);
+            }
+            catch
+            {
+                helper.UnlockTable(sett);
+                throw;
+            }
             return null;
         }
 

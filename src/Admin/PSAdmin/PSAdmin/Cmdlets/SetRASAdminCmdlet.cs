@@ -84,7 +84,7 @@ namespace PSAdmin.Commands
                 AllowClientManagementChanges == null &&
                 AllowPolicyChanges == null &&
                 AllowAllSites == null &&
-                AllowAllSites != null &&
+                AllowInSite == null &&
                 string.IsNullOrEmpty(Mobile) &&
                 string.IsNullOrEmpty(Email)
                 )
