@@ -162,20 +162,5 @@ namespace PSAdmin.Helpers
         {
             return QueryModel = new TQueryModel();
         }
-
-        protected override void ReturnObj(object model)
-        {
-            if (model != null && typeof(IList).IsAssignableFrom(model.GetType()))
-            {
-                foreach (var o in model as IList)
-                {
-                    WriteObject(o);
-                }
-            }
-            else
-            {
-                WriteObject(model);
-            }
-        }
     }
 }

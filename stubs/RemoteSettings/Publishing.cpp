@@ -39,8 +39,8 @@ std::string eraseTag(std::string xml, const std::string& tag) {
 // The text before any child of every element <tag ...> in xml.
 std::vector<std::string> texts(const std::string& xml, const std::string& tag) {
     std::vector<std::string> r;
-    for (size_t p = xml.find("<" + tag); p != std::string::npos; p = xml.find("<" + tag, p + 1)) {
-        if (std::string(" >").find(xml[p + tag.size() + 1]) == std::string::npos) continue;
+    size_t end;
+    for (size_t p = findKey(xml, tag, end); p != std::string::npos; p = findKey(xml, tag, end, p + 1)) {
         size_t gt = xml.find('>', p) + 1;
         r.push_back(xml.substr(gt, xml.find('<', gt) - gt));
     }

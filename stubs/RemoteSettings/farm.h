@@ -128,9 +128,9 @@ inline std::string stripProlog(const std::string& s) {
     }
 }
 
-// Where the element <key ...>..</key> (or <key/>) starts and ends in xml: the first one; npos if none.
-inline size_t findKey(const std::string& xml, const std::string& key, size_t& end) {
-    size_t b = xml.find("<" + key);
+// Where the element <key ...>..</key> (or <key/>) starts and ends in xml: the first one from `from`; npos if none.
+inline size_t findKey(const std::string& xml, const std::string& key, size_t& end, size_t from = 0) {
+    size_t b = xml.find("<" + key, from);
     while (b != std::string::npos && std::string(" >/").find(xml[b + key.size() + 1]) == std::string::npos)
         b = xml.find("<" + key, b + 1);
     if (b == std::string::npos) return b;
