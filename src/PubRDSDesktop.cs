@@ -61,10 +61,10 @@ namespace PSAdmin
             if (ret != 0)
                 return ret;
 
-            var Exde = PublishFromServer.Except(o.PublishFromServer);
+            var Exde = PublishFromServer.Except(o.PublishFromServer).Concat(o.PublishFromServer.Except(PublishFromServer));
             if ((Exde != null) && (Exde.Count() > 0))
                 return -1;
-            var ExdeG = PublishFromGroup.Except(o.PublishFromGroup);
+            var ExdeG = PublishFromGroup.Except(o.PublishFromGroup).Concat(o.PublishFromGroup.Except(PublishFromGroup));
             if ((ExdeG != null) && (ExdeG.Count() > 0))
                 return -1;
             ret = ConnectToConsole.CompareTo(o.ConnectToConsole);
@@ -73,7 +73,7 @@ namespace PSAdmin
 
         public override int GetHashCode()
         {
-            return base.GetHashCode() ^ ConnectToConsole.GetHashCode() ^ PublishFrom.GetHashCode() ^ PublishFromGroup.GetHashCode() ^ PublishFromServer.GetHashCode();
+            return base.GetHashCode() ^ ConnectToConsole.GetHashCode() ^ PublishFrom.GetHashCode() ^ PublishFromGroup.Distinct().Count().GetHashCode() ^ PublishFromServer.Distinct().Count().GetHashCode();
         }
     }
 }

@@ -67,7 +67,7 @@ namespace PSAdmin
             ret = NameRule.CompareTo(o.NameRule);
             if (ret != 0)
                 return ret;
-           var Exde = SelectedGuests.Except(o.SelectedGuests);
+           var Exde = SelectedGuests.Except(o.SelectedGuests).Concat(o.SelectedGuests.Except(SelectedGuests));
             if ((Exde != null) && (Exde.Count() > 0))
                 return -1;
             ret =   PoolId.CompareTo(o.PoolId);
@@ -76,7 +76,7 @@ namespace PSAdmin
 
         public override int GetHashCode()
         {
-            return base.GetHashCode() ^ SelectedGuests.GetHashCode() ^ PoolId.GetHashCode()  ^ Persistent.GetHashCode() ^  ConnectTo.GetHashCode() ^ NameRule.GetHashCode();
+            return base.GetHashCode() ^ SelectedGuests.Distinct().Count().GetHashCode() ^ PoolId.GetHashCode()  ^ Persistent.GetHashCode() ^  ConnectTo.GetHashCode() ^ NameRule.GetHashCode();
         }
     }
 }

@@ -23,5 +23,16 @@ namespace PSAdmin
             RASSerialize.Property(this, bLoad, ref parentNode, "VDIHostName", "HostName");
             RASSerialize.Property(this, bLoad, ref parentNode, "Type", "Typ");
         }
+
+        public override bool Equals(object obj)
+        {
+            PubVDIGuestObj o = obj as PubVDIGuestObj;
+            return o != null && string.Equals(VDIGuestId, o.VDIGuestId) && string.Equals(VDIGuestName, o.VDIGuestName) &&
+                   VDIHostId == o.VDIHostId && string.Equals(VDIHostName, o.VDIHostName) && Type == o.Type;
+        }
+        public override int GetHashCode()
+        {
+            return (VDIGuestId ?? string.Empty).GetHashCode() ^ VDIHostId.GetHashCode();
+        }
     }
 }

@@ -156,6 +156,13 @@ namespace PSAdmin
             if (ret != 0)
                 return ret;
 
+            if (!InheritDefaultAgentSettings)
+            {
+                ret = DefAgentSett.CompareTo(o.DefAgentSett);
+                if (ret != 0)
+                    return ret;
+            }
+
             ret = EnablePrinting.CompareTo(o.EnablePrinting);
             if (ret != 0)
                 return ret;

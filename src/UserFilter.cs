@@ -60,11 +60,11 @@ namespace PSAdmin
                 return false;
 
             UserFilter o = (UserFilter)obj;
-            return (this.Account.Equals(o.Account) && this.Type.Equals(o.Type) && this.Sid.Equals(o.Sid));
+            return (string.Equals(this.Account, o.Account) && string.Equals(this.Type, o.Type) && string.Equals(this.Sid, o.Sid));
         }
         public override int GetHashCode()
         {
-            return this.Account.GetHashCode() ^ this.Type.GetHashCode() ^ this.Sid.GetHashCode();
+            return (this.Account ?? string.Empty).GetHashCode() ^ (this.Type ?? string.Empty).GetHashCode() ^ (this.Sid ?? string.Empty).GetHashCode();
         }
     }
 }

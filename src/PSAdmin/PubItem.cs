@@ -164,7 +164,7 @@ namespace PSAdmin
                 return i;
             }
 
-            IEnumerable<UserFilter> diff = AllowedUsers.Except(otherTest.AllowedUsers);
+            IEnumerable<UserFilter> diff = AllowedUsers.Except(otherTest.AllowedUsers).Concat(otherTest.AllowedUsers.Except(AllowedUsers));
 
             if (diff != null && diff.Count() > 0)
             {
@@ -183,7 +183,7 @@ namespace PSAdmin
                 return i;
             }
 
-            IEnumerable<string> diffc = AllowedClients.Except(otherTest.AllowedClients);
+            IEnumerable<string> diffc = AllowedClients.Except(otherTest.AllowedClients).Concat(otherTest.AllowedClients.Except(AllowedClients));
 
             if (diffc != null && diffc.Count() > 0)
             {
@@ -202,14 +202,14 @@ namespace PSAdmin
                 return i;
             }
 
-            IEnumerable<IP4Range> diff4 = AllowedIP4s.Except(otherTest.AllowedIP4s);
+            IEnumerable<IP4Range> diff4 = AllowedIP4s.Except(otherTest.AllowedIP4s).Concat(otherTest.AllowedIP4s.Except(AllowedIP4s));
 
             if (diff4 != null && diff4.Count() > 0)
             {
                 return -1;
             }
 
-            IEnumerable<IP6Range> diff6 = AllowedIP6s.Except(otherTest.AllowedIP6s);
+            IEnumerable<IP6Range> diff6 = AllowedIP6s.Except(otherTest.AllowedIP6s).Concat(otherTest.AllowedIP6s.Except(AllowedIP6s));
 
             if (diff6 != null && diff6.Count() > 0)
             {
@@ -228,7 +228,7 @@ namespace PSAdmin
                 return i;
             }
 
-            IEnumerable<string> diffm = AllowedMACs.Except(otherTest.AllowedMACs);
+            IEnumerable<string> diffm = AllowedMACs.Except(otherTest.AllowedMACs).Concat(otherTest.AllowedMACs.Except(AllowedMACs));
 
             if (diffm != null && diffm.Count() > 0)
             {
@@ -241,9 +241,22 @@ namespace PSAdmin
                 return i;
             }
 
-            IEnumerable<string> diffw = AllowedGWs.Except(otherTest.AllowedGWs);
+            IEnumerable<string> diffw = AllowedGWs.Except(otherTest.AllowedGWs).Concat(otherTest.AllowedGWs.Except(AllowedGWs));
 
             if (diffw != null && diffw.Count() > 0)
+            {
+                return -1;
+            }
+
+            i = ClientOSFilterEnabled.CompareTo(otherTest.ClientOSFilterEnabled);
+            if (i != 0)
+            {
+                return i;
+            }
+
+            IEnumerable<string> diffo = AllowedClientOS.Except(otherTest.AllowedClientOS).Concat(otherTest.AllowedClientOS.Except(AllowedClientOS));
+
+            if (diffo != null && diffo.Count() > 0)
             {
                 return -1;
             }
@@ -255,11 +268,11 @@ namespace PSAdmin
         {
             return base.GetHashCode() ^ ParentId.GetHashCode() ^ PreviousId.GetHashCode() ^ Name.GetHashCode() ^
                    Description.GetHashCode() ^ IconId.GetHashCode() ^ HDIconId.GetHashCode() ^ 
-                   UserFilterEnabled.GetHashCode() ^ UserFilterReplicate.GetHashCode() ^ AllowedUsers.GetHashCode() ^
-                   ClientFilterEnabled.GetHashCode() ^ ClientFilterReplicate.GetHashCode() ^ AllowedClients.GetHashCode() ^
-                   IPFilterEnabled.GetHashCode() ^ IPFilterReplicate.GetHashCode() ^ AllowedIP4s.GetHashCode() ^ AllowedIP6s.GetHashCode() ^
-                   MACFilterEnabled.GetHashCode() ^ AllowedMACs.GetHashCode() ^ MACFilterReplicate.GetHashCode() ^
-                   GWFilterEnabled.GetHashCode() ^ AllowedGWs.GetHashCode();
+                   UserFilterEnabled.GetHashCode() ^ UserFilterReplicate.GetHashCode() ^ AllowedUsers.Distinct().Count().GetHashCode() ^
+                   ClientFilterEnabled.GetHashCode() ^ ClientFilterReplicate.GetHashCode() ^ AllowedClients.Distinct().Count().GetHashCode() ^
+                   IPFilterEnabled.GetHashCode() ^ IPFilterReplicate.GetHashCode() ^ AllowedIP4s.Distinct().Count().GetHashCode() ^ AllowedIP6s.Distinct().Count().GetHashCode() ^
+                   MACFilterEnabled.GetHashCode() ^ AllowedMACs.Distinct().Count().GetHashCode() ^ MACFilterReplicate.GetHashCode() ^
+                   GWFilterEnabled.GetHashCode() ^ AllowedGWs.Distinct().Count().GetHashCode();
         }
     }
 }

@@ -198,6 +198,12 @@ namespace PSAdmin
                 return r;
             }
 
+            r = DefGuestSett.CompareTo(obj.DefGuestSett);
+            if (r != 0)
+            {
+                return r;
+            }
+
             r = Port.CompareTo(obj.Port);
             
             return r;

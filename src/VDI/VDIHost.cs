@@ -45,6 +45,7 @@ namespace PSAdmin
         public VDIHost()
         {
             VDIGuests = new List<VDIGuest>();
+            VDIPassword = new byte[0];
         }
  
         internal override uint GetDBTableID()
@@ -178,7 +179,7 @@ namespace PSAdmin
                 return r;
             }
             //compare the lists of guests
-            IEnumerable<VDIGuest> objDifferences = this.VDIGuests.Except(obj.VDIGuests);
+            IEnumerable<VDIGuest> objDifferences = this.VDIGuests.Except(obj.VDIGuests).Concat(obj.VDIGuests.Except(this.VDIGuests));
             if (objDifferences != null && objDifferences.Count()>0)
             {
                 return -1;
@@ -332,16 +333,16 @@ namespace PSAdmin
                 AllowRemoteExec.GetHashCode() ^
                 EnableAppMonitoring.GetHashCode() ^
                 UseRemoteApps.GetHashCode() ^
-                VDIPassword.GetHashCode() ^
+                VDIPassword.Length.GetHashCode() ^
                 VDIPWBuffSize.GetHashCode() ^
-                VDIUsername.GetHashCode() ^
-                VDIAgent.GetHashCode() ^
+                (VDIUsername ?? String.Empty).GetHashCode() ^
+                (VDIAgent ?? String.Empty).GetHashCode() ^
                 VDIPort.GetHashCode() ^
                 UseDefaultPrinterSettings.GetHashCode() ^
                 RemoveClientNameFromPrinterName.GetHashCode() ^
                 RemoveSessionNumberFromPrinterName.GetHashCode() ^
                 PrinterNameFormat.GetHashCode() ^
-                VDIGuests.GetHashCode();
+                VDIGuests.Distinct().Count().GetHashCode();
         }
    }
 

@@ -10,12 +10,13 @@ namespace PSAdmin.Tests
             var output = Farm.Ok(Farm.Logon + @"
                 $user = New-RASAdminAccount bob -Email bob@farm.test -FullPermissions $false -AllowPolicyChanges $false
                 $group = New-RASAdminAccount Sales
-                Set-RASAdminAccount -Name bob -Mobile 555
+                Set-RASAdminAccount -Name bob -Mobile 555 -AllowAllSites $false -AllowInSite (Get-Site -Id 1); $s = New-Site AdminTSite -Server pa.admint.test
+                $b = Get-RASAdminAccount -Name bob; Set-RASAdminAccount -Name bob -AllowInSite (Get-Site); $b -eq (Get-RASAdminAccount -Name bob); Remove-Site -Id $s.Id
                 (Get-RASAdminAccount -Name bob).Mobile; (Get-RASAdminAccount -Id $group.Id).Type.ToString(); $user.AllowPolicyChanges; (Get-RASAdminAccount -Name admin).Id
                 Remove-RASAdminAccount -Name bob -ForceDelete; Remove-RASAdminAccount -Id $group.Id
                 @(Get-RASAdminAccount | Where-Object Name -in 'bob@FARM', 'Sales@FARM').Count
                 Remove-RASSession");
-            Assert.Equal(new object[] { "555", "Group", false, 1u, 0 }, output.Where(o => o != null).Select(o => o.BaseObject));
+            Assert.Equal(new object[] { false, "555", "Group", false, 1u, 0 }, output.Where(o => o != null).Select(o => o.BaseObject));
         }
 
         [Fact]

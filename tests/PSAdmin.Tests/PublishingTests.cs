@@ -9,12 +9,12 @@ namespace PSAdmin.Tests
         [Fact]
         public void FoldersAppsAndDesktopsAreMadeChangedAndRemoved()
         {
-            Assert.Equal(new object[] { "RDSApp,VDIApp,RDSDesktop,VDIDesktop", "Group", 7u, "PubTApp2", "/A", "Server", 9u, 800u, "C:\\", "Disabled", "Maximized", "PubT folder", 0 },
+            Assert.Equal(new object[] { "RDSApp,VDIApp,RDSDesktop,VDIDesktop", "Group", 7u, "PubTApp2", "/A", "Server", 9u, false, 800u, false, "C:\\", "Disabled", "Maximized", "PubT folder", 0 },
                 Values("$f = New-PubFolder PubTFolder; $a = New-PubRDSApp PubTApp -Target notepad.exe -ParentFolder $f -PublishFrom Group -PublishFromGroup 7; " +
                 "$v = New-PubVDIApp PubTVApp -Target calc.exe -ParentFolder $f; $r = New-PubRDSDesktop PubTRDesk -ParentFolder $f; $d = New-PubVDIDesktop PubTVDesk -ParentFolder $f; " +
                 "(Get-PubItem | ? ParentId -eq $f.Id).Type -join ','; $a.PublishFrom.ToString(); $a.PublishFromGroup[0]; " +
-                "Set-PubRDSApp -Id $a.Id -NewName PubTApp2 -Parameters /A -PublishFrom Server -PublishFromServer 9; $a = Get-PubRDSApp -Id $a.Id; $a.Name; $a.Parameters; $a.PublishFrom.ToString(); $a.PublishFromServer[0]; " +
-                "Set-PubRDSDesktop -Id $r.Id -DesktopSize Custom -Width 800 -Height 600; (Get-PubRDSDesktop -Id $r.Id).Width; " +
+                "Set-PubRDSApp -Id $a.Id -NewName PubTApp2 -Parameters /A -PublishFrom Server -PublishFromServer 9; $a = Get-PubRDSApp -Id $a.Id; $a.Name; $a.Parameters; $a.PublishFrom.ToString(); $a.PublishFromServer[0]; Set-PubRDSApp -Id $a.Id -PublishFromServer 9,10; $a -eq (Get-PubRDSApp -Id $a.Id); " +
+                "Set-PubRDSDesktop -Id $r.Id -DesktopSize Custom -Width 800 -Height 600; ($r = Get-PubRDSDesktop -Id $r.Id).Width; Set-PubRDSDesktop -Id $r.Id -PublishFromServer 1,2; $r -eq (Get-PubRDSDesktop -Id $r.Id); " +
                 "Set-PubVDIApp -Id $v.Id -StartIn C:\\; (Get-PubVDIApp PubTVApp).StartIn; Set-PubVDIDesktop -Id $d.Id -MultiMonitor Disabled; (Get-PubVDIDesktop -Id $d.Id).AllowMultiMonitor.ToString(); " +
                 "Set-PubItem -Id $v.Id -Enable $false; Set-PubFolder -Id $f.Id -Description 'PubT folder'; Set-PubRDSApp -Id $a.Id -WinType Maximized; (Get-PubRDSApp -Id $a.Id).WinType.ToString(); (Get-PubFolder PubTFolder).Description; " +
                 "Remove-PubVDIApp -Id $v.Id; Remove-PubRDSDesktop -Id $r.Id; Remove-PubVDIDesktop -Id $d.Id; Remove-PubRDSApp -Id $a.Id; Remove-PubFolder -Id $f.Id; @(Get-PubItem PubTFolder | ? { $_ }).Count"));
@@ -38,10 +38,10 @@ namespace PSAdmin.Tests
         [Fact]
         public void FiltersAreSetAddedReadAndRemoved()
         {
-            Assert.Equal(new object[] { "FARM\\Sales:Group", "10.0.0.1-10.0.0.9,fe80::1", "00-11-22-33-44-55", "PC2", "gw1", "True,True,True,True,True,True,True", "Windows,Linux" },
+            Assert.Equal(new object[] { "FARM\\Sales:Group", "10.0.0.1-10.0.0.9,fe80::1", false, "00-11-22-33-44-55", "PC2", "gw1", "True,True,True,True,True,True,True", "Windows,Linux" },
                 Values("$a = New-PubRDSApp PubTFilter -Target f.exe; Add-PubItemUserFilter -Id $a.Id -Account 'FARM\\alice','Sales'; Remove-PubItemUserFilter -Id $a.Id -Account alice; " +
-                "Get-PubItemUserFilter -Id $a.Id | % { $_.Account + ':' + $_.Type }; Add-PubItemIPFilter -Id $a.Id -IP '10.0.0.1-10.0.0.9','192.168.1.5','fe80::1'; Remove-PubItemIPFilter -Id $a.Id -IP 192.168.1.5; (Get-PubItemIPFilter -Id $a.Id).IP -join ','; " +
-                "Add-PubItemMACFilter -Id $a.Id -MAC 00-11-22-33-44-55,AA; Remove-PubItemMACFilter -Id $a.Id -MAC AA; Get-PubItemMACFilter -Id $a.Id; " +
+                "Get-PubItemUserFilter -Id $a.Id | % { $_.Account + ':' + $_.Type }; Add-PubItemIPFilter -Id $a.Id -IP '10.0.0.1-10.0.0.9','192.168.1.5','fe80::1'; Remove-PubItemIPFilter -Id $a.Id -IP 192.168.1.5; (Get-PubItemIPFilter -Id $a.Id).IP -join ','; $i = Get-PubItem -Id $a.Id; " +
+                "Add-PubItemMACFilter -Id $a.Id -MAC 00-11-22-33-44-55,AA; Remove-PubItemMACFilter -Id $a.Id -MAC AA; $i -eq (Get-PubItem -Id $a.Id); Get-PubItemMACFilter -Id $a.Id; " +
                 "Add-PubItemClientFilter -Id $a.Id -Client PC1,PC2; Remove-PubItemClientFilter -Id $a.Id -Client PC1; Get-PubItemClientFilter -Id $a.Id; " +
                 "Add-PubItemGWFilter -Id $a.Id -GW gw1,gw2; Remove-PubItemGWFilter -Id $a.Id -GW gw2; Get-PubItemGWFilter -Id $a.Id; " +
                 "Set-PubItemUserFilter -Id $a.Id -Enable $true; Set-PubItemIPFilter -Id $a.Id -Enable $true -Replicate $true; Set-PubItemMACFilter -Id $a.Id -Enable $true; Set-PubItemClientFilter -Id $a.Id -Enable $true; " +

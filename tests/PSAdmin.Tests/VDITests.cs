@@ -61,11 +61,12 @@ namespace PSAdmin.Tests
         public void TemplatesHoldLicenceKeysAndTurnTheirVMIntoATemplate()
         {
             var output = Farm.Ok(Host + "$t = New-VDITemplate tmpl-t1 -VDIHostId $h.Id -VDIGuestId vm-205; " +
-                "Add-VDITemplateLicenseKey $t.Id KEY-1 -KeyLimit 3; Set-VDITemplate tmpl-t1 -MaxGuests 4; Invoke-VDITemplateCmd $t.Id EnterMaintenance; " +
+                "Add-VDITemplateLicenseKey $t.Id KEY-1 -KeyLimit 3; $k = Get-VDITemplate -Id $t.Id; \"$($k -eq (Get-VDITemplate -Id $t.Id))\"; " +
+                "Add-VDITemplateLicenseKey $t.Id KEY-2 -KeyLimit 1; \"$($k -eq (Get-VDITemplate -Id $t.Id))\"; Set-VDITemplate tmpl-t1 -MaxGuests 4; Invoke-VDITemplateCmd $t.Id EnterMaintenance; " +
                 "\"$((Get-VDITemplateLicenseKey $t.Id).KeyLimit) $((Get-VDITemplate -Id $t.Id).MaxGuests) $((Get-VM $h.Id -Id vm-205).State) $((Get-VM $h.Id -Id vm-205).IsTemplate)\"; " +
                 "Invoke-VDITemplateCmd $t.Id ExitMaintenance; Set-VDITemplateSettings -FailTimeHrs 12; (Get-VDITemplateSettings).FailTimeHrs; " +
                 "Remove-VDITemplate -Id $t.Id; (Get-VM $h.Id -Id vm-205).IsTemplate; Remove-RASSession");
-            Assert.Equal(new[] { "3 4 On True", "12", "False" }, output.Where(o => o != null).Select(o => o.ToString()));
+            Assert.Equal(new[] { "True", "False", "3 1 4 On True", "12", "False" }, output.Where(o => o != null).Select(o => o.ToString()));
             Assert.Contains("License key NOPE was not found", Farm.Fails(Host + "$t = New-VDITemplate tmpl-t2 -VDIHostId $h.Id -VDIGuestId vm-201; " +
                 "try { Remove-VDITemplateLicenseKey $t.Id NOPE } finally { Remove-VDITemplate -Id $t.Id }"));
             Farm.Ok("Remove-RASSession");

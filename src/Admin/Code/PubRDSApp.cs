@@ -134,10 +134,10 @@ namespace PSAdmin
             if ((diff = ReplicateLicenseSettings.CompareTo(other_obj.ReplicateLicenseSettings)) != 0) return diff;
             if ((diff = ServerId.CompareTo(other_obj.ServerId)) != 0) return diff;
 
-            var publishFromServerDiff = PublishFromServer.Except(other_obj.PublishFromServer);
+            var publishFromServerDiff = PublishFromServer.Except(other_obj.PublishFromServer).Concat(other_obj.PublishFromServer.Except(PublishFromServer));
             if (publishFromServerDiff != null && publishFromServerDiff.Count() > 0) return -1;
 
-            var publishFromGroupDiff = PublishFromGroup.Except(other_obj.PublishFromGroup);
+            var publishFromGroupDiff = PublishFromGroup.Except(other_obj.PublishFromGroup).Concat(other_obj.PublishFromGroup.Except(PublishFromGroup));
             if (publishFromGroupDiff != null && publishFromGroupDiff.Count() > 0) return -1;
 
             return PublishFrom.CompareTo(other_obj.PublishFrom);
@@ -145,8 +145,8 @@ namespace PSAdmin
 
         public override int GetHashCode()
         {
-            return base.GetHashCode() ^ ServerId.GetHashCode() ^ PublishFrom.GetHashCode() ^ PublishFromGroup.GetHashCode()
-                ^ PublishFromServer.GetHashCode() ^ ReplicateLicenseSettings.GetHashCode() ^ ReplicateDisplaySettings.GetHashCode() 
+            return base.GetHashCode() ^ ServerId.GetHashCode() ^ PublishFrom.GetHashCode() ^ PublishFromGroup.Distinct().Count().GetHashCode()
+                ^ PublishFromServer.Distinct().Count().GetHashCode() ^ ReplicateLicenseSettings.GetHashCode() ^ ReplicateDisplaySettings.GetHashCode() 
                 ^ InheritDisplayDefaultSettings.GetHashCode() ^ InheritLicenseDefaultSettings.GetHashCode();
         }
     }

@@ -57,7 +57,7 @@ namespace PSAdmin
             if ((diff = ConnectTo.CompareTo(other_obj.ConnectTo)) != 0) return diff;
             if ((diff = NameRule.CompareTo(other_obj.NameRule)) != 0) return diff;
 
-            var selectedGuestsDiff = SelectedGuests.Except(other_obj.SelectedGuests);
+            var selectedGuestsDiff = SelectedGuests.Except(other_obj.SelectedGuests).Concat(other_obj.SelectedGuests.Except(SelectedGuests));
             if (selectedGuestsDiff != null && selectedGuestsDiff.Count() > 0) return -1;
 
             return PoolId.CompareTo(other_obj.PoolId);
@@ -65,7 +65,7 @@ namespace PSAdmin
 
         public override int GetHashCode() 
         {
-            return base.GetHashCode() ^ SelectedGuests.GetHashCode() ^ PoolId.GetHashCode() 
+            return base.GetHashCode() ^ SelectedGuests.Distinct().Count().GetHashCode() ^ PoolId.GetHashCode() 
                     ^ Persistent.GetHashCode() ^ ConnectTo.GetHashCode() ^ NameRule.GetHashCode(); 
         }
     }

@@ -102,6 +102,6 @@ namespace PSAdmin
 
         public override bool Equals(object obj) { return (CompareTo((obj as RASBaseGenericObj)) == 0); }
 
-        public override int GetHashCode() { return base.GetHashCode(); }
+        public override int GetHashCode() { return GetType().GetHashCode(); }
     }
 }

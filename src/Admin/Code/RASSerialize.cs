@@ -28,7 +28,7 @@ namespace PSAdmin
                 case "System.Boolean":
                     return (keyNode.InnerText == "1");
                 case "System.Byte[]":
-                    return Encoding.UTF8.GetBytes(keyNode.InnerText);
+                    return Convert.FromBase64String(keyNode.InnerText);
                 default:
                     break;
             }
@@ -88,7 +88,7 @@ namespace PSAdmin
                     return;
                 case "System.Byte[]":
                     dtAttr.InnerText = "bin.base64";
-                    keyNode.InnerText = Encoding.UTF8.GetString((byte[])item);
+                    keyNode.InnerText = Convert.ToBase64String((byte[])item);
                     return;
                 default:
                     break;
@@ -146,7 +146,7 @@ namespace PSAdmin
                         if (ipRuleItem.StartsWith("["))
                         {
                             ipStart = 1;
-                            ipEnd = ipRuleItem.IndexOf("]:") - 1;
+                            ipEnd = ipRuleItem.IndexOf(']') - 1;
                         }
                         else
                         {
@@ -294,7 +294,7 @@ namespace PSAdmin
                 if (keyNode == null) return;  // saved empty: the key was removed
                 Type ItemType = list.GetType().GetGenericArguments()[0];
                 string csvstr = (string)GetXMLItem(keyNode.ParentNode, ItemType, keyNode.Name);
-                if ((csvstr.Length > 0) && (csvstr.LastIndexOf('*') == (csvstr.Length - 1)))
+                if ((csvstr.Length > 0) && (csvstr.LastIndexOf(delimiter) == (csvstr.Length - 1)))
                 {
                     csvstr = csvstr.Remove(csvstr.Length - 1);
                 }
@@ -318,7 +318,7 @@ namespace PSAdmin
 
                     foreach (var item in list)
                     {
-                        child.InnerText = child.InnerText + item + "*";
+                        child.InnerText = child.InnerText + item + delimiter;
                     }
                 }
             }

@@ -226,7 +226,7 @@ namespace PSAdmin
             try
             {
                 string password = GetDomainPassword();
-                DirectoryEntry adRoot = new DirectoryEntry("LDAP://" + domain + "/" + targetOU,
+                using DirectoryEntry adRoot = new DirectoryEntry("LDAP://" + domain + "/" + targetOU,
                                                   Administrator, password);
 
                 if (adRoot == null)
@@ -235,7 +235,7 @@ namespace PSAdmin
                     return false;
                 }
                 
-                DirectorySearcher adSearcher = new DirectorySearcher(adRoot, "(objectCategory=organizationalUnit)");
+                using DirectorySearcher adSearcher = new DirectorySearcher(adRoot, "(objectCategory=organizationalUnit)");
 
                 SearchResult OU = (SearchResult)adSearcher.FindOne();
 
@@ -405,7 +405,7 @@ namespace PSAdmin
             if (cmpValue != 0)
                 return cmpValue;
 
-            IEnumerable<VDITemplateLicKey> keys = LicKeys.Except(cmpObj.LicKeys);
+            IEnumerable<VDITemplateLicKey> keys = LicKeys.Except(cmpObj.LicKeys).Concat(cmpObj.LicKeys.Except(LicKeys));
 
             if (keys != null && keys.Count() > 0) //something is wrong
                 return -1;
@@ -470,7 +470,7 @@ namespace PSAdmin
                 ^ UseDefAgentSettings.GetHashCode()
                 ^ DeleteUnusedGuests.GetHashCode()
                 ^ IsRASPrep.GetHashCode()
-                ^ LicKeys.GetHashCode()
+                ^ LicKeys.Distinct().Count().GetHashCode()
                 ^ OSMajorVersion.GetHashCode()
                 ^ x64.GetHashCode()
                  ^ guestId.GetHashCode()
@@ -592,6 +592,16 @@ namespace PSAdmin
         {
             RASSerialize.Property(this, bLoad, ref parentNode, "LicenseKey", "Key");
             RASSerialize.Property(this, bLoad, ref parentNode, "KeyLimit", "Max");
+        }
+
+        public override bool Equals(object obj)
+        {
+            VDITemplateLicKey o = obj as VDITemplateLicKey;
+            return o != null && string.Equals(LicenseKey, o.LicenseKey) && KeyLimit == o.KeyLimit;
+        }
+        public override int GetHashCode()
+        {
+            return (LicenseKey ?? string.Empty).GetHashCode() ^ KeyLimit.GetHashCode();
         }
     }
 }

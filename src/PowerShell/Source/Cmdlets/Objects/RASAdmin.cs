@@ -256,7 +256,7 @@ namespace PSAdmin
                 return valueCompare;
             }
 
-            var AllowInSites_comparison = AllowInSites.Except(casted.AllowInSites);
+            var AllowInSites_comparison = AllowInSites.Except(casted.AllowInSites).Concat(casted.AllowInSites.Except(AllowInSites));
             if (AllowInSites_comparison != null && AllowInSites_comparison.Count() > 0)
             {
                 return -1;
@@ -274,7 +274,7 @@ namespace PSAdmin
             string groupNameStr = GroupName ?? string.Empty;
 
 
-            return base.GetHashCode() ^ emailStr.GetHashCode() ^ mobileStr.GetHashCode() ^ sidStr.GetHashCode() ^ groupNameStr.GetHashCode() ^ Enabled.GetHashCode() ^ Type.GetHashCode() ^ Notify.GetHashCode() ^ FullPermissions.GetHashCode() ^ AllowAllSites.GetHashCode() ^ AllowInSites.GetHashCode() ^ AllowPolicyChanges.GetHashCode() ^ AllowPublishingChanges.GetHashCode() ^ AllowViewingSiteInfo.GetHashCode() ^ AllowViewingReportingInfo.GetHashCode() ^ AllowClientManagementChanges.GetHashCode() ^ AllowSessionManagement.GetHashCode() ^ AllowConnectionChanges.GetHashCode() ^ AllowSiteChanges.GetHashCode();
+            return base.GetHashCode() ^ emailStr.GetHashCode() ^ mobileStr.GetHashCode() ^ sidStr.GetHashCode() ^ groupNameStr.GetHashCode() ^ Enabled.GetHashCode() ^ Type.GetHashCode() ^ Notify.GetHashCode() ^ FullPermissions.GetHashCode() ^ AllowAllSites.GetHashCode() ^ AllowInSites.Distinct().Count().GetHashCode() ^ AllowPolicyChanges.GetHashCode() ^ AllowPublishingChanges.GetHashCode() ^ AllowViewingSiteInfo.GetHashCode() ^ AllowViewingReportingInfo.GetHashCode() ^ AllowClientManagementChanges.GetHashCode() ^ AllowSessionManagement.GetHashCode() ^ AllowConnectionChanges.GetHashCode() ^ AllowSiteChanges.GetHashCode();
         }
 
         #endregion
