@@ -484,8 +484,9 @@ namespace PSAdmin
                 {
                     context = new PrincipalContext(ContextType.Domain, NTAcctTranslate[0]);
                 }
+                using (context)
                 {
-                    GroupPrincipal group = GroupPrincipal.FindByIdentity(context, IdentityType.Name, NameOnly);
+                    using GroupPrincipal group = GroupPrincipal.FindByIdentity(context, IdentityType.Name, NameOnly);
                     if (group == null)
                         bUser = true;
                     else

@@ -72,7 +72,7 @@ namespace PSAdmin.Helpers
             }
             finally
             {
-                peContext.ClearLogger();
+                peContext?.ClearLogger();
             }
         }
 
@@ -84,10 +84,12 @@ namespace PSAdmin.Helpers
         internal virtual object ExecuteProcess(RASRequest request)
         {
             //if RAS session is disconnected - recreate it
-            if (!peContext.Session.IsConnected())
+            if (peContext == null || !peContext.Session.IsConnected())
             {
                 AuthToken = CurrentPSSession.AuthToken;
                 peContext = (Context)ContextManager.Context(AuthToken);
+                peContext.LogonType = LogonType.SecurePassword;
+                peContext.EventBus = CurrentPSSession.EventBus;
             }
             //These are undocumented processes so it is not possible for the caller to specify the type. We have to find out dynamically based on the command name.
             IProcessInfo processInfo = GetProcessByName(request.ProcessName);

@@ -79,7 +79,10 @@ namespace PSAdmin
 
             m_CurrSiteId = 0;
             if (CRemoteSettingsDLL.Sett_Disconnect(m_handle))
+            {
+                m_handle = 0;
                 return true;
+            }
 
             return false;
         }

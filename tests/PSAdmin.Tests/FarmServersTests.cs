@@ -12,11 +12,12 @@ namespace PSAdmin.Tests
             File.WriteAllText(Path.Combine(dir, "key.pem"), "-----BEGIN PRIVATE KEY-----\nMIIE\n-----END PRIVATE KEY-----\n");
             var cwd = Environment.CurrentDirectory;
             Environment.CurrentDirectory = dir;  // files named without a folder are in the current one
-            var gw = Farm.Ok(Farm.Logon + "; $g = New-GW 127.0.0.11; Set-GW -Id $g.Id -GWPort 8080 -EnableSSL $true -CertificateFile cert.pem -PrivateKeyFile key.pem; " +
+            var gw = Farm.Ok(Farm.Logon + "; $g = New-GW 127.0.0.11; Set-GW -Id $g.Id -GWPort 8080 -EnableSSL $true -CertificateFile cert.pem -PrivateKeyFile key.pem -WebRequestsURL https://www.farm.test; " +
                 "Get-GW 127.0.0.11; Get-GWStatus 127.0.0.11; Remove-GW -Id $g.Id; @(Get-GW).Count; Remove-RASSession");
             Environment.CurrentDirectory = cwd;
             Assert.Equal(8080u, gw[0].Properties["GWPort"].Value);
             Assert.Equal("cert.pem", gw[0].Properties["CertificateFile"].Value);
+            Assert.Equal("https://www.farm.test", gw[0].Properties["WebRequestsURL"].Value);
             Assert.Equal("OK", gw[1].Properties["AgentState"].Value);
             Assert.Contains("SSL Error - " + dir + "/cert.pem is not a PEM private key",
                 Farm.Fails(Farm.Logon + "; $g = New-GW 127.0.0.12; try { Set-GW -Id $g.Id -CertificateFile '" + dir + "/cert.pem' -PrivateKeyFile '" + dir + "/cert.pem' } finally { Remove-GW -Id $g.Id; Remove-RASSession }"));

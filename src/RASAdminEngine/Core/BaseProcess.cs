@@ -60,7 +60,9 @@ namespace RASAdminEngine.Core
         /// </summary>
         protected object Work(PSAdmin.BaseCmdletHelper worker)
         {
-            Use(worker).RunAsWorker();
+            Use(worker);
+            Output.Clear();
+            worker.RunAsWorker();
             return Output.Count == 1 ? Output[0] : Output;
         }
     }

@@ -60,7 +60,7 @@ namespace RASAdminEngine.Core
         }
         public bool ShouldContinue(string query, string caption) { return m_Caller?.ShouldContinue(query, caption) ?? true; }
         public bool ShouldContinue(string query, string caption, ref bool yesToAll, ref bool noToAll) { return m_Caller?.ShouldContinue(query, caption, ref yesToAll, ref noToAll) ?? true; }
-        public bool ShouldContinue(string query, string caption, bool hasSecurityImpact, ref bool yesToAll, ref bool noToAll) { return m_Caller?.ShouldContinue(query, caption, ref yesToAll, ref noToAll) ?? true; }
+        public bool ShouldContinue(string query, string caption, bool hasSecurityImpact, ref bool yesToAll, ref bool noToAll) { return (m_Caller as ICommandRuntime2)?.ShouldContinue(query, caption, hasSecurityImpact, ref yesToAll, ref noToAll) ?? m_Caller?.ShouldContinue(query, caption, ref yesToAll, ref noToAll) ?? true; }
         public bool TransactionAvailable() { return false; }
     }
 }

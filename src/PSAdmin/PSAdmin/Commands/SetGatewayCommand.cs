@@ -246,7 +246,7 @@ namespace PSAdmin.Commands
                                 (gw.IPVersion == PSAdmin.IPVersion.Version6 && ip.AddressFamily != System.Net.Sockets.AddressFamily.InterNetworkV6))
                                 continue;
                         }
-                        if (!ipList.Contains(ipString))
+                        if (Array.IndexOf(ipList.Split(';'), ipString) == -1)
                         {
                             if (ipList.Length > 0)
                                 ipList += ";";
@@ -381,7 +381,7 @@ namespace PSAdmin.Commands
             if (!string.IsNullOrEmpty(WebRequestsURL))
             {
                 StringBuilder sb = new StringBuilder();
-                if (WebRequestsURL.Contains("www.") && !WebRequestsURL.StartsWith("http://"))
+                if (WebRequestsURL.Contains("www.") && !WebRequestsURL.StartsWith("http://") && !WebRequestsURL.StartsWith("https://"))
                     sb.Append("http://");
                 sb.Append(WebRequestsURL);
                 if (RASSession.CheckURLValid(sb.ToString()) == false)

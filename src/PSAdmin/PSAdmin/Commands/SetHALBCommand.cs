@@ -49,7 +49,7 @@ namespace PSAdmin.Commands
                             bRetStatus = false; //v4 enabled need v4 vIP
                         if (vIPVersion == "1" && vIPv6s.Length == 0)
                             bRetStatus = false;//v6 enabled need v6 vIP
-                        if (vIPVersion == "2" && vIPs.Length == 0 && vIPv6s.Length == 0)
+                        if (vIPVersion == "2" && (vIPs.Length == 0 || vIPv6s.Length == 0))
                             bRetStatus = false;//for both v4 and v6 need to have vIP v4 and vIP v6
 
                         if(bRetStatus == false)

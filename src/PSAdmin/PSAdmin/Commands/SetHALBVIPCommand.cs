@@ -50,7 +50,7 @@ namespace PSAdmin.Commands
             if (VIP4 != null)//we should have 255.255.0.0/16 format
             {
                 addrParts = VIP4.Split('/');
-                if (addrParts.Length != 2)
+                if (addrParts.Length != 2 || !int.TryParse(addrParts[1], out _))
                     bRetStatus = false;
             }
 

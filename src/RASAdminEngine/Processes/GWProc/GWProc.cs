@@ -137,8 +137,16 @@ namespace RASAdminEngine.Processes.GWProc
         {
             BaseCmdletHelper helper = Use(new BaseCmdletHelper());
             GWDefaultSiteSettings settings = (GWDefaultSiteSettings)helper.GetDefaultListObject(model.SiteId, true, new GWDefaultSiteSettings());
-            ListObjects.SetPassed(model, model.GetBoundParameters(), settings, "SiteId");
-            helper.SetDefaultListObject(settings, model.SiteId);
+            try
+            {
+                ListObjects.SetPassed(model, model.GetBoundParameters(), settings, "SiteId");
+                helper.SetDefaultListObject(settings, model.SiteId);
+            }
+            catch
+            {
+                helper.UnlockTable(settings);
+                throw;
+            }
             return null;
         }
     }

@@ -74,12 +74,12 @@ namespace PSAdmin.Commands
 
                 //unlock table
                 RASSession.m_RemoteSettings.UnlockTable(40u, ref errMsg);
+            }
 
-                if (expRet)
-                    WriteVerbose("HA-LB Device Settings set");
-                else
-                    ThrowTerminatingError(new ErrorRecord(new Exception("Failed to set HA-LB Device Settings - " + errMsg), string.Empty, ErrorCategory.InvalidResult, null));
-            }            
+            if (expRet)
+                WriteVerbose("HA-LB Device Settings set");
+            else
+                ThrowTerminatingError(new ErrorRecord(new Exception("Failed to set HA-LB Device Settings - " + errMsg), string.Empty, ErrorCategory.InvalidResult, null));
         }
          #endregion
     }

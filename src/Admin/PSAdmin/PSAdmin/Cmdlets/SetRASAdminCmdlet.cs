@@ -189,7 +189,7 @@ namespace PSAdmin.Commands
                 else if (FullPermissions != null || AllowSiteChanges != null || AllowPublishingChanges != null ||
                                       AllowConnectionChanges != null || AllowViewReporting != null || AllowViewSiteInfo != null ||
                                       AllowSessionManagement != null || AllowClientManagementChanges != null || AllowPolicyChanges != null ||
-                                      AllowAllSites != null || AllowAllSites != null)
+                                      AllowAllSites != null || AllowInSite != null)
                     ThrowTerminatingError(new ErrorRecord(new InvalidOperationException("UserGroup Permissions cannot be updated!"), string.Empty, ErrorCategory.InvalidOperation, null));
             }            
         }
