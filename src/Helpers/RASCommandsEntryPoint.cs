@@ -86,10 +86,7 @@ namespace PSAdmin.Helpers
             //if RAS session is disconnected - recreate it
             if (peContext == null || !peContext.Session.IsConnected())
             {
-                AuthToken = CurrentPSSession.AuthToken;
-                peContext = (Context)ContextManager.Context(AuthToken);
-                peContext.LogonType = LogonType.SecurePassword;
-                peContext.EventBus = CurrentPSSession.EventBus;
+                Initialize();
             }
             //These are undocumented processes so it is not possible for the caller to specify the type. We have to find out dynamically based on the command name.
             IProcessInfo processInfo = GetProcessByName(request.ProcessName);
