@@ -4,7 +4,7 @@ namespace PSAdmin
     {
         public const int MaxLengthString = 255;
         public const int MaxPortRange = 65535;
-        public const uint MaxRangeUInt32 = 4294967295u;
+        public const uint MaxRangeUInt32 = uint.MaxValue;
         public const uint MaxVDIGuests = 500u;
         public const uint MaxPreCreatedVDIGuests = 20u;
         public const uint MaxDurationMins = 525600u;

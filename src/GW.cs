@@ -45,7 +45,7 @@ namespace PSAdmin
         }
         internal override uint GetDBTableID()
         {
-            return 3;
+            return (uint)RASObjects.GW;
         }
         internal override void LoadDefaultSetings()
         {

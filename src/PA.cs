@@ -11,7 +11,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 7;
+            return (uint)RASObjects.PA;
         }
         internal override void LoadDefaultSetings()
         {

@@ -55,7 +55,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 17; //EXCLAYER_RAS_TABLEID_PUBLISHMENTS
+            return (uint)RASObjects.Publishing; //EXCLAYER_RAS_TABLEID_PUBLISHMENTS
         }
 
         protected override void Serialize(bool bLoad, ref XmlNode parentNode)

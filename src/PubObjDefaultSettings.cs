@@ -31,7 +31,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 38; //EXCLAYER_RAS_TABLEID_PUBLISHMENT_DEFAULT_SETTINGS
+            return (uint)RASDefaultObjects.PubSettings; //EXCLAYER_RAS_TABLEID_PUBLISHMENT_DEFAULT_SETTINGS
         }
 
         internal override string GetObjectTableDesc()
@@ -128,7 +128,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 38; //EXCLAYER_RAS_TABLEID_PUBLISHMENT_DEFAULT_SETTINGS
+            return (uint)RASDefaultObjects.PubSettings; //EXCLAYER_RAS_TABLEID_PUBLISHMENT_DEFAULT_SETTINGS
         }
 
         internal override string GetObjectTableDesc()
@@ -211,7 +211,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 38; //EXCLAYER_RAS_TABLEID_PUBLISHMENT_DEFAULT_SETTINGS
+            return (uint)RASDefaultObjects.PubSettings; //EXCLAYER_RAS_TABLEID_PUBLISHMENT_DEFAULT_SETTINGS
         }
 
         internal override string GetObjectTableDesc()
@@ -334,7 +334,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 38; //EXCLAYER_RAS_TABLEID_PUBLISHMENT_DEFAULT_SETTINGS
+            return (uint)RASDefaultObjects.PubSettings; //EXCLAYER_RAS_TABLEID_PUBLISHMENT_DEFAULT_SETTINGS
         }
 
         internal override string GetObjectTableDesc()

@@ -58,7 +58,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 33;
+            return (uint)RASObjects.Admin;
         }
 
         internal override string GetObjectTableDesc()

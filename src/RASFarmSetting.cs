@@ -14,7 +14,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 23;
+            return (uint)RASObjects.Connection;
         }
 
         internal override string GetObjectTableDesc()

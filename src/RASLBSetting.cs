@@ -28,7 +28,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 22;
+            return (uint)RASObjects.LoadBalancer;
         }
         internal override string GetObjectTableDesc()
         {

@@ -13,7 +13,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 26;
+            return (uint)RASObjects.System;
         }
         internal override string GetObjectTableDesc()
         {

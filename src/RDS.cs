@@ -110,7 +110,7 @@ namespace PSAdmin
         }
         internal override uint GetDBTableID()
         {
-            return 1;
+            return (uint)RASObjects.RDS;
         }
         internal override void LoadDefaultSetings()
         {

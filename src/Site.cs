@@ -19,7 +19,7 @@ namespace PSAdmin
 
         internal override uint GetDBTableID()
         {
-            return 9;
+            return (uint)RASObjects.Site;
         }
         internal override string GetObjectTableDesc()
         {

@@ -21,7 +21,7 @@ namespace PSAdmin
         public bool EnableAppMonitoring             { get; internal set; }
         public bool UseRemoteApps                   { get; internal set; }
 
-        internal override uint GetDBTableID()       { return 28; }
+        internal override uint GetDBTableID()       { return (uint)RASDefaultObjects.RDSAgentSettings; }
         internal override string GetObjectTableDesc(){ return "RDS Agent Settings"; }
 
         internal override void Serialize(
@@ -140,7 +140,7 @@ namespace PSAdmin
             RASSerialize.Property(this, bLoad, ref parentNode, "Enabled");
         }
 
-        internal override uint GetDBTableID()         { return 19; }
+        internal override uint GetDBTableID()         { return (uint)RASObjects.RDSGroup; }
         internal override void LoadDefaultSetings()   { return; }
         internal override string GetObjectTableDesc() { return "RDS Group"; }
         protected override int CompareToValues(RASBaseObj other)

@@ -22,7 +22,7 @@ namespace PSAdmin
         public VDIDisconnectMode OnDisconnectMode  { get; internal set; }
         public VDIGuestProtocol Protocol           { get; internal set; }
 
-        internal override uint GetDBTableID() { return 28; }
+        internal override uint GetDBTableID() { return (uint)RASObjects.VDI; }
         internal override string GetObjectTableDesc() { return "VDI Guest Agent Settings"; }
 
         internal override void Serialize(

@@ -50,7 +50,7 @@ namespace PSAdmin
  
         internal override uint GetDBTableID()
         {
-            return 2;
+            return (uint)RASObjects.VDIHost;
         }
 
         internal override void LoadDefaultSetings()

@@ -25,7 +25,7 @@ namespace PSAdmin
         public bool EnableServerGuests { get; internal set; }
         public UInt32 PersistentTimeSec { get; set; }
 
-        internal override uint GetDBTableID() { return 28; }
+        internal override uint GetDBTableID() { return (uint)RASObjects.VDI; }
         internal override string GetObjectTableDesc() { return "VDI Persistent Guest Info"; }
 
         internal override void Serialize(

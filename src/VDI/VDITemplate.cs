@@ -121,7 +121,7 @@ namespace PSAdmin
         #region RASBaseObj inherited members
         internal override uint GetDBTableID()
         {
-            return 5;
+            return (uint)RASObjects.VDITemplate;
         }
 
         internal override string GetObjectTableDesc()
@@ -515,7 +515,7 @@ namespace PSAdmin
         #region RASBaseGenericObj override methods
         internal override uint GetDBTableID()
         {
-            return 28;
+            return (uint)RASObjects.VDI;
         }
 
         internal override string GetObjectTableDesc()

@@ -19,7 +19,7 @@ namespace RASAdminEngine.Core.OutputModels
         public bool AllTrustedDomains { get; internal set; }
         public string Domain { get; internal set; }
 
-        internal override uint GetDBTableID() { return 23; }
+        internal override uint GetDBTableID() { return (uint)RASObjects.Connection; }
         internal override string GetObjectTableDesc() { return "RAS Authentication Settings"; }
         internal override void Serialize(bool bLoad, ref XmlNode parentNode)
         {
@@ -36,7 +36,7 @@ namespace RASAdminEngine.Core.OutputModels
         public uint SessionTimeout { get; internal set; }
         public uint SessionLogoffTimeout { get; internal set; }
 
-        internal override uint GetDBTableID() { return 23; }
+        internal override uint GetDBTableID() { return (uint)RASObjects.Connection; }
         internal override string GetObjectTableDesc() { return "RAS Session Settings"; }
         internal override void Serialize(bool bLoad, ref XmlNode parentNode)
         {
@@ -54,7 +54,7 @@ namespace RASAdminEngine.Core.OutputModels
         public bool AllowClientWindows { get; internal set; }
         public bool AllowClientWeb { get; internal set; }
 
-        internal override uint GetDBTableID() { return 23; }
+        internal override uint GetDBTableID() { return (uint)RASObjects.Connection; }
         internal override string GetObjectTableDesc() { return "RAS Allowed Devices Settings"; }
         internal override void Serialize(bool bLoad, ref XmlNode parentNode)
         {
@@ -85,7 +85,7 @@ namespace RASAdminEngine.Core.OutputModels
         public List<UserFilter> ExcludeUserGroups { get; internal set; } = new List<UserFilter>();
         public List<RadiusAttrInfo> RadiusAttributes { get; internal set; } = new List<RadiusAttrInfo>();
 
-        internal override uint GetDBTableID() { return 23; }
+        internal override uint GetDBTableID() { return (uint)RASObjects.Connection; }
         internal override string GetObjectTableDesc() { return "RAS Two-Factor Authentication Settings"; }
         internal override void Serialize(bool bLoad, ref XmlNode parentNode)
         {
@@ -135,7 +135,7 @@ namespace RASAdminEngine.Core.OutputModels
         public bool EnableCEIP { get; internal set; }
         public bool CheckForUpdates { get; internal set; }
 
-        internal override uint GetDBTableID() { return 26; }
+        internal override uint GetDBTableID() { return (uint)RASObjects.System; }
         internal override string GetObjectTableDesc() { return "RAS System Settings"; }
         internal override void Serialize(bool bLoad, ref XmlNode parentNode)
         {
@@ -152,7 +152,7 @@ namespace RASAdminEngine.Core.OutputModels
         public bool EnableTWAIN { get; internal set; }
         public bool EnableWIA { get; internal set; }
 
-        internal override uint GetDBTableID() { return 26; }
+        internal override uint GetDBTableID() { return (uint)RASObjects.System; }
         internal override string GetObjectTableDesc() { return "RAS Scanning Settings"; }
         internal override void Serialize(bool bLoad, ref XmlNode parentNode)
         {
@@ -171,7 +171,7 @@ namespace RASAdminEngine.Core.OutputModels
         public bool RemoveSessionNumberFromPrinterName { get; internal set; }
         public List<string> AutoInstallFonts { get; internal set; } = new List<string>();
 
-        internal override uint GetDBTableID() { return 26; }
+        internal override uint GetDBTableID() { return (uint)RASObjects.System; }
         internal override string GetObjectTableDesc() { return "RAS Printing Settings"; }
         internal override void Serialize(bool bLoad, ref XmlNode parentNode)
         {
