@@ -47,10 +47,10 @@ namespace PSAdmin
                 return -1;
             }
 
-            GenericServer otherTest = (GenericServer)other;
+            GenericServer otherServer = (GenericServer)other;
 
             string desc = Description ?? string.Empty;
-            string otherDesc = otherTest.Description ?? string.Empty;
+            string otherDesc = otherServer.Description ?? string.Empty;
 
             i = desc.CompareTo(otherDesc);
             if (i != 0)
@@ -58,7 +58,7 @@ namespace PSAdmin
                 return i;
             }
 
-            i = Enabled.CompareTo(otherTest.Enabled);
+            i = Enabled.CompareTo(otherServer.Enabled);
 
             return i;
         }

@@ -34,28 +34,28 @@ namespace PSAdmin
             if (!(other is PubApp)) return -1;
             PubApp other_obj = (PubApp)other;
 
-            string perString = Parameters ?? string.Empty;
-            string superper = other_obj.Parameters ?? string.Empty;
-            if ((diff = perString.CompareTo(superper)) != 0) return diff;
+            string parameters = Parameters ?? string.Empty;
+            string otherParameters = other_obj.Parameters ?? string.Empty;
+            if ((diff = parameters.CompareTo(otherParameters)) != 0) return diff;
 
-            string perWDString = StartIn ?? string.Empty;
-            string superperWDString = other_obj.StartIn ?? string.Empty;
-            if ((diff = perWDString.CompareTo(superperWDString)) != 0) return diff;
+            string startIn = StartIn ?? string.Empty;
+            string otherStartIn = other_obj.StartIn ?? string.Empty;
+            if ((diff = startIn.CompareTo(otherStartIn)) != 0) return diff;
 
-            string perAPPString = Target ?? string.Empty;
-            string superperAPPString = other_obj.Target ?? string.Empty;
-            if ((diff = perAPPString.CompareTo(superperAPPString)) != 0) return diff;
+            string target = Target ?? string.Empty;
+            string otherTarget = other_obj.Target ?? string.Empty;
+            if ((diff = target.CompareTo(otherTarget)) != 0) return diff;
 
             return WinType.CompareTo(other_obj.WinType);
         }
 
         public override int GetHashCode()
         {
-            string perString = Parameters ?? string.Empty;
-            string perWDString = StartIn ?? string.Empty;
-            string perAPPString = Target ?? string.Empty;
+            string parameters = Parameters ?? string.Empty;
+            string startIn = StartIn ?? string.Empty;
+            string target = Target ?? string.Empty;
 
-            return base.GetHashCode() ^ perString.GetHashCode() ^ perWDString.GetHashCode() ^ perAPPString.GetHashCode()
+            return base.GetHashCode() ^ parameters.GetHashCode() ^ startIn.GetHashCode() ^ target.GetHashCode()
                 ^ WinType.GetHashCode();
         }
     }

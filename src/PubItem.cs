@@ -114,147 +114,147 @@ namespace PSAdmin
                 return -1;
             }
 
-            PubItem otherTest = (PubItem)other;
+            PubItem otherItem = (PubItem)other;
 
-            i = ParentId.CompareTo(otherTest.ParentId);
+            i = ParentId.CompareTo(otherItem.ParentId);
             if (i != 0)
             {
                 return i;
             }
 
-            i = PreviousId.CompareTo(otherTest.PreviousId);
+            i = PreviousId.CompareTo(otherItem.PreviousId);
             if (i != 0)
             {
                 return i;
             }
 
-            i = Name.CompareTo(otherTest.Name);
+            i = Name.CompareTo(otherItem.Name);
             if (i != 0)
             {
                 return i;
             }
 
-            i = Description.CompareTo(otherTest.Description);
+            i = Description.CompareTo(otherItem.Description);
             if (i != 0)
             {
                 return i;
             }
 
-            i = IconId.CompareTo(otherTest.IconId);
+            i = IconId.CompareTo(otherItem.IconId);
             if (i != 0)
             {
                 return i;
             }
 
-            i = HDIconId.CompareTo(otherTest.HDIconId);
+            i = HDIconId.CompareTo(otherItem.HDIconId);
             if (i != 0)
             {
                 return i;
             }
 
-            i = UserFilterEnabled.CompareTo(otherTest.UserFilterEnabled);
+            i = UserFilterEnabled.CompareTo(otherItem.UserFilterEnabled);
             if (i != 0)
             {
                 return i;
             }
 
-            i = UserFilterReplicate.CompareTo(otherTest.UserFilterReplicate);
+            i = UserFilterReplicate.CompareTo(otherItem.UserFilterReplicate);
             if (i != 0)
             {
                 return i;
             }
 
-            IEnumerable<UserFilter> diff = AllowedUsers.Except(otherTest.AllowedUsers).Concat(otherTest.AllowedUsers.Except(AllowedUsers));
+            IEnumerable<UserFilter> diff = AllowedUsers.Except(otherItem.AllowedUsers).Concat(otherItem.AllowedUsers.Except(AllowedUsers));
 
             if (diff != null && diff.Count() > 0)
             {
                 return -1;
             }
 
-            i = ClientFilterEnabled.CompareTo(otherTest.ClientFilterEnabled);
+            i = ClientFilterEnabled.CompareTo(otherItem.ClientFilterEnabled);
             if (i != 0)
             {
                 return i;
             }
 
-            i = ClientFilterReplicate.CompareTo(otherTest.ClientFilterReplicate);
+            i = ClientFilterReplicate.CompareTo(otherItem.ClientFilterReplicate);
             if (i != 0)
             {
                 return i;
             }
 
-            IEnumerable<string> diffc = AllowedClients.Except(otherTest.AllowedClients).Concat(otherTest.AllowedClients.Except(AllowedClients));
+            IEnumerable<string> diffc = AllowedClients.Except(otherItem.AllowedClients).Concat(otherItem.AllowedClients.Except(AllowedClients));
 
             if (diffc != null && diffc.Count() > 0)
             {
                 return -1;
             }
 
-            i = IPFilterEnabled.CompareTo(otherTest.IPFilterEnabled);
+            i = IPFilterEnabled.CompareTo(otherItem.IPFilterEnabled);
             if (i != 0)
             {
                 return i;
             }
 
-            i = IPFilterReplicate.CompareTo(otherTest.IPFilterReplicate);
+            i = IPFilterReplicate.CompareTo(otherItem.IPFilterReplicate);
             if (i != 0)
             {
                 return i;
             }
 
-            IEnumerable<IP4Range> diff4 = AllowedIP4s.Except(otherTest.AllowedIP4s).Concat(otherTest.AllowedIP4s.Except(AllowedIP4s));
+            IEnumerable<IP4Range> diff4 = AllowedIP4s.Except(otherItem.AllowedIP4s).Concat(otherItem.AllowedIP4s.Except(AllowedIP4s));
 
             if (diff4 != null && diff4.Count() > 0)
             {
                 return -1;
             }
 
-            IEnumerable<IP6Range> diff6 = AllowedIP6s.Except(otherTest.AllowedIP6s).Concat(otherTest.AllowedIP6s.Except(AllowedIP6s));
+            IEnumerable<IP6Range> diff6 = AllowedIP6s.Except(otherItem.AllowedIP6s).Concat(otherItem.AllowedIP6s.Except(AllowedIP6s));
 
             if (diff6 != null && diff6.Count() > 0)
             {
                 return -1;
             }
 
-            i = MACFilterEnabled.CompareTo(otherTest.MACFilterEnabled);
+            i = MACFilterEnabled.CompareTo(otherItem.MACFilterEnabled);
             if (i != 0)
             {
                 return i;
             }
 
-            i = MACFilterReplicate.CompareTo(otherTest.MACFilterReplicate);
+            i = MACFilterReplicate.CompareTo(otherItem.MACFilterReplicate);
             if (i != 0)
             {
                 return i;
             }
 
-            IEnumerable<string> diffm = AllowedMACs.Except(otherTest.AllowedMACs).Concat(otherTest.AllowedMACs.Except(AllowedMACs));
+            IEnumerable<string> diffm = AllowedMACs.Except(otherItem.AllowedMACs).Concat(otherItem.AllowedMACs.Except(AllowedMACs));
 
             if (diffm != null && diffm.Count() > 0)
             {
                 return -1;
             }
 
-            i = GWFilterEnabled.CompareTo(otherTest.GWFilterEnabled);
+            i = GWFilterEnabled.CompareTo(otherItem.GWFilterEnabled);
             if (i != 0)
             {
                 return i;
             }
 
-            IEnumerable<string> diffw = AllowedGWs.Except(otherTest.AllowedGWs).Concat(otherTest.AllowedGWs.Except(AllowedGWs));
+            IEnumerable<string> diffw = AllowedGWs.Except(otherItem.AllowedGWs).Concat(otherItem.AllowedGWs.Except(AllowedGWs));
 
             if (diffw != null && diffw.Count() > 0)
             {
                 return -1;
             }
 
-            i = ClientOSFilterEnabled.CompareTo(otherTest.ClientOSFilterEnabled);
+            i = ClientOSFilterEnabled.CompareTo(otherItem.ClientOSFilterEnabled);
             if (i != 0)
             {
                 return i;
             }
 
-            IEnumerable<string> diffo = AllowedClientOS.Except(otherTest.AllowedClientOS).Concat(otherTest.AllowedClientOS.Except(AllowedClientOS));
+            IEnumerable<string> diffo = AllowedClientOS.Except(otherItem.AllowedClientOS).Concat(otherItem.AllowedClientOS.Except(AllowedClientOS));
 
             if (diffo != null && diffo.Count() > 0)
             {

@@ -62,34 +62,34 @@ namespace PSAdmin
                 return -1;
             }
 
-            PubShortcutDefaultSettings otherTest = (PubShortcutDefaultSettings)other;
+            PubShortcutDefaultSettings otherSettings = (PubShortcutDefaultSettings)other;
 
-            i = CreateShortcutOnDesktop.CompareTo(otherTest.CreateShortcutOnDesktop);
+            i = CreateShortcutOnDesktop.CompareTo(otherSettings.CreateShortcutOnDesktop);
             if (i != 0)
             {
                 return i;
             }
 
-            i = CreateShortcutInStartFolder.CompareTo(otherTest.CreateShortcutInStartFolder);
+            i = CreateShortcutInStartFolder.CompareTo(otherSettings.CreateShortcutInStartFolder);
             if (i != 0)
             {
                 return i;
             }
 
-            i = CreateShortcutInStartUpFolder.CompareTo(otherTest.CreateShortcutInStartUpFolder);
+            i = CreateShortcutInStartUpFolder.CompareTo(otherSettings.CreateShortcutInStartUpFolder);
             if (i != 0)
             {
                 return i;
             }
 
-            i = ReplicateShortcutSettings.CompareTo(otherTest.ReplicateShortcutSettings);
+            i = ReplicateShortcutSettings.CompareTo(otherSettings.ReplicateShortcutSettings);
             if (i != 0)
             {
                 return i;
             }
 
             string startPath = StartPath ?? string.Empty;
-            string otherStartPath = otherTest.StartPath ?? string.Empty;
+            string otherStartPath = otherSettings.StartPath ?? string.Empty;
 
             i = startPath.CompareTo(otherStartPath);
 
@@ -157,21 +157,21 @@ namespace PSAdmin
                 return -1;
             }
 
-            PubDisplayDefaultSettings otherTest = (PubDisplayDefaultSettings)other;
+            PubDisplayDefaultSettings otherSettings = (PubDisplayDefaultSettings)other;
 
-            i = ReplicateDisplaySettings.CompareTo(otherTest.ReplicateDisplaySettings);
+            i = ReplicateDisplaySettings.CompareTo(otherSettings.ReplicateDisplaySettings);
             if (i != 0)
             {
                 return i;
             }
 
-            i = WaitForPrinters.CompareTo(otherTest.WaitForPrinters);
+            i = WaitForPrinters.CompareTo(otherSettings.WaitForPrinters);
             if (i != 0)
             {
                 return i;
             }
 
-            i = WaitForPrintersTimeout.CompareTo(otherTest.WaitForPrintersTimeout);
+            i = WaitForPrintersTimeout.CompareTo(otherSettings.WaitForPrintersTimeout);
 
             return i;
         }
@@ -242,33 +242,33 @@ namespace PSAdmin
                 return -1;
             }
 
-            PubLicenseDefaultSettings otherTest = (PubLicenseDefaultSettings)other;
+            PubLicenseDefaultSettings otherSettings = (PubLicenseDefaultSettings)other;
 
-            i = DisableSessionSharing.CompareTo(otherTest.DisableSessionSharing);
+            i = DisableSessionSharing.CompareTo(otherSettings.DisableSessionSharing);
             if (i != 0)
             {
                 return i;
             }
 
-            i = OneInstancePerUser.CompareTo(otherTest.OneInstancePerUser);
+            i = OneInstancePerUser.CompareTo(otherSettings.OneInstancePerUser);
             if (i != 0)
             {
                 return i;
             }
 
-            i = ConCurrentLicenses.CompareTo(otherTest.ConCurrentLicenses);
+            i = ConCurrentLicenses.CompareTo(otherSettings.ConCurrentLicenses);
             if (i != 0)
             {
                 return i;
             }
 
-            i = LicenseLimitNotify.CompareTo(otherTest.LicenseLimitNotify);
+            i = LicenseLimitNotify.CompareTo(otherSettings.LicenseLimitNotify);
             if (i != 0)
             {
                 return i;
             }
 
-            i = ReplicateLicenseSettings.CompareTo(otherTest.ReplicateLicenseSettings);
+            i = ReplicateLicenseSettings.CompareTo(otherSettings.ReplicateLicenseSettings);
 
             return i;
         }
@@ -363,52 +363,52 @@ namespace PSAdmin
                 return -1;
             }
 
-            PubDefaultSettings otherTest = (PubDefaultSettings)other;
+            PubDefaultSettings otherSettings = (PubDefaultSettings)other;
 
-            i = CreateShortcutOnDesktop.CompareTo(otherTest.CreateShortcutOnDesktop);
+            i = CreateShortcutOnDesktop.CompareTo(otherSettings.CreateShortcutOnDesktop);
             if (i != 0)
             {
                 return i;
             }
 
-            i = CreateShortcutInStartFolder.CompareTo(otherTest.CreateShortcutInStartFolder);
+            i = CreateShortcutInStartFolder.CompareTo(otherSettings.CreateShortcutInStartFolder);
             if (i != 0)
             {
                 return i;
             }
 
-            i = CreateShortcutInStartUpFolder.CompareTo(otherTest.CreateShortcutInStartUpFolder);
+            i = CreateShortcutInStartUpFolder.CompareTo(otherSettings.CreateShortcutInStartUpFolder);
             if (i != 0)
             {
                 return i;
             }
 
-            i = ReplicateShortcutSettings.CompareTo(otherTest.ReplicateShortcutSettings);
+            i = ReplicateShortcutSettings.CompareTo(otherSettings.ReplicateShortcutSettings);
             if (i != 0)
             {
                 return i;
             }
 
-            i = ReplicateDisplaySettings.CompareTo(otherTest.ReplicateDisplaySettings);
+            i = ReplicateDisplaySettings.CompareTo(otherSettings.ReplicateDisplaySettings);
             if (i != 0)
             {
                 return i;
             }
 
-            i = WaitForPrinters.CompareTo(otherTest.WaitForPrinters);
+            i = WaitForPrinters.CompareTo(otherSettings.WaitForPrinters);
             if (i != 0)
             {
                 return i;
             }
 
-            i = WaitForPrintersTimeout.CompareTo(otherTest.WaitForPrintersTimeout);
+            i = WaitForPrintersTimeout.CompareTo(otherSettings.WaitForPrintersTimeout);
             if (i != 0)
             {
                 return i;
             }
 
             string startPath = StartPath ?? string.Empty;
-            string otherStartPath = otherTest.StartPath ?? string.Empty;
+            string otherStartPath = otherSettings.StartPath ?? string.Empty;
 
             i = startPath.CompareTo(otherStartPath);
             if (i != 0)
@@ -416,31 +416,31 @@ namespace PSAdmin
                 return i;
             }
 
-            i = ConCurrentLicenses.CompareTo(otherTest.ConCurrentLicenses);
+            i = ConCurrentLicenses.CompareTo(otherSettings.ConCurrentLicenses);
             if (i != 0)
             {
                 return i;
             }
 
-            i = LicenseLimitNotify.CompareTo(otherTest.LicenseLimitNotify);
+            i = LicenseLimitNotify.CompareTo(otherSettings.LicenseLimitNotify);
             if (i != 0)
             {
                 return i;
             }
 
-            i = OneInstancePerUser.CompareTo(otherTest.OneInstancePerUser);
+            i = OneInstancePerUser.CompareTo(otherSettings.OneInstancePerUser);
             if (i != 0)
             {
                 return i;
             }
 
-            i = DisableSessionSharing.CompareTo(otherTest.DisableSessionSharing);
+            i = DisableSessionSharing.CompareTo(otherSettings.DisableSessionSharing);
             if (i != 0)
             {
                 return i;
             }
 
-            i = ReplicateLicenseSettings.CompareTo(otherTest.ReplicateLicenseSettings);
+            i = ReplicateLicenseSettings.CompareTo(otherSettings.ReplicateLicenseSettings);
 
             return i;
         }

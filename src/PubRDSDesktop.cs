@@ -61,11 +61,11 @@ namespace PSAdmin
             if (ret != 0)
                 return ret;
 
-            var Exde = PublishFromServer.Except(o.PublishFromServer).Concat(o.PublishFromServer.Except(PublishFromServer));
-            if ((Exde != null) && (Exde.Count() > 0))
+            var publishFromServerDiff = PublishFromServer.Except(o.PublishFromServer).Concat(o.PublishFromServer.Except(PublishFromServer));
+            if ((publishFromServerDiff != null) && (publishFromServerDiff.Count() > 0))
                 return -1;
-            var ExdeG = PublishFromGroup.Except(o.PublishFromGroup).Concat(o.PublishFromGroup.Except(PublishFromGroup));
-            if ((ExdeG != null) && (ExdeG.Count() > 0))
+            var publishFromGroupDiff = PublishFromGroup.Except(o.PublishFromGroup).Concat(o.PublishFromGroup.Except(PublishFromGroup));
+            if ((publishFromGroupDiff != null) && (publishFromGroupDiff.Count() > 0))
                 return -1;
             ret = ConnectToConsole.CompareTo(o.ConnectToConsole);
             return ret;

@@ -67,8 +67,8 @@ namespace PSAdmin
             ret = NameRule.CompareTo(o.NameRule);
             if (ret != 0)
                 return ret;
-           var Exde = SelectedGuests.Except(o.SelectedGuests).Concat(o.SelectedGuests.Except(SelectedGuests));
-            if ((Exde != null) && (Exde.Count() > 0))
+           var selectedGuestsDiff = SelectedGuests.Except(o.SelectedGuests).Concat(o.SelectedGuests.Except(SelectedGuests));
+            if ((selectedGuestsDiff != null) && (selectedGuestsDiff.Count() > 0))
                 return -1;
             ret =   PoolId.CompareTo(o.PoolId);
             return ret;

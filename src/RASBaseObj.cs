@@ -149,9 +149,9 @@ namespace PSAdmin
             }
 
             string name = m_Name ?? string.Empty;
-            string otherTestName = other.m_Name ?? string.Empty;
+            string otherName = other.m_Name ?? string.Empty;
 
-            i = name.CompareTo(otherTestName);
+            i = name.CompareTo(otherName);
 
             return i;
         }
