@@ -68,9 +68,7 @@ namespace PSAdmin
                 return false;
 
             IP6Range o = (IP6Range)obj;
-            bool bRet = this.From.Equals(o.From);
-            bool bRet2 = this.To.Equals(o.To);
-            return (bRet && bRet2);
+            return this.From.Equals(o.From) && this.To.Equals(o.To);
         }
         public override int GetHashCode()
         {

@@ -17,9 +17,8 @@ namespace PSAdmin
 
         ~RASBaseGenericObj()
         {
-            IntPtr tmpPtr = m_RawData;
-            if (tmpPtr != IntPtr.Zero)
-                CRemoteSettingsDLL.Sett_FreeMem(tmpPtr);
+            if (m_RawData != IntPtr.Zero)
+                CRemoteSettingsDLL.Sett_FreeMem(m_RawData);
         }
        
         internal bool SerializeObject(bool bLoad, ref XmlDocument xmlDoc, ref uint objSiteId, ref bool bLock, ref string error)

@@ -114,7 +114,7 @@ namespace PSAdmin
 
             if (bLoad)
             {
-                IPAddress ipAddr = new IPAddress((long)Convert.ToUInt32(GetXMLItem(parentNode, typeof(UInt32), XMLName)));
+                IPAddress ipAddr = new IPAddress(Convert.ToUInt32(GetXMLItem(parentNode, typeof(UInt32), XMLName)));
                 prop.SetValue(obj, ipAddr.ToString(), null);
             }
             else

@@ -149,11 +149,10 @@ namespace PSAdmin
             string encrypted = "";
             uint incomingBuffSize = (uint) str.Length;
 
-            bool result = RASSession.m_RemoteSettings.EncryptString(str, ref encrypted, ref incomingBuffSize);
+            RASSession.m_RemoteSettings.EncryptString(str, ref encrypted, ref incomingBuffSize);
             VDIPWBuffSize = incomingBuffSize;
 
-            byte[] bArray = System.Text.Encoding.UTF8.GetBytes(encrypted);
-            VDIPassword = bArray;
+            VDIPassword = System.Text.Encoding.UTF8.GetBytes(encrypted);
             return true;
         }
 

@@ -237,7 +237,7 @@ namespace PSAdmin
                 
                 using DirectorySearcher adSearcher = new DirectorySearcher(adRoot, "(objectCategory=organizationalUnit)");
 
-                SearchResult OU = (SearchResult)adSearcher.FindOne();
+                SearchResult OU = adSearcher.FindOne();
 
                 if (OU != null && !String.IsNullOrEmpty(OU.Path))
                 {
@@ -263,17 +263,13 @@ namespace PSAdmin
 
         internal byte[] GetEncPassword(System.Security.SecureString NewPassword)
         {
-            byte[] encPassword;
-
             string UnencString = RASSession.SecureStringToString(NewPassword);
             string EncStr = "";
             uint PassLen = (uint)UnencString.Length;
 
             RASSession.m_RemoteSettings.EncryptTemplatePassStr(UnencString, ref EncStr, ref PassLen);
 
-            encPassword = Encoding.UTF8.GetBytes(EncStr);
-
-            return encPassword;
+            return Encoding.UTF8.GetBytes(EncStr);
         }
 
         private string GetDomainPassword()
@@ -483,9 +479,9 @@ namespace PSAdmin
     public class VDITemplateSettings : RASBaseGenericObj
     {
         #region constance static values
-        public static uint FAIL_TIME_DURATION_MIN = (uint)4;/*hours*/
-        public static uint FAIL_TIME_DURATION_MAX = (uint)720;
-        public static uint FAIL_TIME_DURATION_NEVER = (uint)0;
+        public static uint FAIL_TIME_DURATION_MIN = 4;/*hours*/
+        public static uint FAIL_TIME_DURATION_MAX = 720;
+        public static uint FAIL_TIME_DURATION_NEVER = 0;
         #endregion
 
         #region public proeprites
