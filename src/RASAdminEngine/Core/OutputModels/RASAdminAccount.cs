@@ -1,7 +1,7 @@
 namespace RASAdminEngine.Core.OutputModels
 {
     /// <summary>
-    /// An administrator account: the existing RASAdmin under the name the new cmdlets use.
+    /// An administrator account: RASAdmin under the name the account cmdlets use.
     /// </summary>
     public class RASAdminAccount : PSAdmin.RASAdmin
     {
