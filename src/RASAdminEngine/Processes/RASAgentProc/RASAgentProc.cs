@@ -29,7 +29,7 @@ namespace RASAdminEngine.Processes.RASAgentProc
     public class ExecuteRASAgentProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
 
         [Parameter(Mandatory = false)]
@@ -51,7 +51,7 @@ namespace RASAdminEngine.Processes.RASAgentProc
     public class GetRASAgentProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
 
         [Parameter(Mandatory = false)]

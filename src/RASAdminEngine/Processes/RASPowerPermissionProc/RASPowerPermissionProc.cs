@@ -18,7 +18,7 @@ namespace RASAdminEngine.Processes.RASPowerPermissionProc
     public class SetRASPowerPermissionProcModel : BaseProcModel
     {
         [Parameter(ParameterSetName = "Name", Mandatory = true, Position = 0)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         [Parameter(ParameterSetName = "Id", Mandatory = true, Position = 0)]
