@@ -10,7 +10,7 @@ using RASAdminEngine.Core.Exceptions;
 namespace RASAdminEngine.Processes.PublishingProc
 {
     /// <summary>
-    /// Runs an old publishing cmdlet (the model) on the published items of one type.
+    /// Runs a publishing cmdlet (the model) on the published items of one type.
     /// </summary>
     public abstract class PubItemProc<TModel> : BaseProcess<TModel> where TModel : PubItemGetUpdateBaseCmdlet
     {
@@ -29,7 +29,7 @@ namespace RASAdminEngine.Processes.PublishingProc
     }
 
     /// <summary>
-    /// Creates a published item of one type with an old publishing cmdlet (the model).
+    /// Creates a published item of one type with a publishing cmdlet (the model).
     /// </summary>
     public abstract class NewPubItemProc<TModel> : BaseProcess<TModel> where TModel : PubItemNewCmdlet
     {

@@ -264,7 +264,7 @@ namespace RASAdminEngine.Processes.RASSettingsProc
     }
 
     /// <summary>
-    /// Maps the parameters of the example onto RASMailboxSettings: the server and port make SMTPServer ("server:port", "" with no server).
+    /// Maps the cmdlet's parameters onto RASMailboxSettings: the server and port make SMTPServer ("server:port", "" with no server).
     /// </summary>
     public class SetRASMailboxSettingsProc : SetSettingsProc<SetRASMailboxSettingsProcModel, RASMailboxSettings>
     {
