@@ -114,7 +114,7 @@ namespace PSAdmin
         public bool GetNewListObject(UInt32 dwTableID, string szName, ref UInt32 dwSiteID, ref XmlDocument xmlDoc)
         {
             LogCall("GetNewListObject");
-            if (dwSiteID == 0 && dwTableID != 9)
+            if (dwSiteID == 0 && dwTableID != (uint)RASObjects.Site)
             {
                 dwSiteID = this.m_CurrSiteId;
             }
@@ -136,7 +136,7 @@ namespace PSAdmin
             LogCall("SaveNewListObject");
             if (0 == this.m_handle)
                 return false;
-            if (siteID == 0 && dwTableID != 9)
+            if (siteID == 0 && dwTableID != (uint)RASObjects.Site)
             {
                 siteID = this.m_CurrSiteId;
             }
@@ -183,7 +183,7 @@ namespace PSAdmin
             if (0 == m_handle)
                 return false;
 
-            if (siteID == 0 && dwTableID != 9)
+            if (siteID == 0 && dwTableID != (uint)RASObjects.Site)
             {
                 siteID = m_CurrSiteId;
             }
@@ -198,7 +198,7 @@ namespace PSAdmin
                 return false;
             }
 
-            if ((uint)objID == 0)
+            if (objID == 0)
             {
                 return true;
             }
@@ -244,7 +244,7 @@ namespace PSAdmin
             if (0 == m_handle)
                 return false;
 
-            if (siteID == 0 && dwTableID != 9)
+            if (siteID == 0 && dwTableID != (uint)RASObjects.Site)
             {
                 siteID = m_CurrSiteId;
             }
@@ -810,17 +810,17 @@ namespace PSAdmin
             if (0 == m_handle)
                 return false;
 
-            uint dwError = 0;
+            uint newObjID = 0;
             IntPtr pError = new IntPtr();
 
-            if (!(CRemoteSettingsDLL.Sett_SaveNewAdminObj(m_handle, szName, xmlDoc.OuterXml, szSID, dwAdmintype, ref(dwError), ref(pError))))
+            if (!(CRemoteSettingsDLL.Sett_SaveNewAdminObj(m_handle, szName, xmlDoc.OuterXml, szSID, dwAdmintype, ref(newObjID), ref(pError))))
             {
                 error = Marshal.PtrToStringUni(pError);
                 CRemoteSettingsDLL.Sett_FreeMem(pError);
                 return false;
             }
 
-            objID = dwError;
+            objID = newObjID;
 
             return true;
         }
@@ -1064,17 +1064,17 @@ namespace PSAdmin
                 siteID = this.m_CurrSiteId;
             }
 
-            uint dwError = 0;
+            uint newObjID = 0;
             IntPtr pError = new IntPtr();
 
-            if (!(CRemoteSettingsDLL.Sett_SaveNewVDITemplateObj(m_handle, szName, xmlDoc.OuterXml, hostID, siteID, szGuestID, ref(dwError), ref(pError))))
+            if (!(CRemoteSettingsDLL.Sett_SaveNewVDITemplateObj(m_handle, szName, xmlDoc.OuterXml, hostID, siteID, szGuestID, ref(newObjID), ref(pError))))
             {
                 error = Marshal.PtrToStringUni(pError);
                 CRemoteSettingsDLL.Sett_FreeMem(pError);
                 return false;
             }
 
-            objID = dwError;
+            objID = newObjID;
 
             return true;
         }
