@@ -28,8 +28,8 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings.GetListOfAdminObj(ref oXMLOut, ref sErrorMessage) == false)
                 ThrowTerminatingError(new ErrorRecord(new System.Exception("Failed to retrieve list of " + RASObjFactory.GetNewObject(objTableID).GetObjectTableDesc() + " - " + sErrorMessage), "", ErrorCategory.InvalidResult, null));
             
-            uint piId = 0;
-            List<RASBaseObj> list = GetListOfRASObjs(objTableID, oXMLOut, ref piId, ref sErrorMessage);
+            uint siteId = 0;
+            List<RASBaseObj> list = GetListOfRASObjs(objTableID, oXMLOut, ref siteId, ref sErrorMessage);
             WriteVerbose("Successfully retrieved " + list.Count + " " + RASObjFactory.GetNewObject(objTableID).GetObjectTableDesc() + " Objects");
             return list;
         }
@@ -48,7 +48,7 @@ namespace PSAdmin
 
             XmlDocument oXMLOut = new XmlDocument();
             string sErrorMessage = "";
-            uint piState = 0;
+            uint siteId = 0;
             RASBaseObj adminObj = RASObjFactory.GetNewObject(objTableID);
 
             if (RASSession.m_RemoteSettings.GetAdminObj("", bLock, ref objId, ref oXMLOut, ref sErrorMessage) == false)
@@ -56,7 +56,7 @@ namespace PSAdmin
 
             if (!oXMLOut.HasChildNodes)
                 ThrowTerminatingError(new ErrorRecord(new System.Exception(adminObj.GetObjectTableDesc() + " with ID " + objId + " was not found"), "", ErrorCategory.ObjectNotFound, null));
-            if (!adminObj.SerializeObject(true, ref oXMLOut, ref objId, ref piState, ref bLock, ref sErrorMessage, false))
+            if (!adminObj.SerializeObject(true, ref oXMLOut, ref objId, ref siteId, ref bLock, ref sErrorMessage, false))
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(sErrorMessage), "", ErrorCategory.InvalidResult, null));
 
             WriteVerbose("Successfully retrieved " + adminObj.GetObjectTableDesc() + "  ID: " + objId);
@@ -75,14 +75,14 @@ namespace PSAdmin
             if (RASSession.m_RemoteSettings == null)
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "", ErrorCategory.ConnectionError, null));
 
-            string sGUID = "";
+            string sid = "";
             try
             {
                 // get the user account for supplied user name
                 string nameOnly = "", domain = "";
                 bool isUser = true;
                 // retrieve a SID for the user
-                RASAdminEngine.Core.ProcessEngine.GetService<RASAdminEngine.Core.Interface.IAccountManagement>().TranslateAccount(name, ref sGUID, ref nameOnly, ref domain, ref isUser);
+                RASAdminEngine.Core.ProcessEngine.GetService<RASAdminEngine.Core.Interface.IAccountManagement>().TranslateAccount(name, ref sid, ref nameOnly, ref domain, ref isUser);
             }
             catch (Exception e)
             {
@@ -90,16 +90,16 @@ namespace PSAdmin
             }
             XmlDocument oXMLOut = new XmlDocument();
             string sErrorMessage = "";
-            uint piState = 0;
+            uint siteId = 0;
             uint Id = uint.MaxValue;
             RASBaseObj adminObj = RASObjFactory.GetNewObject(objTableID);
 
-            if (RASSession.m_RemoteSettings.GetAdminObj(sGUID, bLock, ref Id, ref oXMLOut, ref sErrorMessage) == false)
+            if (RASSession.m_RemoteSettings.GetAdminObj(sid, bLock, ref Id, ref oXMLOut, ref sErrorMessage) == false)
                 ThrowTerminatingError(new ErrorRecord(new System.Exception("Failed to retrieve " + adminObj.GetObjectTableDesc() + " - " + sErrorMessage), "", ErrorCategory.InvalidResult, null));
 
             if (!oXMLOut.HasChildNodes)
                 ThrowTerminatingError(new ErrorRecord(new System.Exception(adminObj.GetObjectTableDesc() + " (" + name + ") was not found"), "", ErrorCategory.ObjectNotFound, null));
-            if (!adminObj.SerializeObject(true, ref oXMLOut, ref Id, ref piState, ref bLock, ref sErrorMessage, false))
+            if (!adminObj.SerializeObject(true, ref oXMLOut, ref Id, ref siteId, ref bLock, ref sErrorMessage, false))
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(sErrorMessage), "", ErrorCategory.InvalidResult, null));
 
             return adminObj;
@@ -117,29 +117,29 @@ namespace PSAdmin
             
             RASBaseObj oNew = RASObjFactory.GetNewObject(objTableID);
             string ObjectTypeStr = oNew.GetObjectTableDesc();
-            uint ID = 0, PreviousId = 0;
+            uint ID = 0, siteId = 0;
             XmlDocument xtemplate = new XmlDocument();
             bool bLock = true;
             RASSession.m_RemoteSettings.GetNewAdminObj(Name, ref xtemplate);
             string sErrorMessage = "";
-            if (!oNew.SerializeObject(true, ref xtemplate, ref ID, ref PreviousId, ref bLock, ref sErrorMessage, false))
+            if (!oNew.SerializeObject(true, ref xtemplate, ref ID, ref siteId, ref bLock, ref sErrorMessage, false))
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(sErrorMessage), "", ErrorCategory.InvalidResult, null));
-            string name, domain, sid;
-            name = domain = sid = "";
+            string nameOnly, domain, sid;
+            nameOnly = domain = sid = "";
             bool isUser = true;
 
-            if (!RASAdminEngine.Core.ProcessEngine.GetService<RASAdminEngine.Core.Interface.IAccountManagement>().TranslateAccount(Name, ref sid, ref domain, ref name, ref isUser))
+            if (!RASAdminEngine.Core.ProcessEngine.GetService<RASAdminEngine.Core.Interface.IAccountManagement>().TranslateAccount(Name, ref sid, ref nameOnly, ref domain, ref isUser))
                 ThrowTerminatingError(new ErrorRecord(new System.Exception("Failed to translate account for " + Name), "", ErrorCategory.InvalidResult, null));
 
             AdminType newType = isUser ? AdminType.User : AdminType.Group;
 
-            Name = domain + "@" + name; //Reassemble Name to fully qualified name
+            Name = nameOnly + "@" + domain; //Reassemble Name to fully qualified name
 
             ((RASAdmin)oNew).Type = newType;
 
             UpdateNewListObject(ref oNew);
 
-            if (!oNew.SerializeObject(false, ref xtemplate, ref ID, ref PreviousId, ref bLock, ref sErrorMessage, false))
+            if (!oNew.SerializeObject(false, ref xtemplate, ref ID, ref siteId, ref bLock, ref sErrorMessage, false))
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(sErrorMessage), "", ErrorCategory.InvalidResult, null));
 
             if (!RASSession.m_RemoteSettings.SaveNewAdminObj(Name, oNew.GetXML(), sid, (uint)newType, ref ID, ref sErrorMessage))
@@ -242,12 +242,12 @@ namespace PSAdmin
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), "", ErrorCategory.ConnectionError, null));
 
             XmlDocument oXMLInOut = new XmlDocument();
-            UInt32 objId = 0, objState = 0;
+            UInt32 objId = 0, siteId = 0;
             bool bLock = false;
             string sErrorMessage = "";
 
             // we are writing back the config
-            if (adminObj.SerializeObject(false, ref oXMLInOut, ref objId, ref objState, ref bLock, ref sErrorMessage, false) == false)
+            if (adminObj.SerializeObject(false, ref oXMLInOut, ref objId, ref siteId, ref bLock, ref sErrorMessage, false) == false)
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(sErrorMessage), "", ErrorCategory.InvalidResult, null));
 
             // update the object configuration on the server
