@@ -24,7 +24,7 @@ namespace PSAdmin
                 ThrowTerminatingError(new ErrorRecord(new Exception("Failed to retrieve list of VDI Persistent Guest - " + strErrorOut), "",
                     ErrorCategory.NotSpecified, null));
             }
-            bool bCopy = false;
+            bool bLock = false;
             List<VDIPersistentGuest> objsList = new List<VDIPersistentGuest>();
 
             XmlNodeList itemList = outXml.SelectSingleNode("ItemList").ChildNodes;
@@ -38,7 +38,7 @@ namespace PSAdmin
                 rootXml.LoadXml(node.OuterXml);
 
                 VDIPersistentGuest obj = new VDIPersistentGuest();
-                if (!obj.SerializeObject(true, ref rootXml, ref itemId, ref siteId, ref bCopy, ref strErrorOut))
+                if (!obj.SerializeObject(true, ref rootXml, ref itemId, ref siteId, ref bLock, ref strErrorOut))
                 {
                     ThrowTerminatingError(new ErrorRecord(new SerializationException(strErrorOut), "", ErrorCategory.NotSpecified,
                         null));
@@ -181,9 +181,9 @@ namespace PSAdmin
 
             string strErrorOut = "";
             uint siteId = 0;
-            bool bCopy = false;
+            bool bLock = false;
 
-            if (!gsettingsObj.SerializeObject(true, ref outXml, ref siteId, ref bCopy, ref strErrorOut))
+            if (!gsettingsObj.SerializeObject(true, ref outXml, ref siteId, ref bLock, ref strErrorOut))
             {
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(strErrorOut), "", ErrorCategory.NotSpecified,
                     null));
@@ -233,10 +233,10 @@ namespace PSAdmin
 
             uint itemId = 0;
             uint siteId = 0;
-            bool bCopy = false;
+            bool bLock = false;
             string strErrorOut = "";
 
-            if (!vdiHostObj.SerializeObject(false, ref rootXml, ref itemId, ref siteId, ref bCopy, ref strErrorOut))
+            if (!vdiHostObj.SerializeObject(false, ref rootXml, ref itemId, ref siteId, ref bLock, ref strErrorOut))
             {
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(strErrorOut), "", ErrorCategory.NotSpecified,
                     null));
@@ -342,9 +342,9 @@ namespace PSAdmin
             XmlDocument rootXml = new XmlDocument();
             uint itemId = 0;
             uint siteId = 0;
-            bool bCopy = false;
+            bool bLock = false;
             string strErrorOut = "";
-            if (!vdiHostObj.SerializeObject(false, ref rootXml, ref itemId, ref siteId, ref bCopy, ref strErrorOut, false))
+            if (!vdiHostObj.SerializeObject(false, ref rootXml, ref itemId, ref siteId, ref bLock, ref strErrorOut, false))
             {
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(strErrorOut), "", ErrorCategory.NotSpecified,
                     null));
@@ -500,11 +500,11 @@ namespace PSAdmin
             // Set default Setting
             XmlDocument defXml = new XmlDocument();
 
-            bool bCopy = true; // In case we are copying form existing
-            RASSession.m_RemoteSettings.GetNewListObject(5, ObjName, ref objSiteId, ref defXml);
+            bool bLock = true;
+            RASSession.m_RemoteSettings.GetNewListObject((uint)RASObjects.VDITemplate, ObjName, ref objSiteId, ref defXml);
             string errorOutString = "";
 
-            if (!newObj.SerializeObject(true, ref defXml, ref itemId, ref objSiteId, ref bCopy, ref errorOutString))
+            if (!newObj.SerializeObject(true, ref defXml, ref itemId, ref objSiteId, ref bLock, ref errorOutString))
             {
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(errorOutString), "", ErrorCategory.NotSpecified,
                     null));
@@ -513,7 +513,7 @@ namespace PSAdmin
             // Knowing object type now, call UI counterpart
             UpdateNewListObject(ref newObj);
 
-            if (!newObj.SerializeObject(false, ref defXml, ref itemId, ref objSiteId, ref bCopy, ref errorOutString))
+            if (!newObj.SerializeObject(false, ref defXml, ref itemId, ref objSiteId, ref bLock, ref errorOutString))
             {
 
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(errorOutString), "", ErrorCategory.NotSpecified,
@@ -613,9 +613,9 @@ namespace PSAdmin
             XmlDocument rootXml = new XmlDocument();
             uint objId = 0;
             uint siteId = 0;
-            bool bCopy = false;
+            bool bLock = false;
 
-            if (!templateObj.SerializeObject(false, ref rootXml, ref objId, ref siteId, ref bCopy, ref strErrorOut))
+            if (!templateObj.SerializeObject(false, ref rootXml, ref objId, ref siteId, ref bLock, ref strErrorOut))
             {
                 ThrowTerminatingError(new ErrorRecord(new SerializationException(strErrorOut), "", ErrorCategory.NotSpecified,
                     null));
