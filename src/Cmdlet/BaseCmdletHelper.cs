@@ -80,18 +80,18 @@ namespace PSAdmin
             XmlDocument xmlDocObj = new XmlDocument();
             bool bLock = true;
             string error = "";
-            //创建新的对象
+            // Create the new object
             RASSession.m_RemoteSettings.GetNewListObject((uint)objTableID, ObjName, ref objSiteId, ref xmlDocObj);
-            //把对象反序列
+            // Deserialize the object
             if (!baseObj.SerializeObject(true, ref xmlDocObj, ref objId, ref objSiteId, ref bLock, ref error, false))
                 ThrowTerminatingError(new ErrorRecord(new System.Runtime.Serialization.SerializationException(error), "", ErrorCategory.InvalidResult, null));
 
             UpdateNewListObject(ref baseObj);
-            //把对象序列化
+            // Serialize the object
             if (!baseObj.SerializeObject(false, ref xmlDocObj, ref objId, ref objSiteId, ref bLock, ref error, false))
                 ThrowTerminatingError(new ErrorRecord(new System.Runtime.Serialization.SerializationException(error), "", ErrorCategory.InvalidResult, null));
 
-            // 保存
+            // Save
             if (!RASSession.m_RemoteSettings.SaveNewListObject(DBTableID, ObjName, baseObj.GetXML(), Install, Restart, UserName, Password, (uint)agentOSType, ref objSiteId, ref objId, ref error))
             {
                 ThrowTerminatingError(new ErrorRecord(new Exception("Failed to Add " + ObjectDesc + " - " + error), "", ErrorCategory.InvalidResult, null));
@@ -455,11 +455,11 @@ namespace PSAdmin
             IdentityReference ir = account.Translate(typeof(SecurityIdentifier));
 
             // Convert the SecurityIdentifier into a string
-            SecurityIdentifier sd = (SecurityIdentifier)ir;
-            SIDStr = sd.ToString();
+            SecurityIdentifier sid = (SecurityIdentifier)ir;
+            SIDStr = sid.ToString();
 
             // Get the name and resource from binary translated to NT account
-            string[] NTAcctTranslate = sd.Translate(typeof(NTAccount)).Value.Split('\\');
+            string[] NTAcctTranslate = sid.Translate(typeof(NTAccount)).Value.Split('\\');
 
             if (NTAcctTranslate.Length==1)
                 DomainMachineBuiltin = Environment.MachineName;
