@@ -65,20 +65,20 @@ namespace PSAdmin.Commands
             {
                 case "Server":
                 case "ServerWithCreds":
-                    GW delete_obj_ = (GW)GetListObjByName(RASObjects.GW, SiteId, Server /* SiteId is also parameter */, false);
-                    if (delete_obj_ != null)
+                    GW gwByName = (GW)GetListObjByName(RASObjects.GW, SiteId, Server /* SiteId is also parameter */, false);
+                    if (gwByName != null)
                     {
-                        DelListObj(RASObjects.GW, delete_obj_.Server, delete_obj_.Id,
+                        DelListObj(RASObjects.GW, gwByName.Server, gwByName.Id,
                             RASAgentOSType.Win32, !(bool)NoUninstall, Username, PwdInPlainText);
                     }
                     break;
 
                 case "Id":
                 case "IdWithCreds":
-                    GW delete_obj_ID = (GW)GetListObjByID(RASObjects.GW, Id, false);
-                    if (delete_obj_ID != null)
+                    GW gwById = (GW)GetListObjByID(RASObjects.GW, Id, false);
+                    if (gwById != null)
                     {
-                        DelListObj(RASObjects.GW, delete_obj_ID.Server, delete_obj_ID.Id,
+                        DelListObj(RASObjects.GW, gwById.Server, gwById.Id,
                             RASAgentOSType.Win32, !(bool)NoUninstall, Username, PwdInPlainText);
                     }
                     break;
