@@ -49,7 +49,7 @@ namespace PSAdmin.Commands
             }
 
             Object obj = AddListObj(RASObjects.GW, SiteId, Server,
-                RASAgentOSType.Win32, !(bool)NoInstall, Username, PwdInPlainText, true);
+                RASAgentOSType.Win32, !NoInstall, Username, PwdInPlainText, true);
             if (obj != null)
             {
                 WriteObject(obj);

@@ -69,7 +69,7 @@ namespace PSAdmin.Commands
                     if (gwByName != null)
                     {
                         DelListObj(RASObjects.GW, gwByName.Server, gwByName.Id,
-                            RASAgentOSType.Win32, !(bool)NoUninstall, Username, PwdInPlainText);
+                            RASAgentOSType.Win32, !NoUninstall, Username, PwdInPlainText);
                     }
                     break;
 
@@ -79,14 +79,14 @@ namespace PSAdmin.Commands
                     if (gwById != null)
                     {
                         DelListObj(RASObjects.GW, gwById.Server, gwById.Id,
-                            RASAgentOSType.Win32, !(bool)NoUninstall, Username, PwdInPlainText);
+                            RASAgentOSType.Win32, !NoUninstall, Username, PwdInPlainText);
                     }
                     break;
 
                 case "InputObject":
                 case "InputObjectWithCreds":
                     DelListObj(RASObjects.GW, InputObject.Server, InputObject.Id,
-                        RASAgentOSType.Win32, !(bool)NoUninstall, Username, PwdInPlainText);
+                        RASAgentOSType.Win32, !NoUninstall, Username, PwdInPlainText);
                     break;
                 default:
                     throw new ArgumentException("Bad ParameterSet Name");
