@@ -10,7 +10,7 @@ namespace PSAdmin.Commands
     {
         #region Position 0
         [Parameter(Position = 0, ParameterSetName = "Server", Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public String Server { get; set; }
         [Parameter(ParameterSetName = "Id", Mandatory = false, Position = 0)]
         [ValidateRange(1, UInt32.MaxValue)]

@@ -12,7 +12,7 @@ namespace PSAdmin.Commands
         #region Position 0
         [Parameter(ParameterSetName = "Server", Mandatory = true, Position = 0)]
         [Parameter(ParameterSetName = "ServerWithCreds", Mandatory = true, Position = 0)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
         #endregion
 

@@ -6,7 +6,7 @@ namespace PSAdmin.Commands
     public class GetVDSettingsCommand : VDICmdletHelper
     {
         [Parameter(Mandatory = false)]
-        [ValidateRange(1, 4294967295)]
+        [ValidateRange(1, uint.MaxValue)]
         public uint SiteId { get; set; }
 
         protected override void ProcessRecord()
