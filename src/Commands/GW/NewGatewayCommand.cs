@@ -12,7 +12,7 @@ namespace PSAdmin.Commands
         #region Position 0
         [Parameter(ParameterSetName = "Server", Mandatory = true, Position = 0)]
         [Parameter(ParameterSetName = "ServerWithCreds", Mandatory = true, Position = 0)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
         #endregion
 
@@ -49,7 +49,7 @@ namespace PSAdmin.Commands
             }
 
             Object obj = AddListObj(RASObjects.GW, SiteId, Server,
-                RASAgentOSType.Win32, !(bool)NoInstall, Username, PwdInPlainText, true);
+                RASAgentOSType.Win32, !NoInstall, Username, PwdInPlainText, true);
             if (obj != null)
             {
                 WriteObject(obj);

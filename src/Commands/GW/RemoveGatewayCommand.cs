@@ -11,7 +11,7 @@ namespace PSAdmin.Commands
         #region Position 0
         [Parameter(ParameterSetName = "Server", Mandatory = true, Position = 0)]
         [Parameter(ParameterSetName = "ServerWithCreds", Mandatory = true, Position = 0)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
         [Parameter(ParameterSetName = "Id", Mandatory = true, Position = 0)]
         [Parameter(ParameterSetName = "IdWithCreds", Mandatory = true, Position = 0)]
@@ -65,28 +65,28 @@ namespace PSAdmin.Commands
             {
                 case "Server":
                 case "ServerWithCreds":
-                    GW delete_obj_ = (GW)GetListObjByName(RASObjects.GW, SiteId, Server /* SiteId is also parameter */, false);
-                    if (delete_obj_ != null)
+                    GW gwByName = (GW)GetListObjByName(RASObjects.GW, SiteId, Server /* SiteId is also parameter */, false);
+                    if (gwByName != null)
                     {
-                        DelListObj(RASObjects.GW, delete_obj_.Server, delete_obj_.Id,
-                            RASAgentOSType.Win32, !(bool)NoUninstall, Username, PwdInPlainText);
+                        DelListObj(RASObjects.GW, gwByName.Server, gwByName.Id,
+                            RASAgentOSType.Win32, !NoUninstall, Username, PwdInPlainText);
                     }
                     break;
 
                 case "Id":
                 case "IdWithCreds":
-                    GW delete_obj_ID = (GW)GetListObjByID(RASObjects.GW, Id, false);
-                    if (delete_obj_ID != null)
+                    GW gwById = (GW)GetListObjByID(RASObjects.GW, Id, false);
+                    if (gwById != null)
                     {
-                        DelListObj(RASObjects.GW, delete_obj_ID.Server, delete_obj_ID.Id,
-                            RASAgentOSType.Win32, !(bool)NoUninstall, Username, PwdInPlainText);
+                        DelListObj(RASObjects.GW, gwById.Server, gwById.Id,
+                            RASAgentOSType.Win32, !NoUninstall, Username, PwdInPlainText);
                     }
                     break;
 
                 case "InputObject":
                 case "InputObjectWithCreds":
                     DelListObj(RASObjects.GW, InputObject.Server, InputObject.Id,
-                        RASAgentOSType.Win32, !(bool)NoUninstall, Username, PwdInPlainText);
+                        RASAgentOSType.Win32, !NoUninstall, Username, PwdInPlainText);
                     break;
                 default:
                     throw new ArgumentException("Bad ParameterSet Name");
