@@ -422,7 +422,7 @@ namespace RASAdminEngine.Processes.RDSScheduleProc
         protected override object Run(GetRDSScheduleMessageProcModel model)
         {
             RDSSchedItem item = (RDSSchedItem)Use(new BaseCmdletHelper()).GetListObjByID(RASObjects.RDSSchedule, model.RDSScheduleId, false);
-            return model.Id == 0 ? (object)item.Messages : BaseRDSScheduleMessageProcModel.FindMessage(item, model.Id);
+            return model.Id == 0 ? item.Messages : BaseRDSScheduleMessageProcModel.FindMessage(item, model.Id);
         }
     }
 }

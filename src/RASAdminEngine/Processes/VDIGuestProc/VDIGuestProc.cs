@@ -159,7 +159,7 @@ namespace RASAdminEngine.Processes
 
             protected override void ProcessRecord()
             {
-                uint? hostId = GetBoundParameters().Contains("VDIHostId") ? VDIHostId : (uint?)null;
+                uint? hostId = GetBoundParameters().Contains("VDIHostId") ? VDIHostId : null;
                 WriteObject(GetVDIGuestList(Id, hostId, SiteId), true);
             }
         }
