@@ -64,18 +64,18 @@ namespace RASAdminEngine.Processes.RDSProc
         public bool Enable { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(0, 255)]
+        [ValidateLength(0, Constants.MaxLengthString)]
         public string Description { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(0, 255)]
+        [ValidateLength(0, Constants.MaxLengthString)]
         public string DirectAddress { get; set; }
 
         [Parameter(Mandatory = false)]
         public bool InheritDefaultAgentSettings { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateRange(1, 65535)]
+        [ValidateRange(1, Constants.MaxPortRange)]
         public uint Port { get; set; }
 
         [Parameter(Mandatory = false)]
@@ -224,7 +224,7 @@ namespace RASAdminEngine.Processes.RDSProc
     public class NewRDSGroupProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Name")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Name")]
@@ -271,7 +271,7 @@ namespace RASAdminEngine.Processes.RDSProc
         public bool Enable { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string NewName { get; set; }
     }
 
@@ -317,7 +317,7 @@ namespace RASAdminEngine.Processes.RDSProc
     public class GetRDSGroupMemberProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "GroupName")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string GroupName { get; set; }
 
         [Parameter(Mandatory = false, ParameterSetName = "GroupName")]
@@ -342,7 +342,7 @@ namespace RASAdminEngine.Processes.RDSProc
     public class AddRDSGroupMemberProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "GroupNameWithRDSServer")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string GroupName { get; set; }
 
         [Parameter(Mandatory = false, ParameterSetName = "GroupNameWithRDSServer")]
@@ -350,7 +350,7 @@ namespace RASAdminEngine.Processes.RDSProc
         public uint SiteId { get; set; }
 
         [Parameter(Mandatory = true, Position = 1, ParameterSetName = "GroupNameWithRDSServer")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string RDSServer { get; set; }
 
         /// <summary>

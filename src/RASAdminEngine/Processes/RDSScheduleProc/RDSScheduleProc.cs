@@ -143,7 +143,7 @@ namespace RASAdminEngine.Processes.RDSScheduleProc
     public class NewRDSScheduleProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "RDSTargetIds")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         [Parameter(Mandatory = false, ParameterSetName = "RDSTargetIds")]
@@ -326,7 +326,7 @@ namespace RASAdminEngine.Processes.RDSScheduleProc
     public class AddRDSScheduleMessageProcModel : BaseRDSScheduleMessageProcModel
     {
         [Parameter(Mandatory = true, Position = 1)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Title { get; set; }
 
         [Parameter(Mandatory = true, Position = 2)]
@@ -353,7 +353,7 @@ namespace RASAdminEngine.Processes.RDSScheduleProc
         public uint Id { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Title { get; set; }
 
         [Parameter(Mandatory = false)]

@@ -15,7 +15,7 @@ namespace RASAdminEngine.Processes.RDSessionProc
         /// <para type="description">The RDS whose sessions are listed (all RDS of the site when omitted).</para>
         /// </summary>
         [Parameter(Mandatory = false, Position = 0, ParameterSetName = "Source")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Source { get; set; }
 
         [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Source")]

@@ -14,7 +14,7 @@ namespace RASAdminEngine.Processes.SiteProc
         /// <para type="description">The name of the site; all sites when omitted.</para>
         /// </summary>
         [Parameter(Mandatory = false, Position = 0, ParameterSetName = "Name")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         /// <summary>
@@ -48,14 +48,14 @@ namespace RASAdminEngine.Processes.SiteProc
         /// <para type="description">The name of the new site.</para>
         /// </summary>
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         /// <summary>
         /// <para type="description">The server of the site's first (master) Publishing Agent.</para>
         /// </summary>
         [Parameter(Mandatory = true, Position = 1, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
     }
 
@@ -83,7 +83,7 @@ namespace RASAdminEngine.Processes.SiteProc
         /// <para type="description">The new name of the site.</para>
         /// </summary>
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string NewName { get; set; }
     }
 
@@ -113,7 +113,7 @@ namespace RASAdminEngine.Processes.SiteProc
         public uint Id { get; set; }
 
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Name")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
     }
 

@@ -55,7 +55,7 @@ namespace RASAdminEngine.Processes
             public uint VDIHostId { get; set; }
 
             [Parameter(ParameterSetName = "Id", Mandatory = true, Position = 1)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Id { get; set; }
 
             [Parameter(Mandatory = false)]
@@ -77,7 +77,7 @@ namespace RASAdminEngine.Processes
             public string ComputerName { get; set; }
 
             [Parameter(Mandatory = false)]
-            [ValidateRange(1, 65535)]
+            [ValidateRange(1, Constants.MaxPortRange)]
             public uint Port { get; set; }
 
             [Parameter(Mandatory = false)]
@@ -150,7 +150,7 @@ namespace RASAdminEngine.Processes
             public uint VDIHostId { get; set; }
 
             [Parameter(Mandatory = false, Position = 1)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Id { get; set; }
 
             [Parameter(Mandatory = false)]
@@ -176,7 +176,7 @@ namespace RASAdminEngine.Processes
             public uint VDIHostId { get; set; }
 
             [Parameter(ParameterSetName = "Id", Mandatory = true, Position = 1)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Id { get; set; }
 
             protected override void ProcessRecord()
@@ -273,7 +273,7 @@ namespace RASAdminEngine.Processes
             public uint VDIHostId { get; set; }
 
             [Parameter(Mandatory = true, Position = 1)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string VDIGuestId { get; set; }
 
             [Parameter(Mandatory = false)]
@@ -284,7 +284,7 @@ namespace RASAdminEngine.Processes
         public class SetVDIPersistentGuestProcModel : VDIPersistentGuestModel
         {
             [Parameter(ParameterSetName = "User", Mandatory = true, Position = 2)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Username { get; set; }
         }
 

@@ -29,11 +29,11 @@ namespace RASAdminEngine.Processes
             public HypervisorType VDIType { get; set; }
 
             [Parameter(Mandatory = false)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string VDIAgent { get; set; }
 
             [Parameter(Mandatory = false)]
-            [ValidateRange(1, 65535)]
+            [ValidateRange(1, Constants.MaxPortRange)]
             public uint VDIPort { get; set; }
 
             [Parameter(Mandatory = false)]
@@ -62,7 +62,7 @@ namespace RASAdminEngine.Processes
         public class NewVDIHostProcModel : VDIHostSettingsModel
         {
             [Parameter(Mandatory = true, Position = 0)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Server { get; set; }
 
             [Parameter(Mandatory = false)]
@@ -89,7 +89,7 @@ namespace RASAdminEngine.Processes
         public class GetVDIHostProcModel : VDICmdletHelper
         {
             [Parameter(Position = 0, ParameterSetName = "Server", Mandatory = false)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Server { get; set; }
 
             [Parameter(ParameterSetName = "Id", Mandatory = true, Position = 0)]
@@ -122,7 +122,7 @@ namespace RASAdminEngine.Processes
         public class VDIHostModel : VDICmdletHelper
         {
             [Parameter(Position = 0, ParameterSetName = "Server", Mandatory = true)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Server { get; set; }
 
             [Parameter(ParameterSetName = "Id", Mandatory = true, Position = 0)]
@@ -143,7 +143,7 @@ namespace RASAdminEngine.Processes
         public class SetVDIHostProcModel : VDIHostSettingsModel
         {
             [Parameter(Position = 0, ParameterSetName = "Server", Mandatory = true)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Server { get; set; }
 
             [Parameter(ParameterSetName = "Id", Mandatory = true, Position = 0)]
@@ -219,7 +219,7 @@ namespace RASAdminEngine.Processes
             public uint VDIHostId { get; set; }
 
             [Parameter(ParameterSetName = "VDIId", Mandatory = true, Position = 1)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string VDIGuestId { get; set; }
         }
 

@@ -9,7 +9,7 @@ namespace RASAdminEngine.Processes.VDIPoolProc
     public class NewVDIPoolProcModel : VDICmdletHelper
     {
         [Parameter(ParameterSetName = "Name", Mandatory = true, Position = 0)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         [Parameter(Mandatory = false)]
@@ -39,7 +39,7 @@ namespace RASAdminEngine.Processes.VDIPoolProc
     public class GetVDIPoolProcModel : VDICmdletHelper
     {
         [Parameter(Position = 0, ParameterSetName = "Name", Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         [Parameter(ParameterSetName = "Id", Mandatory = true)]
@@ -72,7 +72,7 @@ namespace RASAdminEngine.Processes.VDIPoolProc
     public class VDIPoolModel : VDICmdletHelper
     {
         [Parameter(Position = 0, ParameterSetName = "Name", Mandatory = true)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         [Parameter(ParameterSetName = "Id", Mandatory = true)]
@@ -95,7 +95,7 @@ namespace RASAdminEngine.Processes.VDIPoolProc
     public class SetVDIPoolProcModel : VDIPoolModel
     {
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string NewName { get; set; }
 
         [Parameter(Mandatory = false)]
@@ -145,7 +145,7 @@ namespace RASAdminEngine.Processes.VDIPoolProc
     public class VDIPoolMemberModel : VDICmdletHelper
     {
         [Parameter(ParameterSetName = "Name", Mandatory = true)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string PoolName { get; set; }
 
         [Parameter(ParameterSetName = "Id", Mandatory = true)]
@@ -185,7 +185,7 @@ namespace RASAdminEngine.Processes.VDIPoolProc
     public class AddVDIPoolMemberProcModel : VDIPoolMemberModel
     {
         [Parameter(Mandatory = true)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string VMName { get; set; }
 
         protected override void UpdateRASObjectEntries(ref RASBaseObj baseObj)
@@ -207,7 +207,7 @@ namespace RASAdminEngine.Processes.VDIPoolProc
     public class RemoveVDIPoolMemberProcModel : VDIPoolMemberModel
     {
         [Parameter(Mandatory = true)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string VMName { get; set; }
 
         protected override void UpdateRASObjectEntries(ref RASBaseObj baseObj)

@@ -20,7 +20,7 @@ namespace RASAdminEngine.Processes
             public bool Enabled { get; set; }
 
             [Parameter(Mandatory = false)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string GuestNamePrefix { get; set; }
 
             [Parameter(Mandatory = false)]
@@ -42,7 +42,7 @@ namespace RASAdminEngine.Processes
         public class NewVDITemplateProcModel : VDITemplateSettingsModel
         {
             [Parameter(Mandatory = true, Position = 0)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Name { get; set; }
 
             [Parameter(ParameterSetName = "Id", Mandatory = true)]
@@ -50,7 +50,7 @@ namespace RASAdminEngine.Processes
             public uint VDIHostId { get; set; }
 
             [Parameter(ParameterSetName = "Id", Mandatory = true)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string VDIGuestId { get; set; }
 
             [Parameter(Mandatory = false)]
@@ -80,7 +80,7 @@ namespace RASAdminEngine.Processes
         public class GetVDITemplateProcModel : VDICmdletHelper
         {
             [Parameter(Position = 0, ParameterSetName = "Name", Mandatory = false)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Name { get; set; }
 
             [Parameter(ParameterSetName = "Id", Mandatory = true, Position = 0)]
@@ -110,7 +110,7 @@ namespace RASAdminEngine.Processes
         public class SetVDITemplateProcModel : VDITemplateSettingsModel
         {
             [Parameter(Position = 0, ParameterSetName = "Name", Mandatory = true)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Name { get; set; }
 
             [Parameter(ParameterSetName = "Id", Mandatory = true, Position = 0)]
@@ -122,7 +122,7 @@ namespace RASAdminEngine.Processes
             public uint SiteId { get; set; }
 
             [Parameter(Mandatory = false)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string NewName { get; set; }
 
             protected override void UpdateRASObjectEntries(ref RASBaseObj baseObj)
@@ -148,7 +148,7 @@ namespace RASAdminEngine.Processes
         public class RemoveVDITemplateProcModel : VDICmdletHelper
         {
             [Parameter(Position = 0, ParameterSetName = "Name", Mandatory = true)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Name { get; set; }
 
             [Parameter(ParameterSetName = "Id", Mandatory = true)]
@@ -199,7 +199,7 @@ namespace RASAdminEngine.Processes
         public class AddVDITemplateLicenseKeyProcModel : VDITemplateLicenseKeyModel
         {
             [Parameter(Mandatory = true, Position = 1)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string LicenseKey { get; set; }
 
             [Parameter(Mandatory = false)]
@@ -232,7 +232,7 @@ namespace RASAdminEngine.Processes
         public class RemoveVDITemplateLicenseKeyProcModel : VDITemplateLicenseKeyModel
         {
             [Parameter(Mandatory = true, Position = 1)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string LicenseKey { get; set; }
 
             protected override void Change(VDITemplate template)

@@ -38,7 +38,7 @@ namespace RASAdminEngine.Processes
             /// <para type="description">The ID of one VM.</para>
             /// </summary>
             [Parameter(Mandatory = false)]
-            [ValidateLength(1, 255)]
+            [ValidateLength(1, Constants.MaxLengthString)]
             public string Id { get; set; }
 
             /// <summary>
