@@ -109,8 +109,6 @@ namespace PSAdmin.Helpers
             Context context = null;
             try
             {
-                object o = null;
-
                 context = ContextManager.Context(CurrentPSSession.AuthToken);
                 context.LogonType = LogonType.SecurePassword;
                 context.EventBus = CurrentPSSession.EventBus;
@@ -122,8 +120,7 @@ namespace PSAdmin.Helpers
                 {
                     queryModel.SetParameterSetName(ParameterSetName);
                 }
-                o = context.ExecuteProcess<TProcess>(this, queryModel, MyInvocation.BoundParameters.Keys.ToList());
-                ReturnObj(o);
+                ReturnObj(context.ExecuteProcess<TProcess>(this, queryModel, MyInvocation.BoundParameters.Keys.ToList()));
             }
             catch (RASException e)
             {

@@ -27,8 +27,7 @@ namespace PSAdmin.Helpers
 
             IInputModel model = (IInputModel)JsonConvert.DeserializeObject(Parameters.ToString(), processInfo.GetModelType(), new SecureStringConverter());
             model.SetBoundParameters(Parameters.Properties().Select(p => p.Name).ToList());
-            var setName = ProcessEngine.ResolveParameterSet(model.GetBoundParameters(), model);
-            model.SetParameterSetName(setName);
+            model.SetParameterSetName(ProcessEngine.ResolveParameterSet(model.GetBoundParameters(), model));
 
             return model;
         }
@@ -62,7 +61,7 @@ namespace PSAdmin.Helpers
             AuthToken = CurrentPSSession.AuthToken;
             try
             {
-                peContext = (Context)ContextManager.Context(AuthToken);
+                peContext = ContextManager.Context(AuthToken);
                 peContext.LogonType = LogonType.SecurePassword;
                 peContext.EventBus = CurrentPSSession.EventBus;
             }
