@@ -41,7 +41,7 @@ namespace RASAdminEngine.Core
         protected abstract object Process(IInputModel model);
 
         /// <summary>
-        /// Gives an old cmdlet helper the calling cmdlet's runtime: its messages reach the user,
+        /// Gives a cmdlet helper the calling cmdlet's runtime: its messages reach the user,
         /// its output is collected in Output and its terminating errors become RASExceptions.
         /// </summary>
         protected T Use<T>(T helper) where T : Cmdlet
@@ -56,7 +56,7 @@ namespace RASAdminEngine.Core
         }
 
         /// <summary>
-        /// Runs an old cmdlet helper's logic and returns what it wrote: one object, or the list of them.
+        /// Runs a cmdlet helper's logic and returns what it wrote: one object, or the list of them.
         /// </summary>
         protected object Work(PSAdmin.BaseCmdletHelper worker)
         {

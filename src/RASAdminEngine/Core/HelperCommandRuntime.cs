@@ -6,7 +6,7 @@ using RASAdminEngine.Core.Exceptions;
 namespace RASAdminEngine.Core
 {
     /// <summary>
-    /// The runtime an old cmdlet helper runs with inside a process: messages go to the calling cmdlet (if any),
+    /// The runtime a cmdlet helper runs with inside a process: messages go to the calling cmdlet (if any),
     /// output is collected, and a terminating error is thrown as a RASException.
     /// </summary>
     internal class HelperCommandRuntime : ICommandRuntime2

@@ -4,7 +4,7 @@ using PSAdmin;
 namespace RASAdminEngine.Processes
 {
     /// <summary>
-    /// The old helper's AddListObj with the new object's values set by the process before it is saved.
+    /// The cmdlet helper's AddListObj with the new object's values set by the process before it is saved.
     /// </summary>
     internal class NewListObjHelper : GenericCmdletHelper
     {
