@@ -38,8 +38,7 @@ namespace RASAdminEngine.Processes.PAProc
                 if (agents[i].Priority == i && agents[i].IsMaster == (i == 0))
                     continue;
                 PA agent = (PA)GetListObjByID(RASObjects.PA, agents[i].Id, true);
-                int place_ = i;
-                ListObjects.Update(this, agent, () => { agent.Priority = (uint)place_; agent.IsMaster = place_ == 0; });
+                ListObjects.Update(this, agent, () => { agent.Priority = (uint)i; agent.IsMaster = i == 0; });
             }
         }
     }
