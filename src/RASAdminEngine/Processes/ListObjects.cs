@@ -59,7 +59,7 @@ namespace RASAdminEngine.Processes
     public class ServerProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
 
         [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
@@ -77,7 +77,7 @@ namespace RASAdminEngine.Processes
     public class GetServerProcModel : BaseProcModel
     {
         [Parameter(Mandatory = false, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
 
         [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
@@ -95,7 +95,7 @@ namespace RASAdminEngine.Processes
     public class NewServerProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
 
         [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
@@ -115,7 +115,7 @@ namespace RASAdminEngine.Processes
     public class NamedProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Name")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Name")]
@@ -133,7 +133,7 @@ namespace RASAdminEngine.Processes
     public class GetNamedProcModel : BaseProcModel
     {
         [Parameter(Mandatory = false, Position = 0, ParameterSetName = "Name")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Name")]

@@ -154,7 +154,7 @@ namespace RASAdminEngine.Processes.GWProc
     public class GetGWStatusProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
 
         [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]

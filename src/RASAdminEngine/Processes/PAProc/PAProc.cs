@@ -93,7 +93,7 @@ namespace RASAdminEngine.Processes.PAProc
         public bool Enable { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(0, 255)]
+        [ValidateLength(0, Constants.MaxLengthString)]
         public string Description { get; set; }
     }
 
@@ -193,7 +193,7 @@ namespace RASAdminEngine.Processes.PAProc
     public class GetPAStatusProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
 
         [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]

@@ -241,7 +241,7 @@ namespace RASAdminEngine.Processes.PubAppProc
     public class SetPubItemExtensionProcModel : SetPubItemFilter
     {
         [Parameter(Mandatory = true, Position = 1)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Extension { get; set; }
 
         [Parameter(Mandatory = false)]
