@@ -38,8 +38,7 @@ namespace RASAdminEngine.Processes.PAProc
                 if (agents[i].Priority == i && agents[i].IsMaster == (i == 0))
                     continue;
                 PA agent = (PA)GetListObjByID(RASObjects.PA, agents[i].Id, true);
-                int place_ = i;
-                ListObjects.Update(this, agent, () => { agent.Priority = (uint)place_; agent.IsMaster = place_ == 0; });
+                ListObjects.Update(this, agent, () => { agent.Priority = (uint)i; agent.IsMaster = i == 0; });
             }
         }
     }
@@ -94,7 +93,7 @@ namespace RASAdminEngine.Processes.PAProc
         public bool Enable { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(0, 255)]
+        [ValidateLength(0, Constants.MaxLengthString)]
         public string Description { get; set; }
     }
 
@@ -194,7 +193,7 @@ namespace RASAdminEngine.Processes.PAProc
     public class GetPAStatusProcModel : BaseProcModel
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
 
         [Parameter(Mandatory = false, Position = 1, ParameterSetName = "Server")]
