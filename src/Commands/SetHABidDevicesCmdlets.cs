@@ -26,25 +26,25 @@ namespace PSAdmin.Commands
             if (RASSession.m_RemoteSettings == null)
                 ThrowTerminatingError(new ErrorRecord(new SessionStateException("Session not connected"), string.Empty, ErrorCategory.ConnectionError, null));
            
-            bool expRet = true;
+            bool bRetStatus = true;
             string errMsg = string.Empty;
 
             //lock table
-            expRet = RASSession.m_RemoteSettings.LockTable(40u, ref errMsg);
+            bRetStatus = RASSession.m_RemoteSettings.LockTable((uint)RASObjects.HALB, ref errMsg);
 
-            if (expRet)
+            if (bRetStatus)
             {
-                XmlDocument requestXml = new XmlDocument();
-                expRet = RASSession.m_RemoteSettings.GetHALBSettings(40u, SiteId, ref requestXml, ref errMsg);
-                if (expRet)
+                XmlDocument halbSettings = new XmlDocument();
+                bRetStatus = RASSession.m_RemoteSettings.GetHALBSettings((uint)RASObjects.HALB, SiteId, ref halbSettings, ref errMsg);
+                if (bRetStatus)
                 {
                     // DeCrypt the found password
                     string devicePwd = string.Empty;
-                    XmlNode node = requestXml.SelectSingleNode("/RootXML/Password");
+                    XmlNode node = halbSettings.SelectSingleNode("/RootXML/Password");
 
                     // The default node is missing from XML
                     if (node == null)
-                        expRet = false;
+                        bRetStatus = false;
                     else
                     {
                         RASSession.m_RemoteSettings.DecriptString(node.InnerText, ref devicePwd);
@@ -56,27 +56,27 @@ namespace PSAdmin.Commands
                             // now init the devices
                             if (!RASSession.m_RemoteSettings.Init_HALB(SiteId, device, devicePwd))
                             {
-                                expRet = false;
+                                bRetStatus = false;
                                 errMsg = "Failed to initialize device: " + device;
                                 break;
                             }
                         }
 
-                        if (expRet)
+                        if (bRetStatus)
                         {
-                            node = requestXml.SelectSingleNode("/RootXML/DevicesIP");
+                            node = halbSettings.SelectSingleNode("/RootXML/DevicesIP");
                             node.InnerText = DeviceList;
 
-                            expRet = RASSession.m_RemoteSettings.SetHALBSettings(40u, SiteId, requestXml, ref errMsg);
+                            bRetStatus = RASSession.m_RemoteSettings.SetHALBSettings((uint)RASObjects.HALB, SiteId, halbSettings, ref errMsg);
                         }
                     }
                 }
 
                 //unlock table
-                RASSession.m_RemoteSettings.UnlockTable(40u, ref errMsg);
+                RASSession.m_RemoteSettings.UnlockTable((uint)RASObjects.HALB, ref errMsg);
             }
 
-            if (expRet)
+            if (bRetStatus)
                 WriteVerbose("HA-LB Device Settings set");
             else
                 ThrowTerminatingError(new ErrorRecord(new Exception("Failed to set HA-LB Device Settings - " + errMsg), string.Empty, ErrorCategory.InvalidResult, null));
