@@ -44,8 +44,7 @@ namespace PSAdmin.Commands
                 {
                     if (Enable != null)
                     {
-                        XmlNode lbEnableNode = halbSettings.SelectSingleNode("/RootXML/EnableLBGW");//HALB Gateway node
-                        lbEnableNode.InnerText = Convert.ToInt32(Enable).ToString();
+                        halbSettings.SelectSingleNode("/RootXML/EnableLBGW").InnerText = Convert.ToInt32(Enable).ToString();//HALB Gateway node
                     }
                     if (Port != null)
                     {

@@ -34,14 +34,14 @@ namespace PSAdmin.Commands
             bool bRetStatus = true;
 
             string error = "";
-            int halbIPType = 0;
+            IPVersion halbIPType = IPVersion.Version4;
 
             if (VIP4 != null && VIP6 != null)
-                halbIPType = 2;//both v4 and v6
+                halbIPType = IPVersion.BothVersions;//both v4 and v6
             else if (VIP4 != null)
-                halbIPType = 0;//v4
+                halbIPType = IPVersion.Version4;//v4
             else if (VIP6 != null)
-                halbIPType = 1;//v6
+                halbIPType = IPVersion.Version6;//v6
             else
                 bRetStatus = false;//invalid
 
@@ -78,16 +78,14 @@ namespace PSAdmin.Commands
                     bRetStatus = RASSession.m_RemoteSettings.GetHALBSettings((UInt32)RASObjects.HALB, SiteId, ref halbSettings, ref error);
                     if (bRetStatus)
                     {
-                        halbSettings.SelectSingleNode("/RootXML/IPVersion").InnerText = halbIPType.ToString();
-                        if (halbIPType == 0 || halbIPType == 2)//v4
+                        halbSettings.SelectSingleNode("/RootXML/IPVersion").InnerText = ((uint)halbIPType).ToString();
+                        if (halbIPType == IPVersion.Version4 || halbIPType == IPVersion.BothVersions)//v4
                         {
                             halbSettings.SelectSingleNode("/RootXML/VirtualIP").InnerText = addrParts[0];//setting IP part only
-                            XmlNode subnetNode = halbSettings.SelectSingleNode("/RootXML/SubNetMask");
-                            string networkMask = new System.Net.IPAddress(BitConverter.GetBytes(uint.MaxValue >> (32 - Convert.ToInt32(addrParts[1])))).ToString();
-                            subnetNode.InnerText = networkMask;
+                            halbSettings.SelectSingleNode("/RootXML/SubNetMask").InnerText = new System.Net.IPAddress(BitConverter.GetBytes(uint.MaxValue >> (32 - Convert.ToInt32(addrParts[1])))).ToString();
 
                         }
-                        if (halbIPType == 1 || halbIPType == 2)//6
+                        if (halbIPType == IPVersion.Version6 || halbIPType == IPVersion.BothVersions)//6
                         {
                             halbSettings.SelectSingleNode("/RootXML/VirtualIPV6").InnerText = addrPartsv6[0];
                             halbSettings.SelectSingleNode("/RootXML/Prefix").InnerText = addrPartsv6[1];
