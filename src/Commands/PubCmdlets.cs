@@ -40,11 +40,11 @@ namespace PSAdmin.Commands
             uint parentid = 0;
             if (ParentFolder != null) parentid = ParentFolder.Id;
             
-            //Use the Site 
-            uint siteid = 0;
+            //No previous item to prepend it to
+            uint previousId = 0;
             
             //Create
-            return AddPubObj(objType, Name, parentid, siteid, SiteId);
+            return AddPubObj(objType, Name, parentid, previousId, SiteId);
         }
 
         protected override bool UpdateNewPubItem(ref PubItem pubObj)

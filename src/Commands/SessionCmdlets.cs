@@ -16,7 +16,7 @@ namespace PSAdmin.Commands
     {
         protected override void ProcessRecord()
         {
-            var context = (Context) ContextManager.Context(CurrentPSSession.AuthToken);
+            var context = ContextManager.Context(CurrentPSSession.AuthToken);
             if (context.State == ContextState.Authentication) new RemoveRASSessionProc(context).BeginProcess(null);
             base.ProcessRecord();
         }
