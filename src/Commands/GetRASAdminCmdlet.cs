@@ -11,7 +11,7 @@ namespace PSAdmin.Commands
 
         // Name Parameter
         [Parameter(Position = 0, ParameterSetName = "Name", Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         // SetId Parameter

@@ -11,12 +11,12 @@ namespace PSAdmin.Commands
 
         // Name
         [Parameter(Position = 0, Mandatory = true)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         // Email
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Email { get; set; }
 
         // Mobile

@@ -14,7 +14,7 @@ namespace PSAdmin.Commands
         [Parameter(Mandatory = false)]
         public uint SiteId { get; set; }
         [Parameter(Mandatory = false)]
-        [ValidateRange(1, 65535)]
+        [ValidateRange(1, Constants.MaxPortRange)]
         public uint? Port { get; set; }
         [Parameter(Mandatory = false)]
         [ValidateRange(1, 1000)]

@@ -10,7 +10,7 @@ namespace PSAdmin.Commands
 
         // SetName Parameter
         [Parameter(ParameterSetName = "Name", Mandatory = true, Position = 0)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         // SetId Parameter

@@ -10,7 +10,7 @@ namespace PSAdmin.Commands
         #region Parameters
 
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
 
 
@@ -30,26 +30,26 @@ namespace PSAdmin.Commands
         public bool? Enable { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string NewServer { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(0, 255)]
+        [ValidateLength(0, Constants.MaxLengthString)]
         public string Description { get; set; }
 
         [Parameter(Mandatory = false)]
         public IPVersion? IPVersion { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string IPs { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string BindV4Addresses { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string BindV6Addresses { get; set; }
 
 
@@ -93,15 +93,15 @@ namespace PSAdmin.Commands
         public CipherStrength? CipherStrength { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(0, 255)]
+        [ValidateLength(0, Constants.MaxLengthString)]
         public string Cipher { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(0, 255)]
+        [ValidateLength(0, Constants.MaxLengthString)]
         public string PrivateKeyFile { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(0, 255)]
+        [ValidateLength(0, Constants.MaxLengthString)]
         public string CertificateFile { get; set; }
 
         [Parameter(Mandatory = false)]
@@ -124,7 +124,7 @@ namespace PSAdmin.Commands
         public bool? EnableWyseSupport { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(0, 255)]
+        [ValidateLength(0, Constants.MaxLengthString)]
         public string WebRequestsURL { get; set; }
 
         #endregion

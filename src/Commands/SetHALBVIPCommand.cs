@@ -16,11 +16,11 @@ namespace PSAdmin.Commands
         public UInt32 SiteId { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string VIP4 { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string VIP6 { get; set; }
 
         #endregion

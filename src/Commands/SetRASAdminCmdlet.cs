@@ -10,7 +10,7 @@ namespace PSAdmin.Commands
 
         /* SetName Parameter */
         [Parameter(ParameterSetName = "Name", Mandatory = false, Position = 0)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Name { get; set; }
 
         /* SetId Parameter */
@@ -25,7 +25,7 @@ namespace PSAdmin.Commands
 
         // Email
         [Parameter(Mandatory = false)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Email { get; set; }
 
         // Mobile

@@ -12,7 +12,7 @@ namespace PSAdmin.Commands
         public UInt32 VDIHostId { get; set; }
         
         [Parameter(ParameterSetName = "HostWithVMId", Mandatory = true)]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public String Id { get; set; }
         
         [Parameter(ParameterSetName = "HostWithVMId", Mandatory = false)]

@@ -13,7 +13,7 @@ namespace RASAdminEngine.Processes.FarmProc
     {
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "Server")]
         [Parameter(Mandatory = true, Position = 0, ParameterSetName = "NoCreds")]
-        [ValidateLength(1, 255)]
+        [ValidateLength(1, Constants.MaxLengthString)]
         public string Server { get; set; }
 
         [Parameter(Mandatory = true, Position = 1, ParameterSetName = "Server")]
