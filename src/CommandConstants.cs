@@ -63,7 +63,7 @@ namespace PSAdmin
         public const string LicenseDeactivateHelpUri = HelpBase + "Invoke-LicenseDeactivate";
         public const string LicenseInfoHelpUri = HelpBase + "Get-LicenseInfo";
         public const string NewPAHelpUri = HelpBase + "New-PA";
-        public const string NewRASSessionHelpUri2 = HelpBase + "New-RASSession";
+        public const string NewRASSessionHelpUri = HelpBase + "New-RASSession";
         public const string NewRDSGroupHelpUri = HelpBase + "New-RDSGroup";
         public const string NewRDSHelpUri = HelpBase + "New-RDS";
         public const string NewRDSScheduleDisableHelpUri = HelpBase + "New-RDSScheduleDisable";

@@ -10,7 +10,7 @@ namespace PSAdmin.Commands
     /// <summary>
     /// <para type="synopsis">Create a new RASSession.</para>
     /// </summary>
-    [Cmdlet(VerbsCommon.New, Constants.RASSessionCommandNameString, HelpUri = Constants.NewRASSessionHelpUri2, DefaultParameterSetName = Constants.NewRASSessionByCredentialsSet)]
+    [Cmdlet(VerbsCommon.New, Constants.RASSessionCommandNameString, HelpUri = Constants.NewRASSessionHelpUri, DefaultParameterSetName = Constants.NewRASSessionByCredentialsSet)]
     [OutputType(typeof(RASSession))]
     public class NewRASSessionCommand : RASCmdlet<NewRASSessionProcModel, NewRASSessionProc>
     {
