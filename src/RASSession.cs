@@ -25,7 +25,7 @@ namespace PSAdmin
             {
                 if (m_VDIGuestDefSett == null)
                 {
-                    m_VDIGuestDefSett = new VDICmdletHelper().GetNewDefGusetSettings();
+                    m_VDIGuestDefSett = new VDICmdletHelper().GetNewDefGuestSettings();
                 }
 
                 return m_VDIGuestDefSett;

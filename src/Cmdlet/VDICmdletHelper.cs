@@ -161,7 +161,7 @@ namespace PSAdmin
             return vmList;
         }
                 
-        internal VDIGuestDefaulSettings GetNewDefGusetSettings()
+        internal VDIGuestDefaulSettings GetNewDefGuestSettings()
         {
             if (RASSession.m_RemoteSettings == null)
             {

@@ -27,10 +27,10 @@ namespace PSAdmin.Commands
 
         protected override bool UpdatePubItemEntries(PubItem pubObj)
         {
-            return base.UpdatePubItemEntries(pubObj) && UpdatePubDesktopEntries(ref pubObj);
+            return base.UpdatePubItemEntries(pubObj) && UpdatePubAppEntries(ref pubObj);
         }
 
-        protected virtual bool UpdatePubDesktopEntries(ref PubItem pubObj)
+        protected virtual bool UpdatePubAppEntries(ref PubItem pubObj)
         {
             PubApp pubApp = (PubApp)pubObj;
 

@@ -63,14 +63,14 @@ namespace PSAdmin
 
         public VDIGuest()
         {
-            DefGuestSett = new VDICmdletHelper().GetNewDefGusetSettings();
+            DefGuestSett = new VDICmdletHelper().GetNewDefGuestSettings();
         }
 
         public VDIGuest(
             VM  otherVM
             )
         {
-            DefGuestSett = new VDICmdletHelper().GetNewDefGusetSettings();
+            DefGuestSett = new VDICmdletHelper().GetNewDefGuestSettings();
             SiteId          = otherVM.SiteId; 
             Id              = otherVM.Id;
             VDIHostId       = otherVM.VDIHostId; 
