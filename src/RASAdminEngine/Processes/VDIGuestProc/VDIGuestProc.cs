@@ -14,7 +14,7 @@ namespace RASAdminEngine.Processes
     public static class VDIGuestProc
     {
         /// <summary>
-        /// The site's VDI settings (Get-VDISettings: the old GetVDSettingsCommand); its SiteId serves the other Gets of VDI settings.
+        /// The site's VDI settings (Get-VDISettings, on GetVDSettingsCommand); its SiteId serves the other Gets of VDI settings.
         /// </summary>
         public class GetVDIProcModel : GetVDSettingsCommand
         {

@@ -7,7 +7,7 @@ using RASAdminEngine.Core;
 namespace RASAdminEngine.Processes
 {
     /// <summary>
-    /// A process whose model is an old cmdlet helper holding the job's logic: it runs the model as its worker.
+    /// A process whose model is a cmdlet helper holding the job's logic: it runs the model as its worker.
     /// </summary>
     public abstract class VDIWorkerProc<TModel> : BaseProcess<TModel> where TModel : BaseCmdletHelper
     {
