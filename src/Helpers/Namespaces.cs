@@ -1,4 +1,4 @@
-// Namespaces that files of other versions import and that hold nothing used here.
+// Namespaces that some files import and that hold nothing used here.
 namespace RASRemotingLib.PSAdminCmdEngine { }
 namespace PSAdmin.Common { }
 namespace PSAdmin.Helper { }
